@@ -1,0 +1,10 @@
+namespace test_sample
+{
+    /// <summary>
+    /// Platform hook that closes the app from shared code.
+    /// </summary>
+    public interface IAndroidMethods
+    {
+        void CloseApp();
+    }
+}
