@@ -24,7 +24,7 @@ namespace test_sample
 		/// <summary>
 		/// Only null or empty text is rejected; whitespace is posted as it is.
 		/// </summary>
-		private async Task Button_Clicked(object sender, EventArgs e)
+		async void Button_Clicked(object sender, EventArgs e)
 		{
 			if(string.IsNullOrEmpty(email.Text))
 			{

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XamlSamples;
 using Newtonsoft.Json;
 using XamarinForms.ViewModels;
 

@@ -8,6 +8,52 @@ namespace test_sample
 {
     public partial class questionaire : BasePage
     {
+        // The answer state that the handlers step through; 0 until question 1 is answered.
+        int tim;
+        string id;
+
+        public class jsonResponseClass
+        {
+            public string success { get; set; }
+            public string message { get; set; }
+        }
+
+        public class Participants
+        {
+            public string participants { get; set; }
+            public string winners { get; set; }
+        }
+
+        public questionaire()
+        {
+            InitializeComponent();
+            id = Application.Current.Properties["userid"].ToString();
+            XamarinForms.ViewModels.QuestionModel questModel = new XamarinForms.ViewModels.QuestionModel();
+            ques1.Text = "1. " + questModel.QuestionItems[0].Question;
+            option1.Text = questModel.QuestionItems[0].Option1;
+            option2.Text = questModel.QuestionItems[0].Option2;
+            option3.Text = questModel.QuestionItems[0].Option3;
+            option4.Text = questModel.QuestionItems[0].Option4;
+            ques2.Text = "2. " + questModel.QuestionItems[1].Question;
+            option5.Text = questModel.QuestionItems[1].Option1;
+            option6.Text = questModel.QuestionItems[1].Option2;
+            option7.Text = questModel.QuestionItems[1].Option3;
+            option8.Text = questModel.QuestionItems[1].Option4;
+            // A player who has not answered question 1 within its time is eliminated, as every
+            // later page does for its own question.
+            Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+            {
+                if (tim == 0)
+                {
+                    tim = 2;
+                    timer1.IsVisible = false;
+                    eliminatedmsg.IsVisible = true;
+                    eliminatedmsg.Text = "ELIMINATED";
+                }
+                return false;
+            });
+        }
+
         async void Button_Clicked1(object sender, EventArgs e)
         {
             // tim is used as a three-state flag in this handler. 0 means no answer has been given

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace test_sample
 {
-    [XamlFilePath("reset_password.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class reset_password : ContentPage
