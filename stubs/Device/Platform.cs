@@ -35,7 +35,7 @@ namespace DeviceStandIn
         public Color GetNamedColor(string name) => Color.Default;
         public void OpenUriAction(Uri uri) => phone.Print("(opens " + uri + ")");
         public void QuitApplication() => phone.CloseApp();
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the device stand-in");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage(Path.Combine(Path.GetTempPath(), "test_sample-device-store"));
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 20));
 
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
@@ -54,6 +54,20 @@ namespace DeviceStandIn
             using (var client = new HttpClient())
                 return new MemoryStream(await client.GetByteArrayAsync(uri, cancellationToken));
         }
+    }
+
+    /// <summary>The app's own storage (Xamarin.Forms keeps its image cache there): a folder.</summary>
+    class AppStorage : IIsolatedStorageFile
+    {
+        readonly string root;
+        public AppStorage(string root) { this.root = root; Directory.CreateDirectory(root); }
+        string Full(string path) => Path.Combine(root, path);
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     /// <summary>No animation runs on a text screen.</summary>
