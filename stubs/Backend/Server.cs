@@ -19,7 +19,7 @@ namespace BackendStandIn
     {
         readonly TcpListener listener;
         readonly X509Certificate2 certificate;
-        public Store Store { get; }
+        public Store Store { get; set; }
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
         public Server(Store store, int port, string certificateDir)

@@ -1,38 +1,34 @@
-// Part of the phone stand-in: counts the app's HTTP calls in flight, so that the device waits for
-// their replies before it moves its clock or reads the screen.
+// Part of the phone stand-in: counts the app's HTTP calls in flight (through .NET's own
+// System.Net.Http events), so that the device waits for their replies before it moves its clock
+// or reads the screen.
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
+using System.Diagnostics.Tracing;
 using System.Threading;
 
 namespace DeviceStandIn
 {
-    class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    class HttpWatch : EventListener
     {
         static int active;
-        static int started;
+        static HttpWatch instance;
 
         public static int Active => Volatile.Read(ref active);
 
         public static void Start()
         {
-            if (Interlocked.Exchange(ref started, 1) == 0)
-                DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+            if (instance == null) instance = new HttpWatch();
         }
 
-        public void OnNext(DiagnosticListener listener)
+        protected override void OnEventSourceCreated(EventSource source)
         {
-            if (listener.Name == "HttpHandlerDiagnosticListener")
-                listener.Subscribe(this, (name, request, context) => true);
+            if (source.Name == "System.Net.Http")
+                EnableEvents(source, EventLevel.Informational);
         }
 
-        public void OnNext(KeyValuePair<string, object> value)
+        protected override void OnEventWritten(EventWrittenEventArgs e)
         {
-            if (value.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref active);
-            else if (value.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref active);
+            if (e.EventName == "RequestStart") Interlocked.Increment(ref active);
+            else if (e.EventName == "RequestStop") Interlocked.Decrement(ref active);
         }
-
-        public void OnCompleted() { }
-        public void OnError(Exception error) { }
     }
 }
