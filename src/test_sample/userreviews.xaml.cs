@@ -67,6 +67,8 @@ namespace test_sample
             // The ItemAppearing handler captures this reference, so it toggles the button from
             // this build of the page, not from an earlier one.
             Button btns = load;
+            // A new model shows five more reviews, as the review list's Load More does.
+            btns.Clicked += (sender, e) => BindingContext = new UserReviewModel();
            
 
             if (UserReviewcount == 0)

@@ -308,7 +308,11 @@ namespace DeviceStandIn
                 case Button button:
                     item.Text = button.Text;
                     return;
+                case Image image:
+                    item.Text = Source(image.Source);
+                    return;
                 case ListView listView:
+                    if (listView.Header is View header) Walk(header, names, items, list, cell, row, depth + 1);
                     var cells = listView.TemplatedItems.ToList();
                     for (int i = 0; i < cells.Count; i++)
                     {
@@ -319,6 +323,7 @@ namespace DeviceStandIn
                         else if (cells[i] is TextCell textCell)
                             items.Add(new Item { Element = textCell, Text = textCell.Text + " " + textCell.Detail, List = listView, Cell = cells[i], Row = i, Depth = depth + 2 });
                     }
+                    if (listView.Footer is View footer) Walk(footer, names, items, list, cell, row, depth + 1);
                     return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren)
@@ -346,13 +351,14 @@ namespace DeviceStandIn
                 case Label label:
                     return "Label" + name + ": " + item.Text + (Tappable(label) ? "  (tap)" : "");
                 case Button button:
-                    return "[" + button.Text + "]" + name + (button.IsEnabled ? "" : " (disabled)");
+                    return "[" + button.Text + "]" + name + (button.IsEnabled ? "" : " (disabled)")
+                        + (button.BackgroundColor.IsDefault ? "" : " " + button.BackgroundColor.ToHex());
                 case InputView input:
                     string text = (input as Entry)?.Text ?? (input as Editor)?.Text ?? (input as SearchBar)?.Text;
                     string placeholder = (input as Entry)?.Placeholder ?? (input as Editor)?.Placeholder ?? (input as SearchBar)?.Placeholder;
                     if (!string.IsNullOrEmpty(text) && input is Entry entry && entry.IsPassword) text = new string('*', text.Length);
                     return input.GetType().Name + name + ": " + (string.IsNullOrEmpty(text) ? "(" + placeholder + ")" : text);
-                case Image image:
+                case Image image when image.Source != null:
                     return "Image" + name + ": " + Source(image.Source) + (Tappable(image) ? "  (tap)" : "");
                 case Picker picker:
                     return "Picker" + name + " " + picker.Title + ": " + string.Join(" | ", picker.Items) + "; chosen: " + (picker.SelectedIndex < 0 ? "none" : picker.Items[picker.SelectedIndex]);
@@ -402,7 +408,7 @@ namespace DeviceStandIn
 
         // ---- acting on it ----
 
-        static bool Same(string a, string b) => a != null && b != null && a.Trim() == b.Trim();
+        static bool Same(string a, string b) => a != null && b != null && string.Equals(a.Trim(), b.Trim(), StringComparison.OrdinalIgnoreCase);
 
         /// <summary>Splits "NAME TEXT" where NAME itself may hold spaces: the longest NAME that is found wins.</summary>
         (T element, string rest) Find<T>(string args, Func<Item, string, bool> matches) where T : class
@@ -443,27 +449,35 @@ namespace DeviceStandIn
             Invoke(() => picker.SelectedIndex = index);
         }
 
+        /// <summary>Taps what has that name or text; "WHAT #N" taps the Nth of several alike.</summary>
         void Tap(string what)
         {
-            var items = Items();
-            foreach (var item in items)
+            int nth = 1;
+            var numbered = System.Text.RegularExpressions.Regex.Match(what, @"^(.*) #(\d+)$");
+            if (numbered.Success)
             {
-                if (item.Element is Button button && (Same(item.Name, what) || Same(button.Text, what)))
-                {
-                    if (button.IsEnabled) Invoke(((IButtonController)button).SendClicked);
-                    else Print("(the button is disabled)");
-                    return;
-                }
-                if (Tappable(item.Element) && (Same(item.Name, what) || Same(item.Text, what)
-                    || items.SkipWhile(i => i != item).Skip(1).TakeWhile(i => i.Depth > item.Depth).Any(i => i.Element is Label && Same(i.Text, what))))
-                {
-                    var view = (View)item.Element;
-                    foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
-                        Invoke(() => gesture.SendTapped(view));
-                    return;
-                }
+                what = numbered.Groups[1].Value;
+                nth = int.Parse(numbered.Groups[2].Value);
             }
-            var row = items.FirstOrDefault(i => i.Cell != null && (Same(i.Name, what) || Same(i.Text, what)));
+            var items = Items();
+            bool Matches(Item item) => Same(item.Name, what) || Same(item.Text, what)
+                || items.SkipWhile(i => i != item).Skip(1).TakeWhile(i => i.Depth > item.Depth).Any(i => i.Element is Label && Same(i.Text, what));
+            var target = items.Where(i => (i.Element is Button && (Same(i.Name, what) || Same(i.Text, what))) || (Tappable(i.Element) && Matches(i)))
+                .Skip(nth - 1).FirstOrDefault();
+            if (target?.Element is Button button)
+            {
+                if (button.IsEnabled) Invoke(((IButtonController)button).SendClicked);
+                else Print("(the button is disabled)");
+                return;
+            }
+            if (target != null)
+            {
+                var view = (View)target.Element;
+                foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                    Invoke(() => gesture.SendTapped(view));
+                return;
+            }
+            var row = items.Where(i => i.Cell != null && (Same(i.Name, what) || Same(i.Text, what))).Skip(nth - 1).FirstOrDefault();
             if (row != null)
             {
                 Invoke(() => row.List.NotifyRowTapped(row.Row, row.Cell));
