@@ -21,6 +21,19 @@ namespace AppTests
         public StringWriter Output { get; private set; }
         public Phone Phone { get; private set; }
 
+        /// <summary>A data file of the test's own: the seeded data.json as changed by edit.</summary>
+        public static string Data(Action<Newtonsoft.Json.Linq.JObject> edit)
+        {
+            var data = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            edit(data);
+            string path = Path.Combine(Path.GetTempPath(), "app-tests-data-" + Guid.NewGuid() + ".json");
+            File.WriteAllText(path, data.ToString());
+            return path;
+        }
+
+        /// <summary>Sends a call to the backend stand-in as the app would, and answers its reply.</summary>
+        public string Call(string method, string path, string form = "") => Store.Handle(method, path, form).body;
+
         public AppSession(string dataFile = "data.json")
         {
             if (server == null)
