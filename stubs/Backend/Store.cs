@@ -462,7 +462,7 @@ namespace BackendStandIn
 
         object UserReviews(string filmId) => new
         {
-            review_list = reviews.Where(r => r.film.ToString() == filmId).OrderByDescending(r => r.date).Select(r =>
+            review_list = reviews.Where(r => r.film.ToString() == filmId && !string.IsNullOrWhiteSpace(r.text)).OrderByDescending(r => r.date).Select(r =>
             {
                 var user = data.users.First(u => u.id == r.user);
                 return new
