@@ -50,7 +50,7 @@ namespace test_sample
 			// Application properties persist between launches, so a stored userid skips sign-in.
 			if (Application.Current.Properties.ContainsKey ("userid")) {
 			
-				id=Application.Current.Properties ["userid"].ToString ();
+				id=Application.Current.Properties ["userid"]?.ToString ();
 				if (id!=null) {
 					Application.Current.Properties ["vid"] = "0";
 					MainPage = new NavigationPage (new home () { Title = "Flickbucks" });

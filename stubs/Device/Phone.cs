@@ -70,6 +70,7 @@ namespace DeviceStandIn
                 App = new App();
                 App.SendStart();
             });
+            if (App == null) CloseApp();
             Settle();
         }
 

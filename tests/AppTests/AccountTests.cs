@@ -24,6 +24,7 @@ namespace AppTests
             string screen = app.SignIn("anna@example.com", "wrong");
             Assert.Contains("ALERT Alert: Invalid email or password  [OK]", screen);
             Assert.Contains("[Login]", app.Do("alert OK"));
+            Assert.Contains("[Login]", app.Restart());
         }
 
         [Fact]
