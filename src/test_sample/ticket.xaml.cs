@@ -389,7 +389,7 @@ namespace test_sample
 
                     else
                     {
-                        await DisplayAlert("Alert", resultObject1.message, "OK", "");
+                        await DisplayAlert("Alert", resultObject1.message, "OK");
                     }
                     return;
 

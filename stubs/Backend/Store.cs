@@ -244,9 +244,9 @@ namespace BackendStandIn
         object Invite(string id, string email)
         {
             if (UserById(id) == null || string.IsNullOrWhiteSpace(email))
-                return new { success = "0", message = "Enter an email address" };
+                return new { success = "1", message = "Enter an email address" };
             if (invitations.Any(i => i.user_id.ToString() == id && string.Equals(i.email, email, StringComparison.OrdinalIgnoreCase)))
-                return new { success = "0", message = "This friend is already invited" };
+                return new { success = "1", message = "This friend is already invited" };
             invitations.Add(new Invitation { id = invitations.Count + 1, user_id = Number(id), email = email });
             log.WriteLine("Invitation to " + email + " from user " + id);
             return new { success = "1", message = "Success, Message sent successfully!" };

@@ -42,6 +42,10 @@ namespace AppTests
             Assert.Contains("Label lblmsg: Success, Message sent successfully!", screen);
             Assert.Contains("Entry email: (Friend's Email)", screen);
             Assert.Contains("Label: mia@example.com", screen);
+            Assert.Contains("Label lblmsg: Enter an email address", app.Do("tap Invite"));
+            screen = app.Do("type email mia@example.com", "tap Invite");
+            Assert.Contains("Label lblmsg: This friend is already invited", screen);
+            Assert.Contains("Entry email: mia@example.com", screen);
 
             app.Call("POST", "/app/registration", "first_name=Mia&last_name=Lund&email=mia%40example.com&password=m&conf_password=m&mobile=1");
             screen = app.Do("back", "tap Invite");

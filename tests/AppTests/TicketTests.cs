@@ -45,6 +45,14 @@ namespace AppTests
         }
 
         [Fact]
+        public void AnEntryTheServerRefusesShowsItsMessage()
+        {
+            using var app = AtTheTickets();
+            app.Call("POST", "/app/add_lotto", "lotto_no=X&movie_id=1&user_id=1&location=North");
+            Assert.Contains("ALERT Alert: You have already participated for this movie", app.Do("tap Participate"));
+        }
+
+        [Fact]
         public void LuckyWinnersOfEachDrawnFilm()
         {
             using var app = AtTheTickets();
