@@ -77,58 +77,65 @@ namespace test_sample
 
         public async void LoadData()
         {
-            HttpClient client = new HttpClient();
-            client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+            try
+            {
+                HttpClient client = new HttpClient();
+                client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
-            client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
-            httpResponse.EnsureSuccessStatusCode();
-            var contentString = await httpResponse.Content.ReadAsStringAsync();
-            RootObject jsonResults = new RootObject();
-            jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
-            if (jsonResults.in_friends.Count == 0 && jsonResults.act_friends.Count == 0)
-            {
-                stack1.IsVisible = false;
-                stack2.IsVisible = true;
-                stack3.IsVisible = false;
-                stack4.IsVisible = true;
-            }
-            else if (jsonResults.in_friends.Count != 0 && jsonResults.act_friends.Count == 0)
-            {
-                stack1.IsVisible = true;
-                stack2.IsVisible = false;
-                stack3.IsVisible = false;
-                stack4.IsVisible = true;
-                if (jsonResults.in_friends.Count < 3)
+                client.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
+                httpResponse.EnsureSuccessStatusCode();
+                var contentString = await httpResponse.Content.ReadAsStringAsync();
+                RootObject jsonResults = new RootObject();
+                jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
+                if (jsonResults.in_friends.Count == 0 && jsonResults.act_friends.Count == 0)
                 {
-                    listviewfriends.HeightRequest = 180;
+                    stack1.IsVisible = false;
+                    stack2.IsVisible = true;
+                    stack3.IsVisible = false;
+                    stack4.IsVisible = true;
                 }
-                else if (jsonResults.in_friends.Count < 7)
+                else if (jsonResults.in_friends.Count != 0 && jsonResults.act_friends.Count == 0)
                 {
-                    listviewfriends.HeightRequest = 250;
+                    stack1.IsVisible = true;
+                    stack2.IsVisible = false;
+                    stack3.IsVisible = false;
+                    stack4.IsVisible = true;
+                    if (jsonResults.in_friends.Count < 3)
+                    {
+                        listviewfriends.HeightRequest = 180;
+                    }
+                    else if (jsonResults.in_friends.Count < 7)
+                    {
+                        listviewfriends.HeightRequest = 250;
+                    }
+                    listviewfriends.ItemsSource = jsonResults.in_friends;
                 }
-                listviewfriends.ItemsSource = jsonResults.in_friends;
-            }
-            else if (jsonResults.in_friends.Count == 0 && jsonResults.act_friends.Count != 0)
-            {
-                stack1.IsVisible = false;
-                stack2.IsVisible = true;
-                stack3.IsVisible = true;
-                if (jsonResults.act_friends.Count < 4)
+                else if (jsonResults.in_friends.Count == 0 && jsonResults.act_friends.Count != 0)
                 {
-                    listviewactivefriends.HeightRequest = 200;
+                    stack1.IsVisible = false;
+                    stack2.IsVisible = true;
+                    stack3.IsVisible = true;
+                    if (jsonResults.act_friends.Count < 4)
+                    {
+                        listviewactivefriends.HeightRequest = 200;
+                    }
+                    stack4.IsVisible = false;
+                    listviewactivefriends.ItemsSource = jsonResults.act_friends;
                 }
-                stack4.IsVisible = false;
-                listviewactivefriends.ItemsSource = jsonResults.act_friends;
+                else
+                {
+                    stack1.IsVisible = true;
+                    stack2.IsVisible = false;
+                    stack3.IsVisible = true;
+                    stack4.IsVisible = false;
+                    listviewfriends.ItemsSource = jsonResults.in_friends;
+                    listviewactivefriends.ItemsSource = jsonResults.act_friends;
+                }
             }
-            else
+            catch (HttpRequestException)
             {
-                stack1.IsVisible = true;
-                stack2.IsVisible = false;
-                stack3.IsVisible = true;
-                stack4.IsVisible = false;
-                listviewfriends.ItemsSource = jsonResults.in_friends;
-                listviewactivefriends.ItemsSource = jsonResults.act_friends;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 
@@ -214,31 +221,38 @@ namespace test_sample
         private async void Button_Clicked(object sender, EventArgs e)
         {
 
-            using (var client = new HttpClient())
+            try
             {
-                var values = new[]
-                 {
-                 new KeyValuePair<string, string>("email",email.Text),
-
-
-                 };
-                var content = new FormUrlEncodedContent(values);
-                var response = await client.PostAsync("http://rewards-api.example/app/friend/" + id + "", content);
-                response.EnsureSuccessStatusCode();
-                var contentString = await response.Content.ReadAsStringAsync();
-                jsonResponseClass jsonResults = JsonConvert.DeserializeObject<jsonResponseClass>(contentString);
-                if (jsonResults.success == "1")
+                using (var client = new HttpClient())
                 {
-                    LoadData();
+                    var values = new[]
+                     {
+                     new KeyValuePair<string, string>("email",email.Text),
 
-                    if (jsonResults.message.ToString() == "Success, Message sent successfully!")
+
+                     };
+                    var content = new FormUrlEncodedContent(values);
+                    var response = await client.PostAsync("http://rewards-api.example/app/friend/" + id + "", content);
+                    response.EnsureSuccessStatusCode();
+                    var contentString = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass jsonResults = JsonConvert.DeserializeObject<jsonResponseClass>(contentString);
+                    if (jsonResults.success == "1")
                     {
-                        email.Text = string.Empty;
-                    }
-                    lblmsg.Text = jsonResults.message.ToString();
-                    lblmsg.TextColor = Color.Green;
+                        LoadData();
 
+                        if (jsonResults.message.ToString() == "Success, Message sent successfully!")
+                        {
+                            email.Text = string.Empty;
+                        }
+                        lblmsg.Text = jsonResults.message.ToString();
+                        lblmsg.TextColor = Color.Green;
+
+                    }
                 }
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 
@@ -277,29 +291,43 @@ namespace test_sample
         {
 
             HttpClient client = new HttpClient();
-            HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
-            var contentString = await httpResponse.Content.ReadAsStringAsync();
-            RootObject jsonResults = new RootObject();
-            jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
-            var item = (Button)sender;
-            var ls = jsonResults.act_friends.Where(itm => (itm.f_id == item.CommandParameter.ToString()) );
-            var ls1 = ls.FirstOrDefault();
-
-            var values = new[]
-                 {
-                 new KeyValuePair<string, string>("f_id",ls1.f_id),
-                 new KeyValuePair<string, string>("user_id",ls1.f_user)
-
-
-                 };
-            var content = new FormUrlEncodedContent(values);
-            var response = await client.PostAsync("http://rewards-api.example/app/friend_count", content);
-            response.EnsureSuccessStatusCode();
-            var contentString1 = await response.Content.ReadAsStringAsync();
-            jsonResponseClass jsonResults1 = JsonConvert.DeserializeObject<jsonResponseClass>(contentString1);
-            if (jsonResults1.success == "1")
+            try
             {
-                LoadData();
+                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
+                httpResponse.EnsureSuccessStatusCode();
+                var contentString = await httpResponse.Content.ReadAsStringAsync();
+                RootObject jsonResults = new RootObject();
+                jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
+                var item = (Button)sender;
+                var ls = jsonResults.act_friends.Where(itm => (itm.f_id == item.CommandParameter.ToString()) );
+                var ls1 = ls.FirstOrDefault();
+                if (ls1 == null)
+                {
+                    // Collected already, so the list on screen was out of date.
+                    LoadData();
+                    return;
+                }
+
+                var values = new[]
+                     {
+                     new KeyValuePair<string, string>("f_id",ls1.f_id),
+                     new KeyValuePair<string, string>("user_id",ls1.f_user)
+
+
+                     };
+                var content = new FormUrlEncodedContent(values);
+                var response = await client.PostAsync("http://rewards-api.example/app/friend_count", content);
+                response.EnsureSuccessStatusCode();
+                var contentString1 = await response.Content.ReadAsStringAsync();
+                jsonResponseClass jsonResults1 = JsonConvert.DeserializeObject<jsonResponseClass>(contentString1);
+                if (jsonResults1.success == "1")
+                {
+                    LoadData();
+                }
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
     }

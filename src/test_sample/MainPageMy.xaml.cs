@@ -53,45 +53,55 @@ namespace test_sample
             };
 
             var content = new FormUrlEncodedContent(dict);
-            using (var client = new HttpClient())
+            try
             {
-                var response = await client.PostAsync(
-                      "https://service.example/app/login",
-                     content);
-                // A non-2xx status throws here, so neither the home screen nor the alert is shown.
-                response.EnsureSuccessStatusCode();
-                
-                var cardList = await response.Content.ReadAsStringAsync();
-               
-                var res = JsonConvert.DeserializeObject<jsonResponseClass>(cardList);
-                  
-                // Stored before success is checked, so a failed sign-in also overwrites "userid".
-                Application.Current.Properties["userid"] = res.user_id;
-
-                
-
-                // Returning false makes this a one-shot callback, run on the UI thread one second
-                // after the reply.
-                Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                using (var client = new HttpClient())
                 {
+                    var response = await client.PostAsync(
+                          "https://service.example/app/login",
+                         content);
+                    // A non-2xx status throws here and ends in the catch below, which shows an alert.
+                    response.EnsureSuccessStatusCode();
+                
+                    var cardList = await response.Content.ReadAsStringAsync();
+               
+                    var res = JsonConvert.DeserializeObject<jsonResponseClass>(cardList);
+                  
+                    // Stored only on success, so a failed sign-in keeps the "userid" stored before.
                     if (res.success == "1")
+                        Application.Current.Properties["userid"] = res.user_id;
+
+                
+
+                    // Returning false makes this a one-shot callback, run on the UI thread one second
+                    // after the reply.
+                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                     {
-                        Popup_remove();
-                        this.Hide();
-                        Application.Current.Properties["vid"] = "0";
-                        Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
-                    }
-                    else
-                    {
-                        Popup_remove();
-                        this.Hide();
-                        DisplayAlert("Alert", res.message.ToString(), "OK");
-                    }
+                        if (res.success == "1")
+                        {
+                            Popup_remove();
+                            this.Hide();
+                            Application.Current.Properties["vid"] = "0";
+                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                        }
+                        else
+                        {
+                            Popup_remove();
+                            this.Hide();
+                            DisplayAlert("Alert", res.message.ToString(), "OK");
+                        }
 
-                    return false;
-                });
+                        return false;
+                    });
 
 
+                }
+            }
+            catch (HttpRequestException)
+            {
+                Popup_remove();
+                this.Hide();
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
        

@@ -79,28 +79,35 @@ namespace test_sample
             else
             {
                 Msgsss.IsVisible = false;
-                using (var client = new HttpClient())
+                try
                 {
-                    var values = new[]
-                {
-                new KeyValuePair<string, string>("name", name.Text),
-                new KeyValuePair<string, string>("email", emailid.Text),
-                new KeyValuePair<string, string>("msg", msg.Text),
-            };
-                    
-                    var content = new FormUrlEncodedContent(values);
-
-                    var response = await client.PostAsync("http://www.galvilin.example/app/send_msg", content);
-
-                    response.EnsureSuccessStatusCode();
-                    var responseString = await response.Content.ReadAsStringAsync();
-                    var results = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponselogin>(responseString);
-                    if (results.success == "1")
+                    using (var client = new HttpClient())
                     {
-                        await DisplayAlert("Alert", "Message Sent", "ok");
-                    }
+                        var values = new[]
+                    {
+                    new KeyValuePair<string, string>("name", name.Text),
+                    new KeyValuePair<string, string>("email", emailid.Text),
+                    new KeyValuePair<string, string>("msg", msg.Text),
+                };
+                    
+                        var content = new FormUrlEncodedContent(values);
 
-                } 
+                        var response = await client.PostAsync("http://www.galvilin.example/app/send_msg", content);
+
+                        response.EnsureSuccessStatusCode();
+                        var responseString = await response.Content.ReadAsStringAsync();
+                        var results = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponselogin>(responseString);
+                        if (results.success == "1")
+                        {
+                            await DisplayAlert("Alert", "Message Sent", "ok");
+                        }
+
+                    } 
+                }
+                catch (HttpRequestException)
+                {
+                    await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                }
             }
         }
     }

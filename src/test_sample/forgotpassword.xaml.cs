@@ -34,31 +34,38 @@ namespace test_sample
 			}
 			else
 			{
-				using (var client = new HttpClient())
+				try
 				{
-
-					var values = new List<KeyValuePair<string, string>>();
-					values.Add(new KeyValuePair<string, string>("username", email.Text));
-					var response = await client.PostAsync("https://rewards-backend.example/app/forgot_password", new FormUrlEncodedContent(values));
-						// A non-success status throws here, so neither outcome message is shown.
-						response.EnsureSuccessStatusCode();
-
-						var jsonresponse = await response.Content.ReadAsStringAsync();
-						var output = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponselogin>(jsonresponse);
-					// Success is the string "1"; any other value, or no value, is treated as an
-					// unknown email.
-					if (output.success == "1")
+					using (var client = new HttpClient())
 					{
-						await Navigation.PushModalAsync(new reset_password());
+
+						var values = new List<KeyValuePair<string, string>>();
+						values.Add(new KeyValuePair<string, string>("username", email.Text));
+						var response = await client.PostAsync("https://rewards-backend.example/app/forgot_password", new FormUrlEncodedContent(values));
+							// A non-success status throws here, so the alert below is shown instead.
+							response.EnsureSuccessStatusCode();
+
+							var jsonresponse = await response.Content.ReadAsStringAsync();
+							var output = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponselogin>(jsonresponse);
+						// Success is the string "1"; any other value, or no value, is treated as an
+						// unknown email.
+						if (output.success == "1")
+						{
+							await Navigation.PushModalAsync(new reset_password());
+						}
+						else
+						{
+							// Clearing the entry fires email_TextChanged, which hides Msge, so the
+							// label must be shown after this line or the message would not appear.
+							email.Text ="";
+							Msge.IsVisible = true;
+							Msge.Text = "* Email does not exist !";
+						}
 					}
-					else
-					{
-						// Clearing the entry fires email_TextChanged, which hides Msge, so the
-						// label must be shown after this line or the message would not appear.
-						email.Text ="";
-						Msge.IsVisible = true;
-						Msge.Text = "* Email does not exist !";
-					}
+				}
+				catch (HttpRequestException)
+				{
+					await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 				}
 			}	
 						

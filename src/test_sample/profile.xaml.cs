@@ -49,6 +49,7 @@ namespace test_sample
             var result = await response.Content.ReadAsStringAsync();
             var sr = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
             this.WalletItems = sr.wallet; tbi.Text = this.WalletItems.ToString();
+            ToolbarItems.Clear();
             tbi.Priority = 1;
             tbi.Order = ToolbarItemOrder.Primary;
             ToolbarItems.Add(tbi);
@@ -93,16 +94,23 @@ namespace test_sample
         public async void LoadData()
         {
 
-            var httpClient = new HttpClient();
-            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            httpClient.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage response1 = await httpClient.GetAsync("http://www.app-backend.example/app/profile/" + id);
-            response1.EnsureSuccessStatusCode();
-            string result1 = await response1.Content.ReadAsStringAsync();
-            var data = JsonConvert.DeserializeObject<RootObject>(result1);
-            user.Text = data.profile.au_fname + " " + data.profile.au_lname;
-            email.Text = data.profile.au_email;
-            mob.Text = data.profile.au_mob;
+            try
+            {
+                var httpClient = new HttpClient();
+                httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                httpClient.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage response1 = await httpClient.GetAsync("http://www.app-backend.example/app/profile/" + id);
+                response1.EnsureSuccessStatusCode();
+                string result1 = await response1.Content.ReadAsStringAsync();
+                var data = JsonConvert.DeserializeObject<RootObject>(result1);
+                user.Text = data.profile.au_fname + " " + data.profile.au_lname;
+                email.Text = data.profile.au_email;
+                mob.Text = data.profile.au_mob;
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+            }
 
         }
 

@@ -49,34 +49,41 @@ namespace test_sample
 			else
 			{
 
-				using (HttpClient cl = new HttpClient())
+				try
 				{
-					var i = new FormUrlEncodedContent(new[]
+					using (HttpClient cl = new HttpClient())
 					{
-				new KeyValuePair<string, string>("first_name", frst.Text),
-				new KeyValuePair<string, string>("last_name", last.Text),
-				new KeyValuePair<string, string>("email", email.Text),
-				new KeyValuePair<string, string>("password",pswd.Text),
-				new KeyValuePair<string, string>("conf_password",cnfrmpswd.Text),
-				new KeyValuePair<string, string>("mobile",mob.Text),
+						var i = new FormUrlEncodedContent(new[]
+						{
+					new KeyValuePair<string, string>("first_name", frst.Text),
+					new KeyValuePair<string, string>("last_name", last.Text),
+					new KeyValuePair<string, string>("email", email.Text),
+					new KeyValuePair<string, string>("password",pswd.Text),
+					new KeyValuePair<string, string>("conf_password",cnfrmpswd.Text),
+					new KeyValuePair<string, string>("mobile",mob.Text),
 
-					});
-					var Response = await cl.PostAsync("https://www.registration-service.example/app/registration", i);
-					// Throws on any non-2xx status, so the server's message is shown only for
-					// replies with a success status.
-					Response.EnsureSuccessStatusCode();
-					var responseString = await Response.Content.ReadAsStringAsync();
-					var res = JsonConvert.DeserializeObject<jsonResponselogin>(responseString);
-					// Since success is a string, only the exact text "1" counts as success.
-					if (res.success == "1")
-					{
-						await Navigation.PushModalAsync(new MainPage());
+						});
+						var Response = await cl.PostAsync("https://www.registration-service.example/app/registration", i);
+						// Throws on any non-2xx status, so the server's message is shown only for
+						// replies with a success status.
+						Response.EnsureSuccessStatusCode();
+						var responseString = await Response.Content.ReadAsStringAsync();
+						var res = JsonConvert.DeserializeObject<jsonResponselogin>(responseString);
+						// Since success is a string, only the exact text "1" counts as success.
+						if (res.success == "1")
+						{
+							await Navigation.PushModalAsync(new MainPage());
+						}
+						else
+						{
+							Msge.IsVisible = true;
+							Msge.Text = res.message;
+						}
 					}
-					else
-					{
-						Msge.IsVisible = true;
-						Msge.Text = res.message;
-					}
+				}
+				catch (HttpRequestException)
+				{
+					await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 				}
 			}
 		} 

@@ -30,41 +30,48 @@ namespace test_sample
             }
             else
             {
-                using (HttpClient client = new HttpClient())
+                try
                 {
-                    var val = new FormUrlEncodedContent(new[]  {
-                 new KeyValuePair<string, string>("otp", otp.Text),
-                 new KeyValuePair<string, string>("npassword", pswd.Text),
-                 new KeyValuePair<string, string>("cpassword", cnfrmpswd.Text)
-                          });
-                    // The three field values go as an application/x-www-form-urlencoded body; the
-                    // server, not this page, compares the two passwords.
-                    var r = await client.PostAsync("https://app.example/app/reset_password", val);
-                    // A non-2xx status throws here, and because this is async void the exception
-                    // is not returned to the caller.
-                    r.EnsureSuccessStatusCode();
-                    var respp = await r.Content.ReadAsStringAsync();
-                    var ress = JsonConvert.DeserializeObject<jsonResponselogin>(respp);
-                    // Only the string "1" counts as success; any other value, or a missing field,
-                    // shows the mismatch text.
-                    if (ress.success == "1")
+                    using (HttpClient client = new HttpClient())
                     {
-                        Msge.IsVisible = true;
-                        Msge.Text = "* Password changed successfully!";
-                        // The start page is pushed as a modal on top of this one, not popped back
-                        // to.
-                        await Navigation.PushModalAsync(new MainPage());
+                        var val = new FormUrlEncodedContent(new[]  {
+                     new KeyValuePair<string, string>("otp", otp.Text),
+                     new KeyValuePair<string, string>("npassword", pswd.Text),
+                     new KeyValuePair<string, string>("cpassword", cnfrmpswd.Text)
+                              });
+                        // The three field values go as an application/x-www-form-urlencoded body; the
+                        // server, not this page, compares the two passwords.
+                        var r = await client.PostAsync("https://app.example/app/reset_password", val);
+                        // A non-2xx status throws here and ends in the catch below, as a failed
+                        // connection does.
+                        r.EnsureSuccessStatusCode();
+                        var respp = await r.Content.ReadAsStringAsync();
+                        var ress = JsonConvert.DeserializeObject<jsonResponselogin>(respp);
+                        // Only the string "1" counts as success; any other value, or a missing field,
+                        // shows the mismatch text.
+                        if (ress.success == "1")
+                        {
+                            Msge.IsVisible = true;
+                            Msge.Text = "* Password changed successfully!";
+                            // The start page is pushed as a modal on top of this one, not popped back
+                            // to.
+                            await Navigation.PushModalAsync(new MainPage());
 
+
+                        }
+                        else
+                        {
+                            Msge.IsVisible = true;
+                            Msge.Text = "* password doesn not match!";
+
+
+                        }
 
                     }
-                    else
-                    {
-                        Msge.IsVisible = true;
-                        Msge.Text = "* password doesn not match!";
-
-
-                    }
-
+                }
+                catch (HttpRequestException)
+                {
+                    await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
                 }
             }
 

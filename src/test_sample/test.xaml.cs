@@ -132,39 +132,53 @@ namespace test_sample
 		public async void LoadData()
 		{
 
-			var client = new HttpClient();
+			try
+			{
+				var client = new HttpClient();
 
-			client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-			client.DefaultRequestHeaders.Accept.Clear();
+				client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+				client.DefaultRequestHeaders.Accept.Clear();
 
-			HttpResponseMessage response = await client.GetAsync("https://www.rewards.example/app/token_table/" + id);
-			response.EnsureSuccessStatusCode();
+				HttpResponseMessage response = await client.GetAsync("https://www.rewards.example/app/token_table/" + id);
+				response.EnsureSuccessStatusCode();
 
-			var responseString1 = await response.Content.ReadAsStringAsync();
-			// The parsed result is not used after this line.
-			var obj1 = JsonConvert.DeserializeObject<Profile>(responseString1);
+				var responseString1 = await response.Content.ReadAsStringAsync();
+				// The parsed result is not used after this line.
+				var obj1 = JsonConvert.DeserializeObject<Profile>(responseString1);
+			}
+			catch (HttpRequestException)
+			{
+				// Nothing on the page shows this reply, so a failed request leaves it as it is.
+			}
 		}
 
 		public async void data()
 		{
-			var client = new HttpClient();
+			try
+			{
+				var client = new HttpClient();
 
-			client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-			client.DefaultRequestHeaders.Accept.Clear();
+				client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+				client.DefaultRequestHeaders.Accept.Clear();
 
-			HttpResponseMessage response = await client.GetAsync("https://www.rewards.example/app/token_table/" + id);
-			response.EnsureSuccessStatusCode();
+				HttpResponseMessage response = await client.GetAsync("https://www.rewards.example/app/token_table/" + id);
+				response.EnsureSuccessStatusCode();
 
-			var responseString = await response.Content.ReadAsStringAsync();
+				var responseString = await response.Content.ReadAsStringAsync();
 
-			json1 = responseString;
+				json1 = responseString;
 
-			RootObject rParts = new RootObject();
+				RootObject rParts = new RootObject();
 
-			rParts = JsonConvert.DeserializeObject<RootObject>(json1);
+				rParts = JsonConvert.DeserializeObject<RootObject>(json1);
 
 
-			listviewConacts.ItemsSource = rParts.usertoken;
+				listviewConacts.ItemsSource = rParts.usertoken;
+			}
+			catch (HttpRequestException)
+			{
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+			}
 
 
 		}

@@ -92,17 +92,24 @@ namespace test_sample
         public async void LoadData()
         {
 
-            HttpClient client = new HttpClient();
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage response = await client.GetAsync("https://www.service.example/app/profile/"+id);
-            response.EnsureSuccessStatusCode();
-            string resStr = await response.Content.ReadAsStringAsync();
-            RootObject r = JsonConvert.DeserializeObject<RootObject>(resStr);
-            frst.Text = r.profile.au_fname;
-            last.Text = r.profile.au_lname;
-            emailid.Text = r.profile.au_email;
-            mobile.Text = r.profile.au_mob;
+            try
+            {
+                HttpClient client = new HttpClient();
+                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                client.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage response = await client.GetAsync("https://www.service.example/app/profile/"+id);
+                response.EnsureSuccessStatusCode();
+                string resStr = await response.Content.ReadAsStringAsync();
+                RootObject r = JsonConvert.DeserializeObject<RootObject>(resStr);
+                frst.Text = r.profile.au_fname;
+                last.Text = r.profile.au_lname;
+                emailid.Text = r.profile.au_email;
+                mobile.Text = r.profile.au_mob;
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+            }
 
 
 
@@ -119,43 +126,50 @@ namespace test_sample
             else
             {
                 Msgss.IsVisible = false;
-                using (HttpClient client = new HttpClient())
+                try
                 {
-                    var param = new FormUrlEncodedContent(new[]
+                    using (HttpClient client = new HttpClient())
                     {
-                            new KeyValuePair<string, string>("old_password",old.Text),
-                            new KeyValuePair<string, string>("new_password",newp.Text),
-                            new KeyValuePair<string, string>("conf_password",confirm.Text),
+                        var param = new FormUrlEncodedContent(new[]
+                        {
+                                new KeyValuePair<string, string>("old_password",old.Text),
+                                new KeyValuePair<string, string>("new_password",newp.Text),
+                                new KeyValuePair<string, string>("conf_password",confirm.Text),
                         
-                });
-                    HttpResponseMessage response = await client.PostAsync("https://service.example/app/change_password/"+id, param);
-                    response.EnsureSuccessStatusCode();
-                    string resStr = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
+                    });
+                        HttpResponseMessage response = await client.PostAsync("https://service.example/app/change_password/"+id, param);
+                        response.EnsureSuccessStatusCode();
+                        string resStr = await response.Content.ReadAsStringAsync();
+                        jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
 
-                    if (r.success == "1")
-                    {
+                        if (r.success == "1")
+                        {
 
-                        lbl_msg.IsVisible = true;
-                        lbl_msg.BackgroundColor = Color.FromHex("#8bbf61");
-                        lbl_msg.Text = "Password changed successfully!";
+                            lbl_msg.IsVisible = true;
+                            lbl_msg.BackgroundColor = Color.FromHex("#8bbf61");
+                            lbl_msg.Text = "Password changed successfully!";
 
-                    }
-                    else if (r.success == "2")
-                    {
+                        }
+                        else if (r.success == "2")
+                        {
 
-                        lbl_msg.IsVisible = false;
+                            lbl_msg.IsVisible = false;
 
-                    }
-                    else if (r.success == "0")
-                    {
+                        }
+                        else if (r.success == "0")
+                        {
 
-                        lbl_msg.IsVisible = true;
-                        lbl_msg.BackgroundColor = Color.FromHex("#fb3738");
-                        lbl_msg.Text = "password incorrect!";
+                            lbl_msg.IsVisible = true;
+                            lbl_msg.BackgroundColor = Color.FromHex("#fb3738");
+                            lbl_msg.Text = "password incorrect!";
 
-                    }
+                        }
                     
+                    }
+                }
+                catch (HttpRequestException)
+                {
+                    await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
                 }
             }
         }
@@ -172,34 +186,41 @@ namespace test_sample
             else
             {
                 Msgs.IsVisible = false;
-                using (HttpClient client = new HttpClient())
+                try
                 {
-                    var param = new FormUrlEncodedContent(new[]
+                    using (HttpClient client = new HttpClient())
                     {
-                            new KeyValuePair<string, string>("user_id",id),
-                            new KeyValuePair<string, string>("first_name",frst.Text),
-                            new KeyValuePair<string, string>("last_name",last.Text),
-                            new KeyValuePair<string, string>("email",emailid.Text),
-                            new KeyValuePair<string, string>("mobile",mobile.Text),
+                        var param = new FormUrlEncodedContent(new[]
+                        {
+                                new KeyValuePair<string, string>("user_id",id),
+                                new KeyValuePair<string, string>("first_name",frst.Text),
+                                new KeyValuePair<string, string>("last_name",last.Text),
+                                new KeyValuePair<string, string>("email",emailid.Text),
+                                new KeyValuePair<string, string>("mobile",mobile.Text),
 
 
-                });
-                    HttpResponseMessage response = await client.PostAsync("https://service.example/app/edit_profile", param);
-                    response.EnsureSuccessStatusCode();
-                    string resStr = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
+                    });
+                        HttpResponseMessage response = await client.PostAsync("https://service.example/app/edit_profile", param);
+                        response.EnsureSuccessStatusCode();
+                        string resStr = await response.Content.ReadAsStringAsync();
+                        jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
 
-                    if (r.success == "1")
-                    {
-                        old.Text = "";
-                        newp.Text = "";
-                        confirm.Text = "";
+                        if (r.success == "1")
+                        {
+                            old.Text = "";
+                            newp.Text = "";
+                            confirm.Text = "";
 
 
-                        lbl_msgs.IsVisible = true;
-                        lbl_msgs.BackgroundColor = Color.FromHex("#8bbf61");
-                        lbl_msgs.Text = "Profile updated successfully!";
+                            lbl_msgs.IsVisible = true;
+                            lbl_msgs.BackgroundColor = Color.FromHex("#8bbf61");
+                            lbl_msgs.Text = "Profile updated successfully!";
+                        }
                     }
+                }
+                catch (HttpRequestException)
+                {
+                    await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
                 }
             }
         }

@@ -115,38 +115,52 @@ namespace test_sample
 
         public async void  LoadData()
         {
-            HttpClient client = new HttpClient();
+            try
+            {
+                HttpClient client = new HttpClient();
            
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage response = await
-                client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
+                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                client.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage response = await
+                    client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
 
-            response.EnsureSuccessStatusCode();
+                response.EnsureSuccessStatusCode();
 
-            Profile data = JsonConvert.DeserializeObject<Profile>
-                    (await response.Content.ReadAsStringAsync());
+                Profile data = JsonConvert.DeserializeObject<Profile>
+                        (await response.Content.ReadAsStringAsync());
 
-            name.Text = data.profile;
-            credit.Text = data.token + " Tokens";
-            viewd.Text = data.x;
-            newitem.Text = data.remains;
+                name.Text = data.profile;
+                credit.Text = data.token + " Tokens";
+                viewd.Text = data.x;
+                newitem.Text = data.remains;
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+            }
             
         }// show profile
 
        public  async void Load()
         {
-            HttpClient client = new HttpClient();
+            try
+            {
+                HttpClient client = new HttpClient();
 
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage response = await
-                client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
+                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                client.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage response = await
+                    client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
 
-            response.EnsureSuccessStatusCode();
+                response.EnsureSuccessStatusCode();
 
-            Profile data = JsonConvert.DeserializeObject<Profile>
-                    (await response.Content.ReadAsStringAsync());
+                Profile data = JsonConvert.DeserializeObject<Profile>
+                        (await response.Content.ReadAsStringAsync());
+            }
+            catch (HttpRequestException)
+            {
+                // Nothing on the page shows this reply, so a failed request leaves it as it is.
+            }
         }//show profile image
 
         public class Profile
@@ -204,23 +218,30 @@ namespace test_sample
         public  async void data()
         {
             
-            HttpClient client = new HttpClient();
+            try
+            {
+                HttpClient client = new HttpClient();
 
-            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage response = await
-                client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
+                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                client.DefaultRequestHeaders.Accept.Clear();
+                HttpResponseMessage response = await
+                    client.GetAsync("http://www.galvilin.example/app/token_table/" + id);
 
-            response.EnsureSuccessStatusCode();
+                response.EnsureSuccessStatusCode();
 
-            var data1 = await response.Content.ReadAsStringAsync();
-            json1 = data1;
-                RootObject data = new RootObject();
+                var data1 = await response.Content.ReadAsStringAsync();
+                json1 = data1;
+                    RootObject data = new RootObject();
            
-                data= JsonConvert.DeserializeObject<RootObject>
-                    (json1);
+                    data= JsonConvert.DeserializeObject<RootObject>
+                        (json1);
 
-            listviewConacts.ItemsSource = data.usertoken;
+                listviewConacts.ItemsSource = data.usertoken;
+            }
+            catch (HttpRequestException)
+            {
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+            }
         }
 
         private void listviewConacts_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -234,6 +255,11 @@ namespace test_sample
         //search box implementation
         private void SearchBar_TextChanged(object sender, TextChangedEventArgs e)
         {
+            // json1 is filled only once data() has completed, so typing before then leaves the
+            // list as it is.
+            if (string.IsNullOrEmpty(json1))
+                return;
+
             listviewConacts.BeginRefresh();
             RootObject data = new RootObject();
 

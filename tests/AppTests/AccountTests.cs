@@ -25,6 +25,11 @@ namespace AppTests
             Assert.Contains("ALERT Alert: Invalid email or password  [OK]", screen);
             Assert.Contains("[Login]", app.Do("alert OK"));
             Assert.Contains("[Login]", app.Restart());
+
+            app.Offline = true;
+            Assert.Contains(AppSession.NoServer, app.SignIn("anna@example.com", "anna123"));
+            Assert.Contains("(progress indicator hides)", app.Output.ToString());
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -46,6 +51,9 @@ namespace AppTests
                 "type pswd mia123", "type cnfrmpswd mia123");
             Assert.Contains("Label Msge: * All fields are required!", app.Do("tap Register"));
             Assert.Contains("Label Msge: Email already exists", app.Do("type mob 5550100", "tap Register"));
+            app.Offline = true;
+            Assert.Contains(AppSession.NoServer, app.Do("type email mia@example.com", "tap Register"));
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -71,6 +79,11 @@ namespace AppTests
             string screen = app.Do("tap Forgot Password?", "type email anna@example.com", "tap Send");
             Assert.Contains("Entry otp: (Otp)", screen);
             string code = Regex.Match(app.Log.ToString(), @"OTP for anna@example.com: (\d+)").Groups[1].Value;
+            app.Offline = true;
+            Assert.Contains(AppSession.NoServer, app.Do("type otp " + code, "type pswd fresh1", "type cnfrmpswd fresh1", "tap Send"));
+            app.Offline = false;
+            Assert.False(app.Crashed);
+            app.Do("alert OK");
             screen = app.Do("type otp " + code, "type pswd fresh1", "type cnfrmpswd fresh1", "tap Send");
             Assert.Contains("[Login]", screen);
             var reset = app.Phone.App.MainPage.Navigation.ModalStack.OfType<test_sample.reset_password>().Single();

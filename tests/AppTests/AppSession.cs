@@ -62,6 +62,19 @@ namespace AppTests
             return Phone.Screen();
         }
 
+        /// <summary>Takes the backend off the network, as when the phone loses it, or brings it back.</summary>
+        public bool Offline
+        {
+            get => offline;
+            set
+            {
+                if (value == offline) return;
+                offline = value;
+                if (value) server.Dispose(); else server.Start();
+            }
+        }
+        bool offline;
+
         /// <summary>Quits the app, as a person leaves it, and starts it again.</summary>
         public string Restart()
         {
@@ -71,11 +84,17 @@ namespace AppTests
             return Phone.Screen();
         }
 
+        /// <summary>Whether the app threw where a phone would have ended it.</summary>
+        public bool Crashed => Output.ToString().Contains("(unhandled exception in the app");
+
+        public const string NoServer = "ALERT Alert: Could not reach the server, try again  [OK]";
+
         public string SignIn(string email, string password) =>
             Do("type email " + email, "type pass " + password, "tap Login", "wait 1");
 
         public void Dispose()
         {
+            Offline = false;
             Phone.Dispose();
             File.Delete(propertiesPath);
         }
