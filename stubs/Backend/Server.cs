@@ -71,7 +71,7 @@ namespace BackendStandIn
                     if (Uri.TryCreate(path, UriKind.Absolute, out var uri)) path = uri.AbsolutePath;
                     var (status, body) = Store.Handle(request.Method, path, request.Body);
                     byte[] bytes = Encoding.UTF8.GetBytes(body);
-                    await Write(stream, "HTTP/1.1 " + status + (status == 200 ? " OK" : " Not Found") + "\r\nContent-Type: application/json\r\nContent-Length: "
+                    await Write(stream, "HTTP/1.1 " + status + (status == 200 ? " OK" : status == 500 ? " Internal Server Error" : " Not Found") + "\r\nContent-Type: application/json\r\nContent-Length: "
                         + bytes.Length + "\r\nConnection: close\r\n\r\n");
                     await stream.WriteAsync(bytes);
                     await stream.FlushAsync();

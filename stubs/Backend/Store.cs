@@ -26,6 +26,8 @@ namespace BackendStandIn
         public List<string> Messages { get; } = new List<string>();
         public List<string> Orders { get; } = new List<string>();
         public Func<DateTime> Now = () => DateTime.Now;
+        /// <summary>Calls (the name after /app/) that answer status 500, as a failing server does; "*" fails them all.</summary>
+        public HashSet<string> Failing { get; } = new HashSet<string>();
 
         public Store(string dataFile, TextWriter log)
         {
@@ -59,6 +61,8 @@ namespace BackendStandIn
             string Arg(int i) => parts.Length > i + 2 ? parts[i + 2] : "";
             string F(string key) => form.TryGetValue(key, out var v) ? v : "";
             object reply = null;
+            if (parts.Length >= 2 && (Failing.Contains(parts[1]) || Failing.Contains("*")))
+                return (500, "{}");
             lock (gate)
             {
                 if (parts.Length >= 2 && parts[0] == "app")

@@ -26,7 +26,7 @@ namespace AppTests
             Assert.Contains("[Login]", app.Do("alert OK"));
             Assert.Contains("[Login]", app.Restart());
 
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.SignIn("anna@example.com", "anna123"));
             Assert.Contains("(progress indicator hides)", app.Output.ToString());
             Assert.False(app.Crashed);
@@ -51,7 +51,7 @@ namespace AppTests
                 "type pswd mia123", "type cnfrmpswd mia123");
             Assert.Contains("Label Msge: * All fields are required!", app.Do("tap Register"));
             Assert.Contains("Label Msge: Email already exists", app.Do("type mob 5550100", "tap Register"));
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("type email mia@example.com", "tap Register"));
             Assert.False(app.Crashed);
         }
@@ -79,9 +79,9 @@ namespace AppTests
             string screen = app.Do("tap Forgot Password?", "type email anna@example.com", "tap Send");
             Assert.Contains("Entry otp: (Otp)", screen);
             string code = Regex.Match(app.Log.ToString(), @"OTP for anna@example.com: (\d+)").Groups[1].Value;
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("type otp " + code, "type pswd fresh1", "type cnfrmpswd fresh1", "tap Send"));
-            app.Offline = false;
+            app.Store.Failing.Clear();
             Assert.False(app.Crashed);
             app.Do("alert OK");
             screen = app.Do("type otp " + code, "type pswd fresh1", "type cnfrmpswd fresh1", "tap Send");

@@ -62,19 +62,6 @@ namespace AppTests
             return Phone.Screen();
         }
 
-        /// <summary>Takes the backend off the network, as when the phone loses it, or brings it back.</summary>
-        public bool Offline
-        {
-            get => offline;
-            set
-            {
-                if (value == offline) return;
-                offline = value;
-                if (value) server.Dispose(); else server.Start();
-            }
-        }
-        bool offline;
-
         /// <summary>Quits the app, as a person leaves it, and starts it again.</summary>
         public string Restart()
         {
@@ -94,7 +81,6 @@ namespace AppTests
 
         public void Dispose()
         {
-            Offline = false;
             Phone.Dispose();
             File.Delete(propertiesPath);
         }

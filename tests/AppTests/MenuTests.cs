@@ -30,7 +30,7 @@ namespace AppTests
             string screen = app.Do("type emailid anna@example.com", "type msg Hello there", "tap submitbtn");
             Assert.Contains("ALERT Alert: Message Sent", screen);
             Assert.Equal("Message from Anna <anna@example.com>: Hello there", Assert.Single(app.Store.Messages));
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("alert ok", "tap submitbtn"));
             Assert.False(app.Crashed);
         }
@@ -58,7 +58,7 @@ namespace AppTests
             Assert.Contains("\"wallet\":45", app.Call("GET", "/app/wallet/1"));
             Assert.Contains("\"success\":\"0\"", app.Call("POST", "/app/friend_count", "f_id=1&user_id=1"));
 
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("type email leo@example.com", "tap Invite"));
             Assert.Contains(AppSession.NoServer, app.Do("alert OK", "back", "tap Invite"));
             Assert.False(app.Crashed);
@@ -81,7 +81,7 @@ namespace AppTests
             Assert.Contains("Label: Harbour Lights - the cast", screen);
             Assert.Contains("Harbour Lights - the cast", app.Do("type Search Here... Harbour"));
 
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             screen = app.Do("back", "back", "tap Wallet", "type Search Here... Harbour");
             Assert.Contains(AppSession.NoServer, screen);
             Assert.Contains(AppSession.NoServer, app.Do("alert OK", "alert OK", "tap Token History"));
@@ -97,7 +97,7 @@ namespace AppTests
             Assert.Contains("Label email: anna@example.com", screen);
             Assert.Contains("Label mob: 5550001", screen);
             Assert.Contains("Toolbar: 40 | wallet", screen);
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("back", "tap Profile"));
             Assert.False(app.Crashed);
         }
@@ -112,7 +112,7 @@ namespace AppTests
             Assert.Contains("Label lbl_msg: password incorrect!", app.Do("type confirm fresh1", "tap Update Password"));
             Assert.Contains("Label lbl_msg: Password changed successfully!", app.Do("type old anna123", "tap Update Password"));
             Assert.Contains("\"success\":\"1\"", app.Call("POST", "/app/login", "username=anna%40example.com&password=fresh1"));
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("tap Update Password"));
             Assert.False(app.Crashed);
         }
@@ -126,13 +126,13 @@ namespace AppTests
             Assert.Contains("Entry mobile: 5550001", screen);
             screen = app.Do("type frst Annie", "type mobile 5559999", "tap Update");
             Assert.Contains("Label lbl_msgs: Profile updated successfully!", screen);
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("tap Update"));
-            app.Offline = false;
+            app.Store.Failing.Clear();
             screen = app.Do("alert OK", "back");
             Assert.Contains("Label user: Annie Berg", screen);
             Assert.Contains("Label mob: 5559999", screen);
-            app.Offline = true;
+            app.Store.Failing.Add("*");
             Assert.Contains(AppSession.NoServer, app.Do("tap Edit"));
             Assert.False(app.Crashed);
         }
