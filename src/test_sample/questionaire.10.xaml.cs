@@ -39,99 +39,107 @@ namespace test_sample
 			BindingContext = questModel;
 
 
-			using (HttpClient client = new HttpClient())
+			try
 			{
-				var values = new[]
+				using (HttpClient client = new HttpClient())
 				{
-				new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
-				new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
-				new KeyValuePair<string, string>("user_id", id),
-				new KeyValuePair<string, string>("answer", "1")
-			};
-				var content = new FormUrlEncodedContent(values);
-				var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
-				var jsonResult = await response.Content.ReadAsStringAsync();
+					var values = new[]
+					{
+					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
+					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
+					new KeyValuePair<string, string>("user_id", id),
+					new KeyValuePair<string, string>("answer", "1")
+				};
+					var content = new FormUrlEncodedContent(values);
+					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
+					var jsonResult = await response.Content.ReadAsStringAsync();
 
-				jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
 			
-				if (Jsondata.success == "1")
-				{
+					if (Jsondata.success == "1")
+					{
 
-					option37.BackgroundColor = Color.FromHex("#31d831");
-					option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
-					option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
-					option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
-					option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
-				}
-
-				else
-				{
-					option37.BackgroundColor = Color.FromHex("#f12424");
-					if ((questModel.QuestionItems[9].Answer).ToString() == "2")
-					{
-						option38.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
-					{
-						option39.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
-					{
-						option40.BackgroundColor = Color.FromHex("#31d831");
+						option37.BackgroundColor = Color.FromHex("#31d831");
+						option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
+						option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
+						option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
+						option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
 					}
 
-					if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-					{
-						waittime9.IsVisible = false;
-						eliminatedmsg9.Text = "ELIMINATED";
-						eliminatedmsg9.IsVisible = true;
-
-					}
 					else
 					{
-						eliminatedmsg9.Text = Jsondata.message;
-						eliminatedmsg9.IsVisible = true;
-						Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+						option37.BackgroundColor = Color.FromHex("#f12424");
+						if ((questModel.QuestionItems[9].Answer).ToString() == "2")
 						{
-							tim = 20;
+							option38.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
+						{
+							option39.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
+						{
+							option40.BackgroundColor = Color.FromHex("#31d831");
+						}
+
+						if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+						{
+							waittime9.IsVisible = false;
 							eliminatedmsg9.Text = "ELIMINATED";
-							return false; // runs again, or false to stop
-						});
+							eliminatedmsg9.IsVisible = true;
+
+						}
+						else
+						{
+							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.IsVisible = true;
+							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+							{
+								tim = 20;
+								eliminatedmsg9.Text = "ELIMINATED";
+								return false; // runs again, or false to stop
+							});
+						}
 					}
-				}
 
 
 
-					HttpClient clients = new HttpClient();
+						HttpClient clients = new HttpClient();
 				
-							clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-							clients.DefaultRequestHeaders.Accept.Clear();
-							var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-							responses.EnsureSuccessStatusCode();
-							var jsonResults = await responses.Content.ReadAsStringAsync();
-							Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-							lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-							lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								clients.DefaultRequestHeaders.Accept.Clear();
+								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
+								responses.EnsureSuccessStatusCode();
+								var jsonResults = await responses.Content.ReadAsStringAsync();
+								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
+								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
+								lblwin.Text = "Winners: " + ParticipantsObj.winners;
 
-				Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-				{
-					intro_page.IsVisible = false;
-					que_page1.IsVisible = false;
-					que_page2.IsVisible = false;
-					que_page3.IsVisible = false;
-					que_page4.IsVisible = false;
-					que_page5.IsVisible = false;
-					que_page6.IsVisible = false;
-					que_page7.IsVisible = false;
-					que_page8.IsVisible = false;
-					que_page9.IsVisible = false;
-					que_page10.IsVisible = false;
-					last_page.IsVisible = true;
+					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+					{
+						intro_page.IsVisible = false;
+						que_page1.IsVisible = false;
+						que_page2.IsVisible = false;
+						que_page3.IsVisible = false;
+						que_page4.IsVisible = false;
+						que_page5.IsVisible = false;
+						que_page6.IsVisible = false;
+						que_page7.IsVisible = false;
+						que_page8.IsVisible = false;
+						que_page9.IsVisible = false;
+						que_page10.IsVisible = false;
+						last_page.IsVisible = true;
 
-					return false; // runs again, or false to stop
+						return false; // runs again, or false to stop
 
-				});
+					});
+				}
+			}
+			catch (HttpRequestException)
+			{
+				option37.IsEnabled = option38.IsEnabled = option39.IsEnabled = option40.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 			}
 		}
 
@@ -162,101 +170,109 @@ namespace test_sample
 			BindingContext = questModel;
 
 
-			using (HttpClient client = new HttpClient())
+			try
 			{
-				var values = new[]
+				using (HttpClient client = new HttpClient())
 				{
-				new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
-				new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
-				new KeyValuePair<string, string>("user_id", id),
-				new KeyValuePair<string, string>("answer", "2")
-			};
-				var content = new FormUrlEncodedContent(values);
-				var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
-				var jsonResult = await response.Content.ReadAsStringAsync();
+					var values = new[]
+					{
+					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
+					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
+					new KeyValuePair<string, string>("user_id", id),
+					new KeyValuePair<string, string>("answer", "2")
+				};
+					var content = new FormUrlEncodedContent(values);
+					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
+					var jsonResult = await response.Content.ReadAsStringAsync();
 
-				jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
 			
-				if (Jsondata.success == "1")
-				{
+					if (Jsondata.success == "1")
+					{
 
-					option38.BackgroundColor = Color.FromHex("#31d831");
-					option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
-					option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
-					option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
-					option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
-				}
-
-				else
-				{
-					option38.BackgroundColor = Color.FromHex("#f12424");
-					if ((questModel.QuestionItems[9].Answer).ToString() == "1")
-					{
-						option37.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
-					{
-						option39.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
-					{
-						option40.BackgroundColor = Color.FromHex("#31d831");
+						option38.BackgroundColor = Color.FromHex("#31d831");
+						option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
+						option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
+						option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
+						option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
 					}
 
-					if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-					{
-						waittime9.IsVisible = false;
-						eliminatedmsg9.Text = "ELIMINATED";
-						eliminatedmsg9.IsVisible = true;
-
-					}
 					else
 					{
-						eliminatedmsg9.Text = Jsondata.message;
-						eliminatedmsg9.IsVisible = true;
-						Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+						option38.BackgroundColor = Color.FromHex("#f12424");
+						if ((questModel.QuestionItems[9].Answer).ToString() == "1")
 						{
-							tim = 20;
+							option37.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
+						{
+							option39.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
+						{
+							option40.BackgroundColor = Color.FromHex("#31d831");
+						}
+
+						if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+						{
+							waittime9.IsVisible = false;
 							eliminatedmsg9.Text = "ELIMINATED";
-							return false; // runs again, or false to stop
-						});
+							eliminatedmsg9.IsVisible = true;
+
+						}
+						else
+						{
+							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.IsVisible = true;
+							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+							{
+								tim = 20;
+								eliminatedmsg9.Text = "ELIMINATED";
+								return false; // runs again, or false to stop
+							});
+						}
 					}
-				}
 
 
 
 
-						HttpClient clients = new HttpClient();
+							HttpClient clients = new HttpClient();
 				
-							clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-							clients.DefaultRequestHeaders.Accept.Clear();
-							var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-							responses.EnsureSuccessStatusCode();
-							var jsonResults = await responses.Content.ReadAsStringAsync();
-							Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-							lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-							lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								clients.DefaultRequestHeaders.Accept.Clear();
+								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
+								responses.EnsureSuccessStatusCode();
+								var jsonResults = await responses.Content.ReadAsStringAsync();
+								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
+								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
+								lblwin.Text = "Winners: " + ParticipantsObj.winners;
 
 
-				Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-				{
-					intro_page.IsVisible = false;
-					que_page1.IsVisible = false;
-					que_page2.IsVisible = false;
-					que_page3.IsVisible = false;
-					que_page4.IsVisible = false;
-					que_page5.IsVisible = false;
-					que_page6.IsVisible = false;
-					que_page7.IsVisible = false;
-					que_page8.IsVisible = false;
-					que_page9.IsVisible = false;
-					que_page10.IsVisible = false;
-					last_page.IsVisible = true;
+					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+					{
+						intro_page.IsVisible = false;
+						que_page1.IsVisible = false;
+						que_page2.IsVisible = false;
+						que_page3.IsVisible = false;
+						que_page4.IsVisible = false;
+						que_page5.IsVisible = false;
+						que_page6.IsVisible = false;
+						que_page7.IsVisible = false;
+						que_page8.IsVisible = false;
+						que_page9.IsVisible = false;
+						que_page10.IsVisible = false;
+						last_page.IsVisible = true;
 
-					return false; // runs again, or false to stop
+						return false; // runs again, or false to stop
 
-				});
+					});
+				}
+			}
+			catch (HttpRequestException)
+			{
+				option37.IsEnabled = option38.IsEnabled = option39.IsEnabled = option40.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 			}
 		}
 
@@ -287,100 +303,108 @@ namespace test_sample
 			BindingContext = questModel;
 
 
-			using (HttpClient client = new HttpClient())
+			try
 			{
-				var values = new[]
+				using (HttpClient client = new HttpClient())
 				{
-				new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
-				new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
-				new KeyValuePair<string, string>("user_id", id),
-				new KeyValuePair<string, string>("answer", "3")
-			};
-				var content = new FormUrlEncodedContent(values);
-				var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
-				var jsonResult = await response.Content.ReadAsStringAsync();
+					var values = new[]
+					{
+					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
+					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
+					new KeyValuePair<string, string>("user_id", id),
+					new KeyValuePair<string, string>("answer", "3")
+				};
+					var content = new FormUrlEncodedContent(values);
+					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
+					var jsonResult = await response.Content.ReadAsStringAsync();
 
-				jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
 			
-				if (Jsondata.success == "1")
-				{
+					if (Jsondata.success == "1")
+					{
 
-					option39.BackgroundColor = Color.FromHex("#31d831");
-					option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
-					option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
-					option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
-					option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
-				}
-
-				else
-				{
-					option39.BackgroundColor = Color.FromHex("#f12424");
-					if ((questModel.QuestionItems[9].Answer).ToString() == "1")
-					{
-						option37.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "2")
-					{
-						option38.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
-					{
-						option40.BackgroundColor = Color.FromHex("#31d831");
+						option39.BackgroundColor = Color.FromHex("#31d831");
+						option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
+						option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
+						option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
+						option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
 					}
 
-					if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-					{
-						waittime9.IsVisible = false;
-						eliminatedmsg9.Text = "ELIMINATED";
-						eliminatedmsg9.IsVisible = true;
-
-					}
 					else
 					{
-						eliminatedmsg9.Text = Jsondata.message;
-						eliminatedmsg9.IsVisible = true;
-						Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+						option39.BackgroundColor = Color.FromHex("#f12424");
+						if ((questModel.QuestionItems[9].Answer).ToString() == "1")
 						{
-							tim = 20;
+							option37.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "2")
+						{
+							option38.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "4")
+						{
+							option40.BackgroundColor = Color.FromHex("#31d831");
+						}
+
+						if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+						{
+							waittime9.IsVisible = false;
 							eliminatedmsg9.Text = "ELIMINATED";
-							return false; // runs again, or false to stop
-						});
+							eliminatedmsg9.IsVisible = true;
+
+						}
+						else
+						{
+							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.IsVisible = true;
+							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+							{
+								tim = 20;
+								eliminatedmsg9.Text = "ELIMINATED";
+								return false; // runs again, or false to stop
+							});
+						}
 					}
-				}
 
 
 
 
-					HttpClient clients = new HttpClient();
+						HttpClient clients = new HttpClient();
 				
-							clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-							clients.DefaultRequestHeaders.Accept.Clear();
-							var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-							responses.EnsureSuccessStatusCode();
-							var jsonResults = await responses.Content.ReadAsStringAsync();
-							Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-							lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-							lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								clients.DefaultRequestHeaders.Accept.Clear();
+								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
+								responses.EnsureSuccessStatusCode();
+								var jsonResults = await responses.Content.ReadAsStringAsync();
+								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
+								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
+								lblwin.Text = "Winners: " + ParticipantsObj.winners;
 
-				Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-				{
-					intro_page.IsVisible = false;
-					que_page1.IsVisible = false;
-					que_page2.IsVisible = false;
-					que_page3.IsVisible = false;
-					que_page4.IsVisible = false;
-					que_page5.IsVisible = false;
-					que_page6.IsVisible = false;
-					que_page7.IsVisible = false;
-					que_page8.IsVisible = false;
-					que_page9.IsVisible = false;
-					que_page10.IsVisible = false;
-					last_page.IsVisible = true;
+					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+					{
+						intro_page.IsVisible = false;
+						que_page1.IsVisible = false;
+						que_page2.IsVisible = false;
+						que_page3.IsVisible = false;
+						que_page4.IsVisible = false;
+						que_page5.IsVisible = false;
+						que_page6.IsVisible = false;
+						que_page7.IsVisible = false;
+						que_page8.IsVisible = false;
+						que_page9.IsVisible = false;
+						que_page10.IsVisible = false;
+						last_page.IsVisible = true;
 
-					return false; // runs again, or false to stop
+						return false; // runs again, or false to stop
 
-				});
+					});
+				}
+			}
+			catch (HttpRequestException)
+			{
+				option37.IsEnabled = option38.IsEnabled = option39.IsEnabled = option40.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 			}
 		}
 		async void Button_Clicked40(object sender, EventArgs e)
@@ -410,100 +434,108 @@ namespace test_sample
 			BindingContext = questModel;
 
 
-			using (HttpClient client = new HttpClient())
+			try
 			{
-				var values = new[]
+				using (HttpClient client = new HttpClient())
 				{
-				new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
-				new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
-				new KeyValuePair<string, string>("user_id", id),
-				new KeyValuePair<string, string>("answer", "4")
-			};
-				var content = new FormUrlEncodedContent(values);
-				var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
-				var jsonResult = await response.Content.ReadAsStringAsync();
+					var values = new[]
+					{
+					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[9].Section),
+					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[9].Questionid),
+					new KeyValuePair<string, string>("user_id", id),
+					new KeyValuePair<string, string>("answer", "4")
+				};
+					var content = new FormUrlEncodedContent(values);
+					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
+					var jsonResult = await response.Content.ReadAsStringAsync();
 
-				jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
 			
-				if (Jsondata.success == "1")
-				{
+					if (Jsondata.success == "1")
+					{
 
-					option40.BackgroundColor = Color.FromHex("#31d831");
-					option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
-					option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
-					option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
-					option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
-				}
-
-				else
-				{
-					option40.BackgroundColor = Color.FromHex("#f12424");
-					if ((questModel.QuestionItems[9].Answer).ToString() == "1")
-					{
-						option37.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "2")
-					{
-						option38.BackgroundColor = Color.FromHex("#31d831");
-					}
-					else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
-					{
-						option39.BackgroundColor = Color.FromHex("#31d831");
+						option40.BackgroundColor = Color.FromHex("#31d831");
+						option37.Text = questModel.QuestionItems[9].Option1 + " (" + questModel.QuestionItems[9].Countoption1 + ")";
+						option38.Text = questModel.QuestionItems[9].Option2 + " (" + questModel.QuestionItems[9].Countoption2 + ")";
+						option39.Text = questModel.QuestionItems[9].Option3 + " (" + questModel.QuestionItems[9].Countoption3 + ")";
+						option40.Text = questModel.QuestionItems[9].Option4 + " (" + questModel.QuestionItems[9].Countoption4 + ")";
 					}
 
-					if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-					{
-						waittime9.IsVisible = false;
-						eliminatedmsg9.Text = "ELIMINATED";
-						eliminatedmsg9.IsVisible = true;
-
-					}
 					else
 					{
-						eliminatedmsg9.Text = Jsondata.message;
-						eliminatedmsg9.IsVisible = true;
-						Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+						option40.BackgroundColor = Color.FromHex("#f12424");
+						if ((questModel.QuestionItems[9].Answer).ToString() == "1")
 						{
-							tim = 20;
+							option37.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "2")
+						{
+							option38.BackgroundColor = Color.FromHex("#31d831");
+						}
+						else if ((questModel.QuestionItems[9].Answer).ToString() == "3")
+						{
+							option39.BackgroundColor = Color.FromHex("#31d831");
+						}
+
+						if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+						{
+							waittime9.IsVisible = false;
 							eliminatedmsg9.Text = "ELIMINATED";
-							return false; // runs again, or false to stop
-						});
+							eliminatedmsg9.IsVisible = true;
+
+						}
+						else
+						{
+							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.IsVisible = true;
+							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+							{
+								tim = 20;
+								eliminatedmsg9.Text = "ELIMINATED";
+								return false; // runs again, or false to stop
+							});
+						}
 					}
-				}
 
 
 
 
-					HttpClient clients = new HttpClient();
+						HttpClient clients = new HttpClient();
 				
-							clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-							clients.DefaultRequestHeaders.Accept.Clear();
-							var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-							responses.EnsureSuccessStatusCode();
-							var jsonResults = await responses.Content.ReadAsStringAsync();
-							Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-							lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-							lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								clients.DefaultRequestHeaders.Accept.Clear();
+								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
+								responses.EnsureSuccessStatusCode();
+								var jsonResults = await responses.Content.ReadAsStringAsync();
+								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
+								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
+								lblwin.Text = "Winners: " + ParticipantsObj.winners;
 
-				Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-				{
-					intro_page.IsVisible = false;
-					que_page1.IsVisible = false;
-					que_page2.IsVisible = false;
-					que_page3.IsVisible = false;
-					que_page4.IsVisible = false;
-					que_page5.IsVisible = false;
-					que_page6.IsVisible = false;
-					que_page7.IsVisible = false;
-					que_page8.IsVisible = false;
-					que_page9.IsVisible = false;
-					que_page10.IsVisible = false;
-					last_page.IsVisible = true;
+					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+					{
+						intro_page.IsVisible = false;
+						que_page1.IsVisible = false;
+						que_page2.IsVisible = false;
+						que_page3.IsVisible = false;
+						que_page4.IsVisible = false;
+						que_page5.IsVisible = false;
+						que_page6.IsVisible = false;
+						que_page7.IsVisible = false;
+						que_page8.IsVisible = false;
+						que_page9.IsVisible = false;
+						que_page10.IsVisible = false;
+						last_page.IsVisible = true;
 
-					return false; // runs again, or false to stop
+						return false; // runs again, or false to stop
 
-				});
+					});
+				}
+			}
+			catch (HttpRequestException)
+			{
+				option37.IsEnabled = option38.IsEnabled = option39.IsEnabled = option40.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 			}
 		}
 

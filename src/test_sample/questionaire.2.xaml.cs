@@ -33,7 +33,7 @@ namespace test_sample
                 tim = 3;
                 waittime1.IsVisible = true;
             }
-            // The choice is final. The countdown is hidden and all four buttons are disabled
+            // The choice is final once sent. The countdown is hidden and all four buttons are disabled
             // before the request goes out, so a second tap cannot post a second answer while the
             // await is pending.
             timer2.IsVisible = false;
@@ -50,145 +50,153 @@ namespace test_sample
             // throws.
             QuestionModel questModel = new QuestionModel();
             BindingContext = questModel;
-            using (var client = new HttpClient())
+            try
             {
+                using (var client = new HttpClient())
+                {
 
-                // Form fields posted to the answer endpoint. "answer" is the 1-based position of
-                // the tapped button, so option5 posts "1", option6 "2", option7 "3" and option8
-                // "4".
-                var myContent = new FormUrlEncodedContent(new[]
-                {
-                  new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
-                  new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
-                  new KeyValuePair<string, string>("user_id",id),
-                  new KeyValuePair<string, string>("answer", "1")
-            });
+                    // Form fields posted to the answer endpoint. "answer" is the 1-based position of
+                    // the tapped button, so option5 posts "1", option6 "2", option7 "3" and option8
+                    // "4".
+                    var myContent = new FormUrlEncodedContent(new[]
+                    {
+                      new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
+                      new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
+                      new KeyValuePair<string, string>("user_id",id),
+                      new KeyValuePair<string, string>("answer", "1")
+                });
 
-                var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
-                // A non-success HTTP status throws here. Because the handler is async void, the
-                // exception is not returned to any caller, and none of the colouring or the timers
-                // below run for this tap.
-                response.EnsureSuccessStatusCode();
-                var jsonResponse = await response.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
-                // success is compared as the string "1". Any other value, including a missing
-                // field, takes the wrong-answer branch.
-                if (result.success=="1")
-                {
-                    // Green on the tapped button means the server accepted the answer. Only on
-                    // this branch do the four labels gain the pick count in brackets. For example,
-                    // Option1 "Paris" with Countoption1 7 shows as "Paris (7)".
-                    option5.BackgroundColor = Color.FromHex("#31d831");
-                    option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
-                    option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
-                    option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
-                    option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
-                }
-                else
-                {
-                    // Red marks the tapped button as wrong. The chain below turns the correct
-                    // button green by comparing Answer's text with the other three positions. It
-                    // has no case for the tapped position itself, so if Answer matched it, nothing
-                    // is turned green.
-                    option5.BackgroundColor = Color.FromHex("#f12424");
-                    if (questModel.QuestionItems[1].Answer.ToString() == "2")
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    // A non-success HTTP status throws here. The catch below enables the options
+                    // again and shows an alert; none of the colouring or the timers below run for
+                    // this tap.
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+                    // success is compared as the string "1". Any other value, including a missing
+                    // field, takes the wrong-answer branch.
+                    if (result.success=="1")
                     {
-                        option6.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "3")
-                    {
-                        option7.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "4")
-                    {
-                        option8.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    // With tim at 2 the player is already out, so only the label is shown and
-                    // there is no prompt.
-                    if (tim == 2)
-                    {
-                        waittime1.IsVisible = false;
-                        eliminatedmsg1.Text = "ELIMINATED";
-                        eliminatedmsg1.IsVisible = true;
+                        // Green on the tapped button means the server accepted the answer. Only on
+                        // this branch do the four labels gain the pick count in brackets. For example,
+                        // Option1 "Paris" with Countoption1 7 shows as "Paris (7)".
+                        option5.BackgroundColor = Color.FromHex("#31d831");
+                        option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
+                        option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
+                        option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
+                        option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
                     }
                     else
                     {
-                        // The server's message is shown first. The 1-second timer below replaces
-                        // it with "ELIMINATED".
-                        eliminatedmsg1.Text = result.message;
-                        eliminatedmsg1.IsVisible = true;
-                        // Execution stops at this prompt until the player answers it. Choosing
-                        // "No" opens home modally, but that call is not awaited. In both cases the
-                        // code continues, so the elimination timers below still start.
-                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        // Red marks the tapped button as wrong. The chain below turns the correct
+                        // button green by comparing Answer's text with the other three positions. It
+                        // has no case for the tapped position itself, so if Answer matched it, nothing
+                        // is turned green.
+                        option5.BackgroundColor = Color.FromHex("#f12424");
+                        if (questModel.QuestionItems[1].Answer.ToString() == "2")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home()
-                            {
-                                Title = "Galvilin"
-                            }));
+                            option6.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        // Returning false makes this a one-shot timer. Setting tim to 4 after 1
-                        // second means that the 3-second timer below, which starts later, finds
-                        // tim at 4 and shows the knockout view on the next page.
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "3")
                         {
-                            tim = 4;
+                            option7.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "4")
+                        {
+                            option8.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        // With tim at 2 the player is already out, so only the label is shown and
+                        // there is no prompt.
+                        if (tim == 2)
+                        {
+                            waittime1.IsVisible = false;
                             eliminatedmsg1.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-                // This runs whether the answer was right or wrong. After 3 seconds it fills in and
-                // shows the next question page. The delay leaves the result colours and pick
-                // counts on screen for that time.
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                    {
-                        // The "4. " prefix is fixed text. It is paired with QuestionItems[3] and
-                        // with que_page3.
-                        ques4.Text = "4. " + questModel.QuestionItems[3].Question;
-                        option13.Text = questModel.QuestionItems[3].Option1;
-                        option14.Text = questModel.QuestionItems[3].Option2;
-                        option15.Text = questModel.QuestionItems[3].Option3;
-                        option16.Text = questModel.QuestionItems[3].Option4;
-                        // Every other page is hidden so that only que_page3 is visible.
-                        intro_page.IsVisible = false;
-                        que_page1.IsVisible = false;
-                        que_page2.IsVisible = false;
-                        que_page3.IsVisible = true;
-                        // A player already marked out (4, or 2 from before) sees the knockout view
-                        // at once instead of the countdown.
-                        if (tim == 4 || tim == 2)
-                        {
-                            timer3.IsVisible = false;
-                            waittime2.IsVisible = false;
-                            knockout2.IsVisible = true;
-                            eliminatedmsg2.IsVisible = true;
-                            eliminatedmsg2.Text = "ELIMINATED";
+                            eliminatedmsg1.IsVisible = true;
                         }
-                        // A one-shot check after 10.1 seconds on the new page. If tim is still 3
-                        // at that point, the player is set to 4 and knocked out. This treats "no
-                        // new answer in time" as elimination, and the extra 0.1 seconds gives the
-                        // countdown room to finish first. Any handler for the next page has to
-                        // move tim away from 3 to avoid this.
-                        Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        else
                         {
-                            if(tim==3)
+                            // The server's message is shown first. The 1-second timer below replaces
+                            // it with "ELIMINATED".
+                            eliminatedmsg1.Text = result.message;
+                            eliminatedmsg1.IsVisible = true;
+                            // Execution stops at this prompt until the player answers it. Choosing
+                            // "No" opens home modally, but that call is not awaited. In both cases the
+                            // code continues, so the elimination timers below still start.
+                            if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home()
+                                {
+                                    Title = "Galvilin"
+                                }));
+                            }
+                            // Returning false makes this a one-shot timer. Setting tim to 4 after 1
+                            // second means that the 3-second timer below, which starts later, finds
+                            // tim at 4 and shows the knockout view on the next page.
+                            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                             {
                                 tim = 4;
+                                eliminatedmsg1.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+                    // This runs whether the answer was right or wrong. After 3 seconds it fills in and
+                    // shows the next question page. The delay leaves the result colours and pick
+                    // counts on screen for that time.
+                    Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                        {
+                            // The "4. " prefix is fixed text. It is paired with QuestionItems[3] and
+                            // with que_page3.
+                            ques4.Text = "4. " + questModel.QuestionItems[3].Question;
+                            option13.Text = questModel.QuestionItems[3].Option1;
+                            option14.Text = questModel.QuestionItems[3].Option2;
+                            option15.Text = questModel.QuestionItems[3].Option3;
+                            option16.Text = questModel.QuestionItems[3].Option4;
+                            // Every other page is hidden so that only que_page3 is visible.
+                            intro_page.IsVisible = false;
+                            que_page1.IsVisible = false;
+                            que_page2.IsVisible = false;
+                            que_page3.IsVisible = true;
+                            // A player already marked out (4, or 2 from before) sees the knockout view
+                            // at once instead of the countdown.
+                            if (tim == 4 || tim == 2)
+                            {
                                 timer3.IsVisible = false;
                                 waittime2.IsVisible = false;
                                 knockout2.IsVisible = true;
                                 eliminatedmsg2.IsVisible = true;
                                 eliminatedmsg2.Text = "ELIMINATED";
                             }
-                            return false;
+                            // A one-shot check after 10.1 seconds on the new page. If tim is still 3
+                            // at that point, the player is set to 4 and knocked out. This treats "no
+                            // new answer in time" as elimination, and the extra 0.1 seconds gives the
+                            // countdown room to finish first. Any handler for the next page has to
+                            // move tim away from 3 to avoid this.
+                            Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                            {
+                                if(tim==3)
+                                {
+                                    tim = 4;
+                                    timer3.IsVisible = false;
+                                    waittime2.IsVisible = false;
+                                    knockout2.IsVisible = true;
+                                    eliminatedmsg2.IsVisible = true;
+                                    eliminatedmsg2.Text = "ELIMINATED";
+                                }
+                                return false;
 
-                        });
+                            });
                          
-                       // Returning false stops the 3-second timer from repeating. Without it, the
-                       // page switch and a new 10.1-second timer would run every 3 seconds.
-                       return false;                        });
-                 }
+                           // Returning false stops the 3-second timer from repeating. Without it, the
+                           // page switch and a new 10.1-second timer would run every 3 seconds.
+                           return false;                        });
+                     }
+            }
+            catch (HttpRequestException)
+            {
+                option5.IsEnabled = option6.IsEnabled = option7.IsEnabled = option8.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+            }
 
             }
         /// <summary>
@@ -213,107 +221,115 @@ namespace test_sample
             option8.IsEnabled = false;
             QuestionModel questModel = new QuestionModel();
             BindingContext = questModel;
-            using (var client = new HttpClient())
+            try
             {
+                using (var client = new HttpClient())
+                {
 
-                var myContent = new FormUrlEncodedContent(new[]
-                {
-                  new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
-                  new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
-                  new KeyValuePair<string, string>("user_id",id),
-                  new KeyValuePair<string, string>("answer", "2")
-            });
+                    var myContent = new FormUrlEncodedContent(new[]
+                    {
+                      new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
+                      new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
+                      new KeyValuePair<string, string>("user_id",id),
+                      new KeyValuePair<string, string>("answer", "2")
+                });
 
-                var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
-                response.EnsureSuccessStatusCode();
-                var jsonResponse = await response.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
-                if (result.success == "1")
-                {
-                    option6.BackgroundColor = Color.FromHex("#31d831");
-                    option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
-                    option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
-                    option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
-                    option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
-                }
-                else
-                {
-                    option6.BackgroundColor = Color.FromHex("#f12424");
-                    // For a wrong answer, the green goes to whichever of positions 1, 3 or 4
-                    // matches Answer.
-                    if (questModel.QuestionItems[1].Answer.ToString() == "1")
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+                    if (result.success == "1")
                     {
-                        option5.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "3")
-                    {
-                        option7.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "4")
-                    {
-                        option8.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2)
-                    {
-                        waittime1.IsVisible = false;
-                        eliminatedmsg1.Text = "ELIMINATED";
-                        eliminatedmsg1.IsVisible = true;
+                        option6.BackgroundColor = Color.FromHex("#31d831");
+                        option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
+                        option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
+                        option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
+                        option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg1.Text = result.message;
-                        eliminatedmsg1.IsVisible = true;
-                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option6.BackgroundColor = Color.FromHex("#f12424");
+                        // For a wrong answer, the green goes to whichever of positions 1, 3 or 4
+                        // matches Answer.
+                        if (questModel.QuestionItems[1].Answer.ToString() == "1")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home()
-                            {
-                                Title = "Galvilin"
-                            }));
+                            option5.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "3")
                         {
-                            tim = 4;
+                            option7.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "4")
+                        {
+                            option8.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2)
+                        {
+                            waittime1.IsVisible = false;
                             eliminatedmsg1.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    ques4.Text = "4. " + questModel.QuestionItems[3].Question;
-                    option13.Text = questModel.QuestionItems[3].Option1;
-                    option14.Text = questModel.QuestionItems[3].Option2;
-                    option15.Text = questModel.QuestionItems[3].Option3;
-                    option16.Text = questModel.QuestionItems[3].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = true;
-                    if (tim == 4 || tim == 2)
-                    {
-                        timer3.IsVisible = false;
-                        waittime2.IsVisible = false;
-                        knockout2.IsVisible = true;
-                        eliminatedmsg2.IsVisible = true;
-                        eliminatedmsg2.Text = "ELIMINATED";
-                    }
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 3)
+                            eliminatedmsg1.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 4;
+                            eliminatedmsg1.Text = result.message;
+                            eliminatedmsg1.IsVisible = true;
+                            if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home()
+                                {
+                                    Title = "Galvilin"
+                                }));
+                            }
+                            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 4;
+                                eliminatedmsg1.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+                    Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        ques4.Text = "4. " + questModel.QuestionItems[3].Question;
+                        option13.Text = questModel.QuestionItems[3].Option1;
+                        option14.Text = questModel.QuestionItems[3].Option2;
+                        option15.Text = questModel.QuestionItems[3].Option3;
+                        option16.Text = questModel.QuestionItems[3].Option4;
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = true;
+                        if (tim == 4 || tim == 2)
+                        {
                             timer3.IsVisible = false;
                             waittime2.IsVisible = false;
                             knockout2.IsVisible = true;
                             eliminatedmsg2.IsVisible = true;
                             eliminatedmsg2.Text = "ELIMINATED";
                         }
+                        Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 3)
+                            {
+                                tim = 4;
+                                timer3.IsVisible = false;
+                                waittime2.IsVisible = false;
+                                knockout2.IsVisible = true;
+                                eliminatedmsg2.IsVisible = true;
+                                eliminatedmsg2.Text = "ELIMINATED";
+                            }
+                            return false;
+
+                        });
+
                         return false;
-
                     });
-
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option5.IsEnabled = option6.IsEnabled = option7.IsEnabled = option8.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
 
         }
@@ -339,107 +355,115 @@ namespace test_sample
             option8.IsEnabled = false;
             QuestionModel questModel = new QuestionModel();
             BindingContext = questModel;
-            using (var client = new HttpClient())
+            try
             {
+                using (var client = new HttpClient())
+                {
 
-                var myContent = new FormUrlEncodedContent(new[]
-                {
-                  new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
-                  new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
-                  new KeyValuePair<string, string>("user_id",id),
-                  new KeyValuePair<string, string>("answer", "3")
-            });
+                    var myContent = new FormUrlEncodedContent(new[]
+                    {
+                      new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
+                      new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
+                      new KeyValuePair<string, string>("user_id",id),
+                      new KeyValuePair<string, string>("answer", "3")
+                });
 
-                var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
-                response.EnsureSuccessStatusCode();
-                var jsonResponse = await response.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
-                if (result.success == "1")
-                {
-                    option7.BackgroundColor = Color.FromHex("#31d831");
-                    option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
-                    option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
-                    option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
-                    option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
-                }
-                else
-                {
-                    option7.BackgroundColor = Color.FromHex("#f12424");
-                    // For a wrong answer, the green goes to whichever of positions 2, 1 or 4
-                    // matches Answer.
-                    if (questModel.QuestionItems[1].Answer.ToString() == "2")
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+                    if (result.success == "1")
                     {
-                        option6.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "1")
-                    {
-                        option5.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "4")
-                    {
-                        option8.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2)
-                    {
-                        waittime1.IsVisible = false;
-                        eliminatedmsg1.Text = "ELIMINATED";
-                        eliminatedmsg1.IsVisible = true;
+                        option7.BackgroundColor = Color.FromHex("#31d831");
+                        option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
+                        option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
+                        option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
+                        option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg1.Text = result.message;
-                        eliminatedmsg1.IsVisible = true;
-                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option7.BackgroundColor = Color.FromHex("#f12424");
+                        // For a wrong answer, the green goes to whichever of positions 2, 1 or 4
+                        // matches Answer.
+                        if (questModel.QuestionItems[1].Answer.ToString() == "2")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home()
-                            {
-                                Title = "Galvilin"
-                            }));
+                            option6.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "1")
                         {
-                            tim = 4;
+                            option5.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "4")
+                        {
+                            option8.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2)
+                        {
+                            waittime1.IsVisible = false;
                             eliminatedmsg1.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    ques4.Text = "4. " + questModel.QuestionItems[3].Question;
-                    option13.Text = questModel.QuestionItems[3].Option1;
-                    option14.Text = questModel.QuestionItems[3].Option2;
-                    option15.Text = questModel.QuestionItems[3].Option3;
-                    option16.Text = questModel.QuestionItems[3].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = true;
-                    if (tim == 4 || tim == 2)
-                    {
-                        timer3.IsVisible = false;
-                        waittime2.IsVisible = false;
-                        knockout2.IsVisible = true;
-                        eliminatedmsg2.IsVisible = true;
-                        eliminatedmsg2.Text = "ELIMINATED";
-                    }
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 3)
+                            eliminatedmsg1.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 4;
+                            eliminatedmsg1.Text = result.message;
+                            eliminatedmsg1.IsVisible = true;
+                            if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home()
+                                {
+                                    Title = "Galvilin"
+                                }));
+                            }
+                            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 4;
+                                eliminatedmsg1.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+                    Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        ques4.Text = "4. " + questModel.QuestionItems[3].Question;
+                        option13.Text = questModel.QuestionItems[3].Option1;
+                        option14.Text = questModel.QuestionItems[3].Option2;
+                        option15.Text = questModel.QuestionItems[3].Option3;
+                        option16.Text = questModel.QuestionItems[3].Option4;
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = true;
+                        if (tim == 4 || tim == 2)
+                        {
                             timer3.IsVisible = false;
                             waittime2.IsVisible = false;
                             knockout2.IsVisible = true;
                             eliminatedmsg2.IsVisible = true;
                             eliminatedmsg2.Text = "ELIMINATED";
                         }
+                        Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 3)
+                            {
+                                tim = 4;
+                                timer3.IsVisible = false;
+                                waittime2.IsVisible = false;
+                                knockout2.IsVisible = true;
+                                eliminatedmsg2.IsVisible = true;
+                                eliminatedmsg2.Text = "ELIMINATED";
+                            }
+                            return false;
+
+                        });
+
                         return false;
-
                     });
-
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option5.IsEnabled = option6.IsEnabled = option7.IsEnabled = option8.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
         /// <summary>
@@ -464,107 +488,115 @@ namespace test_sample
             option8.IsEnabled = false;
             QuestionModel questModel = new QuestionModel();
             BindingContext = questModel;
-            using (var client = new HttpClient())
+            try
             {
+                using (var client = new HttpClient())
+                {
 
-                var myContent = new FormUrlEncodedContent(new[]
-                {
-                  new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
-                  new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
-                  new KeyValuePair<string, string>("user_id",id),
-                  new KeyValuePair<string, string>("answer", "4")
-            });
+                    var myContent = new FormUrlEncodedContent(new[]
+                    {
+                      new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
+                      new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
+                      new KeyValuePair<string, string>("user_id",id),
+                      new KeyValuePair<string, string>("answer", "4")
+                });
 
-                var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
-                response.EnsureSuccessStatusCode();
-                var jsonResponse = await response.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
-                if (result.success == "1")
-                {
-                    option8.BackgroundColor = Color.FromHex("#31d831");
-                    option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
-                    option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
-                    option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
-                    option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
-                }
-                else
-                {
-                    option8.BackgroundColor = Color.FromHex("#f12424");
-                    // For a wrong answer, the green goes to whichever of positions 2, 1 or 3
-                    // matches Answer.
-                    if (questModel.QuestionItems[1].Answer.ToString() == "2")
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+                    if (result.success == "1")
                     {
-                        option6.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "1")
-                    {
-                        option5.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[1].Answer.ToString() == "3")
-                    {
-                        option7.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2)
-                    {
-                        waittime1.IsVisible = false;
-                        eliminatedmsg1.Text = "ELIMINATED";
-                        eliminatedmsg1.IsVisible = true;
+                        option8.BackgroundColor = Color.FromHex("#31d831");
+                        option5.Text = questModel.QuestionItems[1].Option1 + " (" + questModel.QuestionItems[1].Countoption1 + ")";
+                        option6.Text = questModel.QuestionItems[1].Option2 + " (" + questModel.QuestionItems[1].Countoption2 + ")";
+                        option7.Text = questModel.QuestionItems[1].Option3 + " (" + questModel.QuestionItems[1].Countoption3 + ")";
+                        option8.Text = questModel.QuestionItems[1].Option4 + " (" + questModel.QuestionItems[1].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg1.Text = result.message;
-                        eliminatedmsg1.IsVisible = true;
-                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option8.BackgroundColor = Color.FromHex("#f12424");
+                        // For a wrong answer, the green goes to whichever of positions 2, 1 or 3
+                        // matches Answer.
+                        if (questModel.QuestionItems[1].Answer.ToString() == "2")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home()
-                            {
-                                Title = "Galvilin"
-                            }));
+                            option6.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "1")
                         {
-                            tim = 4;
+                            option5.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[1].Answer.ToString() == "3")
+                        {
+                            option7.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2)
+                        {
+                            waittime1.IsVisible = false;
                             eliminatedmsg1.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    ques4.Text = "4. " + questModel.QuestionItems[3].Question;
-                    option13.Text = questModel.QuestionItems[3].Option1;
-                    option14.Text = questModel.QuestionItems[3].Option2;
-                    option15.Text = questModel.QuestionItems[3].Option3;
-                    option16.Text = questModel.QuestionItems[3].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = true;
-                    if (tim == 4 || tim == 2)
-                    {
-                        timer3.IsVisible = false;
-                        waittime2.IsVisible = false;
-                        knockout2.IsVisible = true;
-                        eliminatedmsg2.IsVisible = true;
-                        eliminatedmsg2.Text = "ELIMINATED";
-                    }
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 3)
+                            eliminatedmsg1.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 4;
+                            eliminatedmsg1.Text = result.message;
+                            eliminatedmsg1.IsVisible = true;
+                            if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home()
+                                {
+                                    Title = "Galvilin"
+                                }));
+                            }
+                            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 4;
+                                eliminatedmsg1.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+                    Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        ques4.Text = "4. " + questModel.QuestionItems[3].Question;
+                        option13.Text = questModel.QuestionItems[3].Option1;
+                        option14.Text = questModel.QuestionItems[3].Option2;
+                        option15.Text = questModel.QuestionItems[3].Option3;
+                        option16.Text = questModel.QuestionItems[3].Option4;
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = true;
+                        if (tim == 4 || tim == 2)
+                        {
                             timer3.IsVisible = false;
                             waittime2.IsVisible = false;
                             knockout2.IsVisible = true;
                             eliminatedmsg2.IsVisible = true;
                             eliminatedmsg2.Text = "ELIMINATED";
                         }
+                        Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 3)
+                            {
+                                tim = 4;
+                                timer3.IsVisible = false;
+                                waittime2.IsVisible = false;
+                                knockout2.IsVisible = true;
+                                eliminatedmsg2.IsVisible = true;
+                                eliminatedmsg2.Text = "ELIMINATED";
+                            }
+                            return false;
+
+                        });
+
                         return false;
-
                     });
-
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option5.IsEnabled = option6.IsEnabled = option7.IsEnabled = option8.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 

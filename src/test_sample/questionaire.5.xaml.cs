@@ -65,112 +65,121 @@ namespace test_sample
                         // The client exists only for this one post and is disposed at the end of
                         // the block. The 3-second timer is started only after the block, so it is
                         // never started if the post or the parse throws.
-                        using (var cl = new HttpClient())
+                        try
                         {
+                            using (var cl = new HttpClient())
+                            {
 
-                            // Form fields sent to the server: section and question id of item 4,
-                            // the player's id, and the chosen option number as text ("1" to "4").
-                            var p = new FormUrlEncodedContent(new[]
-                               {
-                                    new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
-                                    new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
-                                    new KeyValuePair<string, string>("user_id",id),
+                                // Form fields sent to the server: section and question id of item 4,
+                                // the player's id, and the chosen option number as text ("1" to "4").
+                                var p = new FormUrlEncodedContent(new[]
+                                   {
+                                        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
+                                        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
+                                        new KeyValuePair<string, string>("user_id",id),
                                     
-                                    new KeyValuePair<string, string>("answer", "1"),
-                                     });
-                            // If this await throws, the handler ends here. The options stay
-                            // disabled and question six never opens.
-                            var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                            // Throws on any non-success status, so the JSON below is only read
-                            // from a success reply.
-                            res.EnsureSuccessStatusCode();
-                            var adata = await res.Content.ReadAsStringAsync();
-                            // jassignment is null if the body is empty or the literal null. The
-                            // success check would then throw.
-                            var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
+                                        new KeyValuePair<string, string>("answer", "1"),
+                                         });
+                                // If this await fails, the catch below enables the options again
+                                // and the handler ends there, so question six does not open yet.
+                                var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
+                                // Throws on any non-success status, so the JSON below is only read
+                                // from a success reply.
+                                res.EnsureSuccessStatusCode();
+                                var adata = await res.Content.ReadAsStringAsync();
+                                // jassignment is null if the body is empty or the literal null. The
+                                // success check would then throw.
+                                var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
                            
-                                // The server decides correctness. Any success value other than the
-                                // string "1" is handled as a wrong answer, including a missing
-                                // field.
-                                if (jassignment.success=="1")
-                                {
-                                    option17.BackgroundColor = Color.FromHex("#31d831");
-                                    // Vote counts come from the model built on this tap, not from
-                                    // the server reply. Each option shows as, for example, "Paris
-                                    // (12)".
-                                    option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
-                                    option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
-                                    option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
-                                    option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
-                                }
-                                else 
-                                {
+                                    // The server decides correctness. Any success value other than the
+                                    // string "1" is handled as a wrong answer, including a missing
+                                    // field.
+                                    if (jassignment.success=="1")
+                                    {
+                                        option17.BackgroundColor = Color.FromHex("#31d831");
+                                        // Vote counts come from the model built on this tap, not from
+                                        // the server reply. Each option shows as, for example, "Paris
+                                        // (12)".
+                                        option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
+                                        option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
+                                        option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
+                                        option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
+                                    }
+                                    else 
+                                    {
                                    
-                                        // On a wrong answer the pick turns red and the correct
-                                        // option turns green. The correct option is found by the
-                                        // model's Answer compared as text against "1" to "4".
-                                        option17.BackgroundColor = Color.FromHex("#f12424");
+                                            // On a wrong answer the pick turns red and the correct
+                                            // option turns green. The correct option is found by the
+                                            // model's Answer compared as text against "1" to "4".
+                                            option17.BackgroundColor = Color.FromHex("#f12424");
 
-                                        // The branch for this handler's own option number is left
-                                        // out, since that option was just painted red. An Answer
-                                        // outside "1" to "4" colours nothing green.
-                                        if (questModel.QuestionItems[4].Answer.ToString() == "2")
-                                        {
-                                            option18.BackgroundColor = Color.FromHex("#31d831");
-                                        }
-                                        else if (questModel.QuestionItems[4].Answer.ToString() == "3")
-                                        {
-                                            option19.BackgroundColor = Color.FromHex("#31d831");
-                                        }
-                                        else if (questModel.QuestionItems[4].Answer.ToString() == "4")
-                                        {
-                                            option20.BackgroundColor = Color.FromHex("#31d831");
-                                        }
-
-                                        // Checked after the post completes, so it reflects any
-                                        // change made at the top of the handler or by a timer in
-                                        // the meantime.
-                                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
-                                        {
-                                            waittime4.IsVisible = false;
-                                            eliminatedmsg4.Text = "ELIMINATED";
-                                            eliminatedmsg4.IsVisible = true;
-                                        }
-                                        else
-                                        {
-                                            
-                                               // Shows the server's message first. The 1-second
-                                               // timer below replaces it with "ELIMINATED".
-                                               eliminatedmsg4.Text = jassignment.message;
-                                            eliminatedmsg4.IsVisible = true;
-                                            // The handler waits here until the dialog is closed.
-                                            // The 3-second timer that opens question six is only
-                                            // started after that, so the pause before question six
-                                            // counts from dismissal.
-                                            bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                                            if (!answer)
+                                            // The branch for this handler's own option number is left
+                                            // out, since that option was just painted red. An Answer
+                                            // outside "1" to "4" colours nothing green.
+                                            if (questModel.QuestionItems[4].Answer.ToString() == "2")
                                             {
-
-                                                // Answering "No" opens the home page modally. The
-                                                // handler still goes on to start both timers, so
-                                                // this page keeps changing beneath the modal. The
-                                                // push is not awaited.
-                                                Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                                                option18.BackgroundColor = Color.FromHex("#31d831");
                                             }
-                                            // One-shot timer: returning false stops it after the
-                                            // first tick. It records elimination as state 10 one
-                                            // second later, before the 3-second timer checks tim.
-                                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                                            else if (questModel.QuestionItems[4].Answer.ToString() == "3")
                                             {
-                                                tim = 10;
+                                                option19.BackgroundColor = Color.FromHex("#31d831");
+                                            }
+                                            else if (questModel.QuestionItems[4].Answer.ToString() == "4")
+                                            {
+                                                option20.BackgroundColor = Color.FromHex("#31d831");
+                                            }
+
+                                            // Checked after the post completes, so it reflects any
+                                            // change made at the top of the handler or by a timer in
+                                            // the meantime.
+                                            if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                                            {
+                                                waittime4.IsVisible = false;
                                                 eliminatedmsg4.Text = "ELIMINATED";
-                                                return false;
-                                            });
-                                        }
-                                }
+                                                eliminatedmsg4.IsVisible = true;
+                                            }
+                                            else
+                                            {
+                                            
+                                                   // Shows the server's message first. The 1-second
+                                                   // timer below replaces it with "ELIMINATED".
+                                                   eliminatedmsg4.Text = jassignment.message;
+                                                eliminatedmsg4.IsVisible = true;
+                                                // The handler waits here until the dialog is closed.
+                                                // The 3-second timer that opens question six is only
+                                                // started after that, so the pause before question six
+                                                // counts from dismissal.
+                                                bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+                                                if (!answer)
+                                                {
+
+                                                    // Answering "No" opens the home page modally. The
+                                                    // handler still goes on to start both timers, so
+                                                    // this page keeps changing beneath the modal. The
+                                                    // push is not awaited.
+                                                    Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                                                }
+                                                // One-shot timer: returning false stops it after the
+                                                // first tick. It records elimination as state 10 one
+                                                // second later, before the 3-second timer checks tim.
+                                                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                                                {
+                                                    tim = 10;
+                                                    eliminatedmsg4.Text = "ELIMINATED";
+                                                    return false;
+                                                });
+                                            }
+                                    }
 
                             
                             
+                            }
+                        }
+                        catch (HttpRequestException)
+                        {
+                            option17.IsEnabled = option18.IsEnabled = option19.IsEnabled = option20.IsEnabled = true;
+                            await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                            return;
                         }
                         // One-shot 3-second pause that lets the result stay on screen before
                         // question six is shown. The callback runs on the UI thread, so it can set
@@ -267,76 +276,85 @@ namespace test_sample
 
 
 
-            using (var cl = new HttpClient())
+            try
             {
-
-                var p = new FormUrlEncodedContent(new[]
-                               {
-                                    new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
-                                    new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
-                                    new KeyValuePair<string, string>("user_id",id),
-
-                                    new KeyValuePair<string, string>("answer", "2"),
-                                     });
-                var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                res.EnsureSuccessStatusCode();
-                var adata = await res.Content.ReadAsStringAsync();
-                var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
-
-                if (jassignment.success == "1")
-                {
-                    option18.BackgroundColor = Color.FromHex("#31d831");
-                    option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
-                    option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
-                    option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
-                    option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
-                }
-                else
+                using (var cl = new HttpClient())
                 {
 
-                    option18.BackgroundColor = Color.FromHex("#f12424");
+                    var p = new FormUrlEncodedContent(new[]
+                                   {
+                                        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
+                                        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
+                                        new KeyValuePair<string, string>("user_id",id),
 
-                    if (questModel.QuestionItems[4].Answer.ToString() == "1")
-                    {
-                        option17.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "3")
-                    {
-                        option19.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "4")
-                    {
-                        option20.BackgroundColor = Color.FromHex("#31d831");
-                    }
+                                        new KeyValuePair<string, string>("answer", "2"),
+                                         });
+                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
+                    res.EnsureSuccessStatusCode();
+                    var adata = await res.Content.ReadAsStringAsync();
+                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                    if (jassignment.success == "1")
                     {
-                        waittime4.IsVisible = false;
-                        eliminatedmsg4.Text = "ELIMINATED";
-                        eliminatedmsg4.IsVisible = true;
+                        option18.BackgroundColor = Color.FromHex("#31d831");
+                        option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
+                        option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
+                        option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
+                        option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
                     }
                     else
                     {
 
-                        eliminatedmsg4.Text = jassignment.message;
-                        eliminatedmsg4.IsVisible = true;
-                        bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (!answer)
-                        {
+                        option18.BackgroundColor = Color.FromHex("#f12424");
 
-                            Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                        if (questModel.QuestionItems[4].Answer.ToString() == "1")
+                        {
+                            option17.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "3")
                         {
-                            tim = 10;
+                            option19.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "4")
+                        {
+                            option20.BackgroundColor = Color.FromHex("#31d831");
+                        }
+
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                        {
+                            waittime4.IsVisible = false;
                             eliminatedmsg4.Text = "ELIMINATED";
-                            return false;
-                        });
+                            eliminatedmsg4.IsVisible = true;
+                        }
+                        else
+                        {
+
+                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.IsVisible = true;
+                            bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+                            if (!answer)
+                            {
+
+                                Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 10;
+                                eliminatedmsg4.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
                     }
+
+
+
                 }
-
-
-
+            }
+            catch (HttpRequestException)
+            {
+                option17.IsEnabled = option18.IsEnabled = option19.IsEnabled = option20.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                return;
             }
             Device.StartTimer(TimeSpan.FromSeconds(3), () =>
             {
@@ -410,75 +428,84 @@ namespace test_sample
 
 
 
-            using (var cl = new HttpClient())
+            try
             {
-
-                var p = new FormUrlEncodedContent(new[]
-                               {
-                                    new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
-                                    new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
-                                    new KeyValuePair<string, string>("user_id",id),
-
-                                    new KeyValuePair<string, string>("answer", "3"),
-                                     });
-                var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                res.EnsureSuccessStatusCode();
-                var adata = await res.Content.ReadAsStringAsync();
-                var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
-
-                if (jassignment.success == "1")
-                {
-                    option19.BackgroundColor = Color.FromHex("#31d831");
-                    option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
-                    option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
-                    option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
-                    option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
-                }
-                else
+                using (var cl = new HttpClient())
                 {
 
-                    option19.BackgroundColor = Color.FromHex("#f12424");
+                    var p = new FormUrlEncodedContent(new[]
+                                   {
+                                        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
+                                        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
+                                        new KeyValuePair<string, string>("user_id",id),
 
-                    if (questModel.QuestionItems[4].Answer.ToString() == "1")
-                    {
-                        option17.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "2")
-                    {
-                        option18.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "4")
-                    {
-                        option20.BackgroundColor = Color.FromHex("#31d831");
-                    }
+                                        new KeyValuePair<string, string>("answer", "3"),
+                                         });
+                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
+                    res.EnsureSuccessStatusCode();
+                    var adata = await res.Content.ReadAsStringAsync();
+                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                    if (jassignment.success == "1")
                     {
-                        waittime4.IsVisible = false;
-                        eliminatedmsg4.Text = "ELIMINATED";
-                        eliminatedmsg4.IsVisible = true;
+                        option19.BackgroundColor = Color.FromHex("#31d831");
+                        option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
+                        option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
+                        option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
+                        option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
                     }
                     else
                     {
 
-                        eliminatedmsg4.Text = jassignment.message;
-                        eliminatedmsg4.IsVisible = true;
-                        bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (!answer)
-                        {
+                        option19.BackgroundColor = Color.FromHex("#f12424");
 
-                            Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                        if (questModel.QuestionItems[4].Answer.ToString() == "1")
+                        {
+                            option17.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "2")
                         {
-                            tim = 10;
+                            option18.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "4")
+                        {
+                            option20.BackgroundColor = Color.FromHex("#31d831");
+                        }
+
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                        {
+                            waittime4.IsVisible = false;
                             eliminatedmsg4.Text = "ELIMINATED";
-                            return false;
-                        });
+                            eliminatedmsg4.IsVisible = true;
+                        }
+                        else
+                        {
+
+                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.IsVisible = true;
+                            bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+                            if (!answer)
+                            {
+
+                                Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 10;
+                                eliminatedmsg4.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
                     }
+
+
                 }
-
-
+            }
+            catch (HttpRequestException)
+            {
+                option17.IsEnabled = option18.IsEnabled = option19.IsEnabled = option20.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                return;
             }
             Device.StartTimer(TimeSpan.FromSeconds(3), () =>
             {
@@ -555,75 +582,84 @@ namespace test_sample
 
 
 
-            using (var cl = new HttpClient())
+            try
             {
-
-                var p = new FormUrlEncodedContent(new[]
-                               {
-                                    new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
-                                    new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
-                                    new KeyValuePair<string, string>("user_id",id),
-
-                                    new KeyValuePair<string, string>("answer", "4"),
-                                     });
-                var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                res.EnsureSuccessStatusCode();
-                var adata = await res.Content.ReadAsStringAsync();
-                var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
-
-                if (jassignment.success == "1")
-                {
-                    option20.BackgroundColor = Color.FromHex("#31d831");
-                    option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
-                    option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
-                    option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
-                    option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
-                }
-                else
+                using (var cl = new HttpClient())
                 {
 
-                    option20.BackgroundColor = Color.FromHex("#f12424");
+                    var p = new FormUrlEncodedContent(new[]
+                                   {
+                                        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
+                                        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
+                                        new KeyValuePair<string, string>("user_id",id),
 
-                    if (questModel.QuestionItems[4].Answer.ToString() == "1")
-                    {
-                        option17.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "2")
-                    {
-                        option18.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[4].Answer.ToString() == "3")
-                    {
-                        option19.BackgroundColor = Color.FromHex("#31d831");
-                    }
+                                        new KeyValuePair<string, string>("answer", "4"),
+                                         });
+                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
+                    res.EnsureSuccessStatusCode();
+                    var adata = await res.Content.ReadAsStringAsync();
+                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                    if (jassignment.success == "1")
                     {
-                        waittime4.IsVisible = false;
-                        eliminatedmsg4.Text = "ELIMINATED";
-                        eliminatedmsg4.IsVisible = true;
+                        option20.BackgroundColor = Color.FromHex("#31d831");
+                        option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
+                        option18.Text = (questModel.QuestionItems[4].Option2) + " (" + questModel.QuestionItems[4].Countoption2 + ")";
+                        option19.Text = (questModel.QuestionItems[4].Option3) + " (" + questModel.QuestionItems[4].Countoption3 + ")";
+                        option20.Text = (questModel.QuestionItems[4].Option4) + " (" + questModel.QuestionItems[4].Countoption4 + ")";
                     }
                     else
                     {
 
-                        eliminatedmsg4.Text = jassignment.message;
-                        eliminatedmsg4.IsVisible = true;
-                        bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (!answer)
-                        {
+                        option20.BackgroundColor = Color.FromHex("#f12424");
 
-                            Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                        if (questModel.QuestionItems[4].Answer.ToString() == "1")
+                        {
+                            option17.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "2")
                         {
-                            tim = 10;
+                            option18.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if (questModel.QuestionItems[4].Answer.ToString() == "3")
+                        {
+                            option19.BackgroundColor = Color.FromHex("#31d831");
+                        }
+
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8)
+                        {
+                            waittime4.IsVisible = false;
                             eliminatedmsg4.Text = "ELIMINATED";
-                            return false;
-                        });
+                            eliminatedmsg4.IsVisible = true;
+                        }
+                        else
+                        {
+
+                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.IsVisible = true;
+                            bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+                            if (!answer)
+                            {
+
+                                Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 10;
+                                eliminatedmsg4.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
                     }
+
+
                 }
-
-
+            }
+            catch (HttpRequestException)
+            {
+                option17.IsEnabled = option18.IsEnabled = option19.IsEnabled = option20.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                return;
             }
             Device.StartTimer(TimeSpan.FromSeconds(3), () =>
             {

@@ -34,71 +34,80 @@ namespace test_sample
 
             BindingContext = questModel;
 
-	using (var cl = new HttpClient())
+	try
 	{
-		var content = new FormUrlEncodedContent(new[] 
+		using (var cl = new HttpClient())
 		{
-			new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
-			new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
-			new KeyValuePair<string, string>("user_id", id),
-			new KeyValuePair<string, string>("answer", "1")
-		});
+			var content = new FormUrlEncodedContent(new[] 
+			{
+				new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
+				new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
+				new KeyValuePair<string, string>("user_id", id),
+				new KeyValuePair<string, string>("answer", "1")
+			});
 			
-		var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-		result.EnsureSuccessStatusCode();
-		string resultContent = await result.Content.ReadAsStringAsync();
-		var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-		if (arrResult.success == "1")
-		{
+			var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
+			result.EnsureSuccessStatusCode();
+			string resultContent = await result.Content.ReadAsStringAsync();
+			var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
+			if (arrResult.success == "1")
+			{
 
-                    option25.BackgroundColor = Color.FromHex("#31d831");
-                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
-                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
-				option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
-				option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
+	                    option25.BackgroundColor = Color.FromHex("#31d831");
+	                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
+	                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
+					option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
+					option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
 
-                    }
-		else {
-                    option25.BackgroundColor = Color.FromHex("#f12424");
-                    if (questModel.QuestionItems[6].Answer.ToString() == "2")
-                    {
-                        option26.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
-                    {
-                        option27.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
-                    {
-                        option28.BackgroundColor = Color.FromHex("#31d831");
-                    }
+	                    }
+			else {
+	                    option25.BackgroundColor = Color.FromHex("#f12424");
+	                    if (questModel.QuestionItems[6].Answer.ToString() == "2")
+	                    {
+	                        option26.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
+	                    {
+	                        option27.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
+	                    {
+	                        option28.BackgroundColor = Color.FromHex("#31d831");
+	                    }
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12) {
-                        waittime6.IsVisible = false;
-                         eliminatedmsg6.Text = "ELIMINATED";
-                       eliminatedmsg6.IsVisible=true;
-                    }
-                    else {
-                        eliminatedmsg6.Text = arrResult.message;
-                        eliminatedmsg6.IsVisible=true;
-                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (ans == false)
-                        {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+	                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12) {
+	                        waittime6.IsVisible = false;
+	                         eliminatedmsg6.Text = "ELIMINATED";
+	                       eliminatedmsg6.IsVisible=true;
+	                    }
+	                    else {
+	                        eliminatedmsg6.Text = arrResult.message;
+	                        eliminatedmsg6.IsVisible=true;
+	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (ans == false)
+	                        {
+	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
 
-                        }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-                        {
-                            tim = 14;
-                             eliminatedmsg6.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
+	                        }
+	                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                        {
+	                            tim = 14;
+	                             eliminatedmsg6.Text = "ELIMINATED";
+	                            return false;
+	                        });
+	                    }
 
-                }
+	                }
 
-            }
+	            }
+	}
+	catch (HttpRequestException)
+	{
+		option25.IsEnabled = option26.IsEnabled = option27.IsEnabled = option28.IsEnabled = true;
+		await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+		return;
+	}
                 Device.StartTimer (TimeSpan.FromSeconds (3), () => {
                 ques9.Text ="9. "+ questModel.QuestionItems[8].Question;
 				option33.Text = questModel.QuestionItems[8].Option1;
@@ -164,73 +173,82 @@ namespace test_sample
 			var questModel = new QuestionModel();
 
             BindingContext = questModel;
-			using (var cl = new HttpClient())
-	        {
-		        var content = new FormUrlEncodedContent(new[] 
+			try
+			{
+				using (var cl = new HttpClient())
 		        {
-			        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
-			        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
-			        new KeyValuePair<string, string>("user_id", id),
-			        new KeyValuePair<string, string>("answer", "2")
-		        });
+			        var content = new FormUrlEncodedContent(new[] 
+			        {
+				        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
+				        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
+				        new KeyValuePair<string, string>("user_id", id),
+				        new KeyValuePair<string, string>("answer", "2")
+			        });
 			
-		        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-		        result.EnsureSuccessStatusCode();
-		        string resultContent = await result.Content.ReadAsStringAsync();
-		        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-		        if (arrResult.success == "1")
-		        {
+			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
+			        result.EnsureSuccessStatusCode();
+			        string resultContent = await result.Content.ReadAsStringAsync();
+			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
+			        if (arrResult.success == "1")
+			        {
 
-                    option26.BackgroundColor = Color.FromHex("#31d831");
-                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
-                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
-				option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
-				option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
+	                    option26.BackgroundColor = Color.FromHex("#31d831");
+	                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
+	                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
+					option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
+					option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
 
-                }
-		        else {
-                    option26.BackgroundColor = Color.FromHex("#f12424");
-                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
-                    {
-                        option25.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
-                    {
-                        option27.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
-                    {
-                        option28.BackgroundColor = Color.FromHex("#31d831");
-                    }
+	                }
+			        else {
+	                    option26.BackgroundColor = Color.FromHex("#f12424");
+	                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
+	                    {
+	                        option25.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
+	                    {
+	                        option27.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
+	                    {
+	                        option28.BackgroundColor = Color.FromHex("#31d831");
+	                    }
 
                    
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
-                    {
-                        waittime6.IsVisible = false;
-                        eliminatedmsg6.Text = "ELIMINATED";
-                        eliminatedmsg6.IsVisible=true;
-                    }
-                    else
-                    {   eliminatedmsg6.Text = arrResult.message;
-                       eliminatedmsg6.IsVisible=true;
-                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (ans == false)
-                        {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+	                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
+	                    {
+	                        waittime6.IsVisible = false;
+	                        eliminatedmsg6.Text = "ELIMINATED";
+	                        eliminatedmsg6.IsVisible=true;
+	                    }
+	                    else
+	                    {   eliminatedmsg6.Text = arrResult.message;
+	                       eliminatedmsg6.IsVisible=true;
+	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (ans == false)
+	                        {
+	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
 
-                        }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-                        {
-                            tim = 14;
-                             eliminatedmsg6.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
+	                        }
+	                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                        {
+	                            tim = 14;
+	                             eliminatedmsg6.Text = "ELIMINATED";
+	                            return false;
+	                        });
+	                    }
 
-                }
+	                }
 
-            }
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option25.IsEnabled = option26.IsEnabled = option27.IsEnabled = option28.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+				return;
+			}
 
 				
                 
@@ -300,72 +318,81 @@ namespace test_sample
 			var questModel = new QuestionModel();
 
             BindingContext = questModel;
-			using (var cl = new HttpClient())
-	        {
-		        var content = new FormUrlEncodedContent(new[] 
+			try
+			{
+				using (var cl = new HttpClient())
 		        {
-			        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
-			        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
-			        new KeyValuePair<string, string>("user_id", id),
-			        new KeyValuePair<string, string>("answer", "3")
-		        });
+			        var content = new FormUrlEncodedContent(new[] 
+			        {
+				        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
+				        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
+				        new KeyValuePair<string, string>("user_id", id),
+				        new KeyValuePair<string, string>("answer", "3")
+			        });
 			
-		        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-		        result.EnsureSuccessStatusCode();
-		        string resultContent = await result.Content.ReadAsStringAsync();
-		        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-		        if (arrResult.success == "1")
-		        {
+			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
+			        result.EnsureSuccessStatusCode();
+			        string resultContent = await result.Content.ReadAsStringAsync();
+			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
+			        if (arrResult.success == "1")
+			        {
 
-                    option27.BackgroundColor = Color.FromHex("#31d831");
-                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
-                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
-				option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
-				option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
+	                    option27.BackgroundColor = Color.FromHex("#31d831");
+	                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
+	                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
+					option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
+					option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
 
-                }
-		        else {
-                    option27.BackgroundColor = Color.FromHex("#f12424");
-                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
-                    {
-                        option25.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "2")
-                    {
-                        option26.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
-                    {
-                        option28.BackgroundColor = Color.FromHex("#31d831");
-                    }
+	                }
+			        else {
+	                    option27.BackgroundColor = Color.FromHex("#f12424");
+	                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
+	                    {
+	                        option25.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "2")
+	                    {
+	                        option26.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "4")
+	                    {
+	                        option28.BackgroundColor = Color.FromHex("#31d831");
+	                    }
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
-                    {
-                        waittime6.IsVisible = false;
-                        eliminatedmsg6.Text = "ELIMINATED";
-                        eliminatedmsg6.IsVisible=true;
-                    }
-                    else
-                    {   eliminatedmsg6.Text = arrResult.message;
-                       eliminatedmsg6.IsVisible=true;
-                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (ans == false)
-                        {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+	                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
+	                    {
+	                        waittime6.IsVisible = false;
+	                        eliminatedmsg6.Text = "ELIMINATED";
+	                        eliminatedmsg6.IsVisible=true;
+	                    }
+	                    else
+	                    {   eliminatedmsg6.Text = arrResult.message;
+	                       eliminatedmsg6.IsVisible=true;
+	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (ans == false)
+	                        {
+	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
 
-                        }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-                        {
-                            tim = 14;
-                             eliminatedmsg6.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
+	                        }
+	                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                        {
+	                            tim = 14;
+	                             eliminatedmsg6.Text = "ELIMINATED";
+	                            return false;
+	                        });
+	                    }
 
-                }
+	                }
 
-            }
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option25.IsEnabled = option26.IsEnabled = option27.IsEnabled = option28.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+				return;
+			}
 
 				Device.StartTimer (TimeSpan.FromSeconds (3), () => {
                 ques9.Text ="9. "+ questModel.QuestionItems[8].Question;
@@ -431,72 +458,81 @@ namespace test_sample
 			var questModel = new QuestionModel();
 
             BindingContext = questModel;
-			using (var cl = new HttpClient())
-	        {
-		        var content = new FormUrlEncodedContent(new[] 
+			try
+			{
+				using (var cl = new HttpClient())
 		        {
-			        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
-			        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
-			        new KeyValuePair<string, string>("user_id", id),
-			        new KeyValuePair<string, string>("answer", "4")
-		        });
+			        var content = new FormUrlEncodedContent(new[] 
+			        {
+				        new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[6].Section),
+				        new KeyValuePair<string, string>("q_id", questModel.QuestionItems[6].Questionid),
+				        new KeyValuePair<string, string>("user_id", id),
+				        new KeyValuePair<string, string>("answer", "4")
+			        });
 			
-		        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-		        result.EnsureSuccessStatusCode();
-		        string resultContent = await result.Content.ReadAsStringAsync();
-		        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-		        if (arrResult.success == "1")
-		        {
+			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
+			        result.EnsureSuccessStatusCode();
+			        string resultContent = await result.Content.ReadAsStringAsync();
+			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
+			        if (arrResult.success == "1")
+			        {
 
-                    option28.BackgroundColor = Color.FromHex("#31d831");
-                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
-                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
-				option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
-				option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
+	                    option28.BackgroundColor = Color.FromHex("#31d831");
+	                    option25.Text = questModel.QuestionItems[6].Option1 + " (" + questModel.QuestionItems[6].Countoption1 + ")";
+	                    option26.Text = questModel.QuestionItems[6].Option2 + " (" + questModel.QuestionItems[6].Countoption2 + ")";
+					option27.Text = questModel.QuestionItems[6].Option3 + " (" + questModel.QuestionItems[6].Countoption3 + ")";
+					option28.Text = questModel.QuestionItems[6].Option4 + " (" + questModel.QuestionItems[6].Countoption4 + ")";
 
-                }
-		        else {
-                    option28.BackgroundColor = Color.FromHex("#f12424");
-                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
-                    {
-                        option25.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "2")
-                    {
-                        option26.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
-                    {
-                        option27.BackgroundColor = Color.FromHex("#31d831");
-                    }
+	                }
+			        else {
+	                    option28.BackgroundColor = Color.FromHex("#f12424");
+	                    if (questModel.QuestionItems[6].Answer.ToString() == "1")
+	                    {
+	                        option25.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "2")
+	                    {
+	                        option26.BackgroundColor = Color.FromHex("#31d831");
+	                    }
+	                    else if (questModel.QuestionItems[6].Answer.ToString() == "3")
+	                    {
+	                        option27.BackgroundColor = Color.FromHex("#31d831");
+	                    }
 
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
-                    {
-                        waittime6.IsVisible = false;
-                        eliminatedmsg6.Text = "ELIMINATED";
-                        eliminatedmsg6.IsVisible=true;
-                    }
-                    else
-                    {   eliminatedmsg6.Text = arrResult.message;
-                       eliminatedmsg6.IsVisible=true;
-                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-                        if (ans == false)
-                        {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+	                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12)
+	                    {
+	                        waittime6.IsVisible = false;
+	                        eliminatedmsg6.Text = "ELIMINATED";
+	                        eliminatedmsg6.IsVisible=true;
+	                    }
+	                    else
+	                    {   eliminatedmsg6.Text = arrResult.message;
+	                       eliminatedmsg6.IsVisible=true;
+	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (ans == false)
+	                        {
+	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
 
-                        }
-                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-                        {
-                            tim = 14;
-                             eliminatedmsg6.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
+	                        }
+	                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                        {
+	                            tim = 14;
+	                             eliminatedmsg6.Text = "ELIMINATED";
+	                            return false;
+	                        });
+	                    }
 
-                }
+	                }
 
-            }
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option25.IsEnabled = option26.IsEnabled = option27.IsEnabled = option28.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+				return;
+			}
 
 				Device.StartTimer (TimeSpan.FromSeconds (3), () => {
                 ques9.Text ="9. "+ questModel.QuestionItems[8].Question;

@@ -32,110 +32,118 @@ namespace test_sample
             option36.IsEnabled = false;
             var questModel = new XamarinForms.ViewModels.QuestionModel();
             BindingContext = questModel;
-            using (HttpClient cl = new HttpClient())
+            try
             {
+                using (HttpClient cl = new HttpClient())
+                {
 
-                var values = new FormUrlEncodedContent(new[]
-                {
-                    new KeyValuePair<string,string>("sec_id" ,questModel.QuestionItems[8].Section) ,
-                    new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
-                    new KeyValuePair<string,string>("user_id" ,id),
-                     new KeyValuePair<string,string>("answer" ,"1")
-                     });
-                var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
-                response.EnsureSuccessStatusCode();
-                var test = await response.Content.ReadAsStringAsync();
-                jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var values = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string,string>("sec_id" ,questModel.QuestionItems[8].Section) ,
+                        new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
+                        new KeyValuePair<string,string>("user_id" ,id),
+                         new KeyValuePair<string,string>("answer" ,"1")
+                         });
+                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    response.EnsureSuccessStatusCode();
+                    var test = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
 
-                if (details.success == "1")
-                {
-                    option33.BackgroundColor = Color.FromHex("#31d831");
-                    option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
-                    option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
-                    option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
-                    option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
-                }
-                else
-                {
-                    option33.BackgroundColor = Color.FromHex("#f12424");
-                    if ((questModel.QuestionItems[8].Answer).ToString() == "2")
+                    if (details.success == "1")
                     {
-                        option34.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
-                    {
-                        option35.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
-                    {
-                        option36.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
-                    {
-                        waittime8.IsVisible = false;
-                        eliminatedmsg8.Text =  "ELIMINATED";
-                        eliminatedmsg8.IsVisible = true;
+                        option33.BackgroundColor = Color.FromHex("#31d831");
+                        option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
+                        option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
+                        option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
+                        option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg8.Text = details.message;
-                        eliminatedmsg8.IsVisible = true;
-                        if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option33.BackgroundColor = Color.FromHex("#f12424");
+                        if ((questModel.QuestionItems[8].Answer).ToString() == "2")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            option34.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
                         {
-                            tim = 18;
-                            eliminatedmsg8.Text = "ELIMINATED";
-                            return false;
-                        });
+                            option35.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
+                        {
+                            option36.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
+                        {
+                            waittime8.IsVisible = false;
+                            eliminatedmsg8.Text =  "ELIMINATED";
+                            eliminatedmsg8.IsVisible = true;
+                        }
+                        else
+                        {
+                            eliminatedmsg8.Text = details.message;
+                            eliminatedmsg8.IsVisible = true;
+                            if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 18;
+                                eliminatedmsg8.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
                     }
-                }
 
 
 
-                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = false;
-                    que_page4.IsVisible = false;
-                    que_page5.IsVisible = false;
-                    que_page6.IsVisible = false;
-                    que_page7.IsVisible = false;
-                    que_page8.IsVisible = false;
-                    que_page9.IsVisible = false;
-                    que_page10.IsVisible = true;
-
-                    
-                        if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-                        {
-                            timer10.IsVisible = false;
-                            waittime9.IsVisible = false;
-                        knockout9.IsVisible = true;
-                        eliminatedmsg9.IsVisible = true;
-                        eliminatedmsg9.Text = "ELIMINATED";
-                      }
-                    
-                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
                     {
-                        if (tim == 17)
-                        {
-                            tim = 18;
-                            timer10.IsVisible = false;
-                            waittime9.IsVisible = false;
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = false;
+                        que_page4.IsVisible = false;
+                        que_page5.IsVisible = false;
+                        que_page6.IsVisible = false;
+                        que_page7.IsVisible = false;
+                        que_page8.IsVisible = false;
+                        que_page9.IsVisible = false;
+                        que_page10.IsVisible = true;
+
+                    
+                            if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+                            {
+                                timer10.IsVisible = false;
+                                waittime9.IsVisible = false;
                             knockout9.IsVisible = true;
                             eliminatedmsg9.IsVisible = true;
                             eliminatedmsg9.Text = "ELIMINATED";
+                          }
+                    
+                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 17)
+                            {
+                                tim = 18;
+                                timer10.IsVisible = false;
+                                waittime9.IsVisible = false;
+                                knockout9.IsVisible = true;
+                                eliminatedmsg9.IsVisible = true;
+                                eliminatedmsg9.Text = "ELIMINATED";
 
-                        }
+                            }
+                            return false;
+                        });
                         return false;
-                    });
-                    return false;
 
-                });
+                    });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option33.IsEnabled = option34.IsEnabled = option35.IsEnabled = option36.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 
@@ -159,103 +167,111 @@ namespace test_sample
             option36.IsEnabled = false;
             var questModel = new XamarinForms.ViewModels.QuestionModel();
             BindingContext = questModel;
-            using (HttpClient cl = new HttpClient())
+            try
             {
+                using (HttpClient cl = new HttpClient())
+                {
 
-                var values = new FormUrlEncodedContent(new[]
-                {
-                    new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
-                    new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
-                    new KeyValuePair<string,string>("user_id" , id),
-                     new KeyValuePair<string,string>("answer" ,"2")
-                     });
-                var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
-                response.EnsureSuccessStatusCode();
-                var test = await response.Content.ReadAsStringAsync();
-                jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var values = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
+                        new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
+                        new KeyValuePair<string,string>("user_id" , id),
+                         new KeyValuePair<string,string>("answer" ,"2")
+                         });
+                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    response.EnsureSuccessStatusCode();
+                    var test = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
 
-                if (details.success == "1")
-                {
-                    option34.BackgroundColor = Color.FromHex("#31d831");
-                    option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
-                    option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
-                    option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
-                    option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
-                }
-                else
-                {
-                    option34.BackgroundColor = Color.FromHex("#f12424");
-                    if ((questModel.QuestionItems[8].Answer).ToString() == "1")
+                    if (details.success == "1")
                     {
-                        option33.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
-                    {
-                        option35.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
-                    {
-                        option36.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
-                    {
-                        waittime8.IsVisible = false;
-                        eliminatedmsg8.Text = "ELIMINATED";
-                        eliminatedmsg8.IsVisible = true;
+                        option34.BackgroundColor = Color.FromHex("#31d831");
+                        option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
+                        option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
+                        option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
+                        option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg8.Text =  details.message ;
-                        eliminatedmsg8.IsVisible = true;
-                         if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option34.BackgroundColor = Color.FromHex("#f12424");
+                        if ((questModel.QuestionItems[8].Answer).ToString() == "1")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            option33.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
                         {
-                            tim = 18;
+                            option35.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
+                        {
+                            option36.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
+                        {
+                            waittime8.IsVisible = false;
                             eliminatedmsg8.Text = "ELIMINATED";
-                            return false;
-                        }); 
-                    }
-                }
-                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = false;
-                    que_page4.IsVisible = false;
-                    que_page5.IsVisible = false;
-                    que_page6.IsVisible = false;
-                    que_page7.IsVisible = false;
-                    que_page8.IsVisible = false;
-                    que_page9.IsVisible = false;
-                    que_page10.IsVisible = true;
-
-                    if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-                    {
-                        timer10.IsVisible = false;
-                        waittime9.IsVisible = false;
-                        knockout9.IsVisible = true;
-                        eliminatedmsg9.IsVisible = true;
-                        eliminatedmsg9.Text = "ELIMINATED";
-                    }
-                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 17)
+                            eliminatedmsg8.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 18;
+                            eliminatedmsg8.Text =  details.message ;
+                            eliminatedmsg8.IsVisible = true;
+                             if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 18;
+                                eliminatedmsg8.Text = "ELIMINATED";
+                                return false;
+                            }); 
+                        }
+                    }
+                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = false;
+                        que_page4.IsVisible = false;
+                        que_page5.IsVisible = false;
+                        que_page6.IsVisible = false;
+                        que_page7.IsVisible = false;
+                        que_page8.IsVisible = false;
+                        que_page9.IsVisible = false;
+                        que_page10.IsVisible = true;
+
+                        if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+                        {
                             timer10.IsVisible = false;
                             waittime9.IsVisible = false;
                             knockout9.IsVisible = true;
                             eliminatedmsg9.IsVisible = true;
                             eliminatedmsg9.Text = "ELIMINATED";
                         }
+                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 17)
+                            {
+                                tim = 18;
+                                timer10.IsVisible = false;
+                                waittime9.IsVisible = false;
+                                knockout9.IsVisible = true;
+                                eliminatedmsg9.IsVisible = true;
+                                eliminatedmsg9.Text = "ELIMINATED";
+                            }
+                            return false;
+                        });
                         return false;
                     });
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option33.IsEnabled = option34.IsEnabled = option35.IsEnabled = option36.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 
@@ -278,104 +294,112 @@ namespace test_sample
             option36.IsEnabled = false;
             var questModel = new XamarinForms.ViewModels.QuestionModel();
             BindingContext = questModel;
-            using (HttpClient cl = new HttpClient())
+            try
             {
+                using (HttpClient cl = new HttpClient())
+                {
 
-                var values = new FormUrlEncodedContent(new[]
-                {
-                    new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
-                    new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
-                    new KeyValuePair<string,string>("user_id" ,id),
-                     new KeyValuePair<string,string>("answer" ,"3")
-                     });
-                var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
-                response.EnsureSuccessStatusCode();
-                var test = await response.Content.ReadAsStringAsync();
-                jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var values = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
+                        new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
+                        new KeyValuePair<string,string>("user_id" ,id),
+                         new KeyValuePair<string,string>("answer" ,"3")
+                         });
+                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    response.EnsureSuccessStatusCode();
+                    var test = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
 
-                if (details.success == "1")
-                {
-                    option35.BackgroundColor = Color.FromHex("#31d831");
-                    option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
-                    option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
-                    option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
-                    option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
-                }
-                else
-                {
-                    option35.BackgroundColor = Color.FromHex("#f12424");
-                    if ((questModel.QuestionItems[8].Answer).ToString() == "1")
+                    if (details.success == "1")
                     {
-                        option33.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "2")
-                    {
-                        option34.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
-                    {
-                        option36.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
-                    {
-                        waittime8.IsVisible = false;
-                        eliminatedmsg8.Text = "ELIMINATED";
-                        eliminatedmsg8.IsVisible = true;
+                        option35.BackgroundColor = Color.FromHex("#31d831");
+                        option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
+                        option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
+                        option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
+                        option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
                     }
                     else
                     {
-
-                        eliminatedmsg8.Text =  details.message;
-                        eliminatedmsg8.IsVisible = true;
-                         if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option35.BackgroundColor = Color.FromHex("#f12424");
+                        if ((questModel.QuestionItems[8].Answer).ToString() == "1")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            option33.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "2")
                         {
-                            tim = 18;
+                            option34.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "4")
+                        {
+                            option36.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
+                        {
+                            waittime8.IsVisible = false;
                             eliminatedmsg8.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = false;
-                    que_page4.IsVisible = false;
-                    que_page5.IsVisible = false;
-                    que_page6.IsVisible = false;
-                    que_page7.IsVisible = false;
-                    que_page8.IsVisible = false;
-                    que_page9.IsVisible = false;
-                    que_page10.IsVisible = true;
-
-                    if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-                    {
-                        timer10.IsVisible = false;
-                        waittime9.IsVisible = false;
-                        knockout9.IsVisible = true;
-                        eliminatedmsg9.IsVisible = true;
-                        eliminatedmsg9.Text = "ELIMINATED";
-                    }
-                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 17)
+                            eliminatedmsg8.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 18;
+
+                            eliminatedmsg8.Text =  details.message;
+                            eliminatedmsg8.IsVisible = true;
+                             if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 18;
+                                eliminatedmsg8.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = false;
+                        que_page4.IsVisible = false;
+                        que_page5.IsVisible = false;
+                        que_page6.IsVisible = false;
+                        que_page7.IsVisible = false;
+                        que_page8.IsVisible = false;
+                        que_page9.IsVisible = false;
+                        que_page10.IsVisible = true;
+
+                        if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+                        {
                             timer10.IsVisible = false;
                             waittime9.IsVisible = false;
                             knockout9.IsVisible = true;
                             eliminatedmsg9.IsVisible = true;
                             eliminatedmsg9.Text = "ELIMINATED";
                         }
+                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 17)
+                            {
+                                tim = 18;
+                                timer10.IsVisible = false;
+                                waittime9.IsVisible = false;
+                                knockout9.IsVisible = true;
+                                eliminatedmsg9.IsVisible = true;
+                                eliminatedmsg9.Text = "ELIMINATED";
+                            }
+                            return false;
+                        });
                         return false;
                     });
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option33.IsEnabled = option34.IsEnabled = option35.IsEnabled = option36.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 
@@ -403,104 +427,112 @@ namespace test_sample
             option36.IsEnabled = false;
             var questModel = new XamarinForms.ViewModels.QuestionModel();
             BindingContext = questModel;
-            using (HttpClient cl = new HttpClient())
+            try
             {
+                using (HttpClient cl = new HttpClient())
+                {
 
-                var values = new FormUrlEncodedContent(new[]
-                {
-                    new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
-                    new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
-                    new KeyValuePair<string,string>("user_id" , id ),
-                     new KeyValuePair<string,string>("answer" ,"4")
-                     });
-                var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
-                response.EnsureSuccessStatusCode();
-                var test = await response.Content.ReadAsStringAsync();
-                jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var values = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string,string>("sec_id" , questModel.QuestionItems[8].Section) ,
+                        new KeyValuePair<string,string>("q_id" ,questModel.QuestionItems[8].Questionid),
+                        new KeyValuePair<string,string>("user_id" , id ),
+                         new KeyValuePair<string,string>("answer" ,"4")
+                         });
+                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    response.EnsureSuccessStatusCode();
+                    var test = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
 
-                if (details.success == "1")
-                {
-                    option36.BackgroundColor = Color.FromHex("#31d831");
-                    option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
-                    option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
-                    option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
-                    option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
-                }
-                else
-                {
-                    option36.BackgroundColor = Color.FromHex("#f12424");
-                    if ((questModel.QuestionItems[8].Answer).ToString() == "1")
+                    if (details.success == "1")
                     {
-                        option33.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "2")
-                    {
-                        option34.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
-                    {
-                        option35.BackgroundColor = Color.FromHex("#31d831");
-                    }
-                    if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
-                    {
-                        waittime8.IsVisible = false;
-                        eliminatedmsg8.Text = "ELIMINATED";
-                        eliminatedmsg8.IsVisible = true;
+                        option36.BackgroundColor = Color.FromHex("#31d831");
+                        option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
+                        option34.Text = questModel.QuestionItems[8].Option2 + " (" + questModel.QuestionItems[8].Countoption2 + ")";
+                        option35.Text = questModel.QuestionItems[8].Option3 + " (" + questModel.QuestionItems[8].Countoption3 + ")";
+                        option36.Text = questModel.QuestionItems[8].Option4 + " (" + questModel.QuestionItems[8].Countoption4 + ")";
                     }
                     else
                     {
-                        eliminatedmsg8.Text =  details.message;
-                        eliminatedmsg8.IsVisible =true ;
-                         if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                        option36.BackgroundColor = Color.FromHex("#f12424");
+                        if ((questModel.QuestionItems[8].Answer).ToString() == "1")
                         {
-                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            option33.BackgroundColor = Color.FromHex("#31d831");
                         }
-                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "2")
                         {
-                            tim = 18;
+                            option34.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        else if ((questModel.QuestionItems[8].Answer).ToString() == "3")
+                        {
+                            option35.BackgroundColor = Color.FromHex("#31d831");
+                        }
+                        if (tim == 2 || tim == 4 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16)
+                        {
+                            waittime8.IsVisible = false;
                             eliminatedmsg8.Text = "ELIMINATED";
-                            return false;
-                        });
-                    }
-                }
-
-                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-                {
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = false;
-                    que_page3.IsVisible = false;
-                    que_page4.IsVisible = false;
-                    que_page5.IsVisible = false;
-                    que_page6.IsVisible = false;
-                    que_page7.IsVisible = false;
-                    que_page8.IsVisible = false;
-                    que_page9.IsVisible = false;
-                    que_page10.IsVisible = true;
-
-                    if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
-                    {
-                        timer10.IsVisible = false;
-                        waittime9.IsVisible = false;
-                        knockout9.IsVisible = true;
-                        eliminatedmsg9.IsVisible = true;
-                        eliminatedmsg9.Text = "ELIMINATED";
-                    }
-                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 17)
+                            eliminatedmsg8.IsVisible = true;
+                        }
+                        else
                         {
-                            tim = 18;
+                            eliminatedmsg8.Text =  details.message;
+                            eliminatedmsg8.IsVisible =true ;
+                             if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+                            {
+                                Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
+                            }
+                            Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                            {
+                                tim = 18;
+                                eliminatedmsg8.Text = "ELIMINATED";
+                                return false;
+                            });
+                        }
+                    }
+
+                    Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+                    {
+                        intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = false;
+                        que_page3.IsVisible = false;
+                        que_page4.IsVisible = false;
+                        que_page5.IsVisible = false;
+                        que_page6.IsVisible = false;
+                        que_page7.IsVisible = false;
+                        que_page8.IsVisible = false;
+                        que_page9.IsVisible = false;
+                        que_page10.IsVisible = true;
+
+                        if (tim == 4 || tim == 2 || tim == 6 || tim == 8 || tim == 10 || tim == 12 || tim == 14 || tim == 16 || tim == 18)
+                        {
                             timer10.IsVisible = false;
                             waittime9.IsVisible = false;
                             knockout9.IsVisible = true;
                             eliminatedmsg9.IsVisible = true;
                             eliminatedmsg9.Text = "ELIMINATED";
                         }
+                        Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+                        {
+                            if (tim == 17)
+                            {
+                                tim = 18;
+                                timer10.IsVisible = false;
+                                waittime9.IsVisible = false;
+                                knockout9.IsVisible = true;
+                                eliminatedmsg9.IsVisible = true;
+                                eliminatedmsg9.Text = "ELIMINATED";
+                            }
+                            return false;
+                        });
                         return false;
                     });
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option33.IsEnabled = option34.IsEnabled = option35.IsEnabled = option36.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
     }

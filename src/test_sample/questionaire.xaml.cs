@@ -89,140 +89,148 @@ namespace test_sample
             this.BindingContext = questModel;
             // The HttpClient is disposed when this block ends. The timers scheduled inside it only
             // capture questModel and the page's controls, not the client.
-            using (HttpClient cl = new HttpClient())
+            try
             {
-	            // The form fields are sec_id, q_id, user_id and answer. The answer value is the
-	            // one-based position of the clicked option, "1" in this handler.
-	            var values = new[]{
-					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
-					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
-					new KeyValuePair<string, string>("user_id", id),
-	                new KeyValuePair<string, string>("answer", "1")
-	            };
-				var content = new FormUrlEncodedContent(values);
-				// This await suspends the handler without blocking the UI. Everything after it
-				// runs when the response arrives, by which time the player may have waited a
-				// while.
-				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
-				// A non-success HTTP status throws here. Because the method is async void, the
-				// exception is not returned to any caller, and the buttons stay disabled.
-				response.EnsureSuccessStatusCode();
-
-				string jsonresponse = await response.Content.ReadAsStringAsync();
-	            // The reply is expected to be JSON with a string success field and a message
-	            // field. success is compared with "1", so the number 1 or a boolean true would
-	            // both take the wrong-answer branch.
-	            jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-	            if (q.success == "1")
-	            {
-	                option1.BackgroundColor = Color.FromHex("#31d831");
-					// On a right answer, each option label gets its vote count appended in
-					// brackets. For example, if Option1 is "Paris" and Countoption1 is 120, the
-					// label reads "Paris (120)".
-					option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")" ;
-					option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")" ;
-					option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")" ;
-					option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")" ;
-                }
-	            else
-	            {
-	                // On a wrong answer, the picked option is shown in the wrong-answer colour.
-	                // The right option, taken from item 0's Answer, is shown in the right-answer
-	                // colour. Answer is compared as text, so only "2", "3" or "4" highlight
-	                // anything in this handler. The picked option itself is never re-coloured.
-	                option1.BackgroundColor = Color.FromHex("#f12424");
-	                if(questModel.QuestionItems[0].Answer.ToString() == "2")
-	                {
-	                    option2.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
-	                {
-	                    option3.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
-	                {
-	                    option4.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                // If tim is already 2, the player was eliminated earlier. The alert and the
-	                // navigation choice are skipped, and only the fixed "ELIMINATED" label is
-	                // shown.
-	                if (tim == 2)
-	                {
-	                    waittime.IsVisible = false;
-	                    eliminatedmsg.Text = "ELIMINATED" ;
-	                    eliminatedmsg.IsVisible = true;
-						
-	                }
-	                else
-	                {
-						// On a first elimination, the server's message is shown. The one-second
-						// timer below later replaces it with "ELIMINATED".
-						eliminatedmsg.Text = q.message;
-	                    eliminatedmsg.IsVisible = true;
-	                    // DisplayAlert returns true for "Yes" and false for "No". Only "No" pushes
-	                    // the home page as a modal. The code after the if still runs in both
-	                    // cases, so the timers below are still scheduled.
-	                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
-	                    {
-	                          Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
-						}
-	                    // tim becomes 2 one second after the alert closes, not at once. Until
-	                    // then, the 3-second timer below may still see tim as 1 or 0. The label
-	                    // text is also reset from the server message to "ELIMINATED" at that
-	                    // point.
-	                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-	                    {
-	                        tim = 2;
-	                        eliminatedmsg.Text = "ELIMINATED";
-	                        return false;
-	                    });
-                    }
-                }
-                // This timer starts 3 seconds after the answer has been handled, and after the
-                // alert if one was shown. It swaps que_page1 for que_page2 and fills it from
-                // QuestionItems[2], so the model must hold at least three items. Returning false
-                // makes it run only once.
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-
+                using (HttpClient cl = new HttpClient())
                 {
-                    ques3.Text = "3. "+questModel.QuestionItems[2].Question;
-                    option9.Text = questModel.QuestionItems[2].Option1 ;
-                    option10.Text = questModel.QuestionItems[2].Option2 ;
-                    option11.Text = questModel.QuestionItems[2].Option3 ;
-                    option12.Text = questModel.QuestionItems[2].Option4 ;
-					intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = true;
-                    // A player who is already eliminated when the next page appears gets the
-                    // knockout view at once. The countdown and wait labels are hidden so no answer
-                    // can be given.
-                    if (tim == 2)
-                    {
-                        timer2.IsVisible = false;
-                        waittime1.IsVisible = false;
-                        knockout1.IsVisible = true;
-                        eliminatedmsg1.IsVisible = true;
-                        eliminatedmsg1.Text = "ELIMINATED";
+    	            // The form fields are sec_id, q_id, user_id and answer. The answer value is the
+    	            // one-based position of the clicked option, "1" in this handler.
+    	            var values = new[]{
+    					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
+    					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
+    					new KeyValuePair<string, string>("user_id", id),
+    	                new KeyValuePair<string, string>("answer", "1")
+    	            };
+    				var content = new FormUrlEncodedContent(values);
+    				// This await suspends the handler without blocking the UI. Everything after it
+    				// runs when the response arrives, by which time the player may have waited a
+    				// while.
+    				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
+    				// A non-success HTTP status throws here; the catch below enables the options
+    				// again and shows an alert.
+    				response.EnsureSuccessStatusCode();
 
+    				string jsonresponse = await response.Content.ReadAsStringAsync();
+    	            // The reply is expected to be JSON with a string success field and a message
+    	            // field. success is compared with "1", so the number 1 or a boolean true would
+    	            // both take the wrong-answer branch.
+    	            jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
+    	            if (q.success == "1")
+    	            {
+    	                option1.BackgroundColor = Color.FromHex("#31d831");
+    					// On a right answer, each option label gets its vote count appended in
+    					// brackets. For example, if Option1 is "Paris" and Countoption1 is 120, the
+    					// label reads "Paris (120)".
+    					option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")" ;
+    					option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")" ;
+    					option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")" ;
+    					option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")" ;
                     }
-                    // The 10.1 second timer only acts while tim is still 1. If nothing has moved
-                    // tim on by then, it sets tim to 2 and shows the knockout state on the second
-                    // question page, so no later handler treats the player as still playing.
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () => 
+    	            else
+    	            {
+    	                // On a wrong answer, the picked option is shown in the wrong-answer colour.
+    	                // The right option, taken from item 0's Answer, is shown in the right-answer
+    	                // colour. Answer is compared as text, so only "2", "3" or "4" highlight
+    	                // anything in this handler. The picked option itself is never re-coloured.
+    	                option1.BackgroundColor = Color.FromHex("#f12424");
+    	                if(questModel.QuestionItems[0].Answer.ToString() == "2")
+    	                {
+    	                    option2.BackgroundColor = Color.FromHex("#31d831");
+    	                }
+    	                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
+    	                {
+    	                    option3.BackgroundColor = Color.FromHex("#31d831");
+    	                }
+    	                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
+    	                {
+    	                    option4.BackgroundColor = Color.FromHex("#31d831");
+    	                }
+    	                // If tim is already 2, the player was eliminated earlier. The alert and the
+    	                // navigation choice are skipped, and only the fixed "ELIMINATED" label is
+    	                // shown.
+    	                if (tim == 2)
+    	                {
+    	                    waittime.IsVisible = false;
+    	                    eliminatedmsg.Text = "ELIMINATED" ;
+    	                    eliminatedmsg.IsVisible = true;
+						
+    	                }
+    	                else
+    	                {
+    						// On a first elimination, the server's message is shown. The one-second
+    						// timer below later replaces it with "ELIMINATED".
+    						eliminatedmsg.Text = q.message;
+    	                    eliminatedmsg.IsVisible = true;
+    	                    // DisplayAlert returns true for "Yes" and false for "No". Only "No" pushes
+    	                    // the home page as a modal. The code after the if still runs in both
+    	                    // cases, so the timers below are still scheduled.
+    	                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+    	                    {
+    	                          Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+    						}
+    	                    // tim becomes 2 one second after the alert closes, not at once. Until
+    	                    // then, the 3-second timer below may still see tim as 1 or 0. The label
+    	                    // text is also reset from the server message to "ELIMINATED" at that
+    	                    // point.
+    	                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+    	                    {
+    	                        tim = 2;
+    	                        eliminatedmsg.Text = "ELIMINATED";
+    	                        return false;
+    	                    });
+                        }
+                    }
+                    // This timer starts 3 seconds after the answer has been handled, and after the
+                    // alert if one was shown. It swaps que_page1 for que_page2 and fills it from
+                    // QuestionItems[2], so the model must hold at least three items. Returning false
+                    // makes it run only once.
+                    Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+
                     {
-                        if (tim == 1)
+                        ques3.Text = "3. "+questModel.QuestionItems[2].Question;
+                        option9.Text = questModel.QuestionItems[2].Option1 ;
+                        option10.Text = questModel.QuestionItems[2].Option2 ;
+                        option11.Text = questModel.QuestionItems[2].Option3 ;
+                        option12.Text = questModel.QuestionItems[2].Option4 ;
+    					intro_page.IsVisible = false;
+                        que_page1.IsVisible = false;
+                        que_page2.IsVisible = true;
+                        // A player who is already eliminated when the next page appears gets the
+                        // knockout view at once. The countdown and wait labels are hidden so no answer
+                        // can be given.
+                        if (tim == 2)
                         {
-                            tim = 2;
                             timer2.IsVisible = false;
                             waittime1.IsVisible = false;
                             knockout1.IsVisible = true;
                             eliminatedmsg1.IsVisible = true;
                             eliminatedmsg1.Text = "ELIMINATED";
+
                         }
+                        // The 10.1 second timer only acts while tim is still 1. If nothing has moved
+                        // tim on by then, it sets tim to 2 and shows the knockout state on the second
+                        // question page, so no later handler treats the player as still playing.
+                        Device.StartTimer(TimeSpan.FromSeconds(10.1), () => 
+                        {
+                            if (tim == 1)
+                            {
+                                tim = 2;
+                                timer2.IsVisible = false;
+                                waittime1.IsVisible = false;
+                                knockout1.IsVisible = true;
+                                eliminatedmsg1.IsVisible = true;
+                                eliminatedmsg1.Text = "ELIMINATED";
+                            }
+                            return false;
+                        });
                         return false;
                     });
-                    return false;
-                });
+                }
+            }
+            catch (HttpRequestException)
+            {
+                option1.IsEnabled = option2.IsEnabled = option3.IsEnabled = option4.IsEnabled = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
         }
 		/// <summary>
@@ -265,107 +273,115 @@ namespace test_sample
 			option4.IsEnabled = false;
 			XamarinForms.ViewModels.QuestionModel questModel = new XamarinForms.ViewModels.QuestionModel();
 			this.BindingContext = questModel;
-			using (HttpClient cl = new HttpClient())
+			try
 			{
-				var values = new[]{
-					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
-					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
-					new KeyValuePair<string, string>("user_id", id),
-	                new KeyValuePair<string, string>("answer", "2")
-	            };
-				var content = new FormUrlEncodedContent(values);
-				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
+				using (HttpClient cl = new HttpClient())
+				{
+					var values = new[]{
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
+						new KeyValuePair<string, string>("user_id", id),
+		                new KeyValuePair<string, string>("answer", "2")
+		            };
+					var content = new FormUrlEncodedContent(values);
+					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
 
-				string jsonresponse = await response.Content.ReadAsStringAsync();
-				jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-				// success "1" means option 2 was right. All four labels then show their vote
-				// counts from item 0.
-				if (q.success == "1")
-				{
-					option2.BackgroundColor = Color.FromHex("#31d831");
-					option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
-					option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
-					option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
-					option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
-				}
-				else
-				{
-					option2.BackgroundColor = Color.FromHex("#f12424");
-	                if(questModel.QuestionItems[0].Answer.ToString() == "1")
-	                {
-	                    option1.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
-	                {
-	                    option3.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
-	                {
-	                    option4.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                if (tim == 2)
-	                {
-	                    waittime.IsVisible = false;
-	                    eliminatedmsg.Text = "ELIMINATED" ;
-	                    eliminatedmsg.IsVisible = true;
+					string jsonresponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
+					// success "1" means option 2 was right. All four labels then show their vote
+					// counts from item 0.
+					if (q.success == "1")
+					{
+						option2.BackgroundColor = Color.FromHex("#31d831");
+						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
+						option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
+						option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
+						option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
+					}
+					else
+					{
+						option2.BackgroundColor = Color.FromHex("#f12424");
+		                if(questModel.QuestionItems[0].Answer.ToString() == "1")
+		                {
+		                    option1.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
+		                {
+		                    option3.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
+		                {
+		                    option4.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                if (tim == 2)
+		                {
+		                    waittime.IsVisible = false;
+		                    eliminatedmsg.Text = "ELIMINATED" ;
+		                    eliminatedmsg.IsVisible = true;
 						
-	                }
-	                else
-	                {
-	                        eliminatedmsg.Text = q.message;
-	                        eliminatedmsg.IsVisible = true;
-	                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
-	                        {
-	                            Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+		                }
+		                else
+		                {
+		                        eliminatedmsg.Text = q.message;
+		                        eliminatedmsg.IsVisible = true;
+		                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+		                        {
+		                            Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
 
-	                        }
-	                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+		                        }
+		                        Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+		                        {
+		                            tim = 2;
+		                            eliminatedmsg.Text = "ELIMINATED";
+		                            return false;
+		                        });
+	                    }
+	                }
+	                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+
+	                {
+	                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
+	                    option9.Text = questModel.QuestionItems[2].Option1;
+	                    option10.Text = questModel.QuestionItems[2].Option2;
+	                    option11.Text = questModel.QuestionItems[2].Option3;
+	                    option12.Text = questModel.QuestionItems[2].Option4;
+	                    intro_page.IsVisible = false;
+	                    que_page1.IsVisible = false;
+	                    que_page2.IsVisible = true;
+	                    if (tim == 2)
+	                    {
+	                        timer2.IsVisible = false;
+	                        waittime1.IsVisible = false;
+	                        knockout1.IsVisible = true;
+	                        eliminatedmsg1.IsVisible = true;
+	                        eliminatedmsg1.Text = "ELIMINATED";
+
+	                    }
+	                    // This timer plays the same role as in Button_Clicked1. It eliminates the
+	                    // player if tim is still 1 after 10.1 seconds on the second question page.
+	                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
+	                    {
+	                        if (tim == 1)
 	                        {
 	                            tim = 2;
-	                            eliminatedmsg.Text = "ELIMINATED";
-	                            return false;
-	                        });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-
-                {
-                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
-                    option9.Text = questModel.QuestionItems[2].Option1;
-                    option10.Text = questModel.QuestionItems[2].Option2;
-                    option11.Text = questModel.QuestionItems[2].Option3;
-                    option12.Text = questModel.QuestionItems[2].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = true;
-                    if (tim == 2)
-                    {
-                        timer2.IsVisible = false;
-                        waittime1.IsVisible = false;
-                        knockout1.IsVisible = true;
-                        eliminatedmsg1.IsVisible = true;
-                        eliminatedmsg1.Text = "ELIMINATED";
-
-                    }
-                    // This timer plays the same role as in Button_Clicked1. It eliminates the
-                    // player if tim is still 1 after 10.1 seconds on the second question page.
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 1)
-                        {
-                            tim = 2;
-                            timer2.IsVisible = false;
-                            waittime1.IsVisible = false;
-                            knockout1.IsVisible = true;
-                            eliminatedmsg1.IsVisible = true;
-                            eliminatedmsg1.Text = "ELIMINATED";
-                        }
-                        return false;
-                    });
-                    return false;
-                }); 
-            }
+	                            timer2.IsVisible = false;
+	                            waittime1.IsVisible = false;
+	                            knockout1.IsVisible = true;
+	                            eliminatedmsg1.IsVisible = true;
+	                            eliminatedmsg1.Text = "ELIMINATED";
+	                        }
+	                        return false;
+	                    });
+	                    return false;
+	                }); 
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option1.IsEnabled = option2.IsEnabled = option3.IsEnabled = option4.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+			}
         }
         /// <summary>
         /// Same flow as Button_Clicked1, but for option 3. It sends answer "3", and on a wrong
@@ -390,105 +406,113 @@ namespace test_sample
 			option4.IsEnabled = false;
 			XamarinForms.ViewModels.QuestionModel questModel = new XamarinForms.ViewModels.QuestionModel();
 			this.BindingContext = questModel;
-			using (HttpClient cl = new HttpClient())
+			try
 			{
-				var values = new[]{
-					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
-					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
-					new KeyValuePair<string, string>("user_id", id),
-	                new KeyValuePair<string, string>("answer", "3")
-	            };
-				var content = new FormUrlEncodedContent(values);
-				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
-				response.EnsureSuccessStatusCode();
+				using (HttpClient cl = new HttpClient())
+				{
+					var values = new[]{
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
+						new KeyValuePair<string, string>("user_id", id),
+		                new KeyValuePair<string, string>("answer", "3")
+		            };
+					var content = new FormUrlEncodedContent(values);
+					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
+					response.EnsureSuccessStatusCode();
 
-				string jsonresponse = await response.Content.ReadAsStringAsync();
-				jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-				if (q.success == "1")
-				{
-					option3.BackgroundColor = Color.FromHex("#31d831");
-					option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
-					option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
-					option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
-					option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
-				}
-				else
-				{
-					option3.BackgroundColor = Color.FromHex("#f12424");
-	                if(questModel.QuestionItems[0].Answer.ToString() == "2")
-	                {
-	                    option2.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "1")
-	                {
-	                    option1.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
-	                {
-	                    option4.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                if (tim == 2)
-	                {
-	                    waittime.IsVisible = false;
-	                    eliminatedmsg.Text = "ELIMINATED" ;
-	                    eliminatedmsg.IsVisible = true;
+					string jsonresponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
+					if (q.success == "1")
+					{
+						option3.BackgroundColor = Color.FromHex("#31d831");
+						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
+						option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
+						option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
+						option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
+					}
+					else
+					{
+						option3.BackgroundColor = Color.FromHex("#f12424");
+		                if(questModel.QuestionItems[0].Answer.ToString() == "2")
+		                {
+		                    option2.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "1")
+		                {
+		                    option1.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "4")
+		                {
+		                    option4.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                if (tim == 2)
+		                {
+		                    waittime.IsVisible = false;
+		                    eliminatedmsg.Text = "ELIMINATED" ;
+		                    eliminatedmsg.IsVisible = true;
 						
+		                }
+		                else
+		                {
+		                    eliminatedmsg.Text = q.message;
+		                    eliminatedmsg.IsVisible = true;
+		                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+		                    {
+		                        Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+
+		                    }
+		                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+		                    {
+		                        tim = 2;
+		                        eliminatedmsg.Text = "ELIMINATED";
+		                        return false;
+		                    });
+	                    }
 	                }
-	                else
+	                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+
 	                {
-	                    eliminatedmsg.Text = q.message;
-	                    eliminatedmsg.IsVisible = true;
-	                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+	                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
+	                    option9.Text = questModel.QuestionItems[2].Option1;
+	                    option10.Text = questModel.QuestionItems[2].Option2;
+	                    option11.Text = questModel.QuestionItems[2].Option3;
+	                    option12.Text = questModel.QuestionItems[2].Option4;
+	                    intro_page.IsVisible = false;
+	                    que_page1.IsVisible = false;
+	                    que_page2.IsVisible = true;
+	                    if (tim == 2)
 	                    {
-	                        Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+	                        timer2.IsVisible = false;
+	                        waittime1.IsVisible = false;
+	                        knockout1.IsVisible = true;
+	                        eliminatedmsg1.IsVisible = true;
+	                        eliminatedmsg1.Text = "ELIMINATED";
 
 	                    }
-	                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                    // This timer plays the same role as in Button_Clicked1. It eliminates the
+	                    // player if tim is still 1 after 10.1 seconds on the second question page.
+	                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
 	                    {
-	                        tim = 2;
-	                        eliminatedmsg.Text = "ELIMINATED";
+	                        if (tim == 1)
+	                        {
+	                            tim = 2;
+	                            timer2.IsVisible = false;
+	                            waittime1.IsVisible = false;
+	                            knockout1.IsVisible = true;
+	                            eliminatedmsg1.IsVisible = true;
+	                            eliminatedmsg1.Text = "ELIMINATED";
+	                        }
 	                        return false;
 	                    });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-
-                {
-                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
-                    option9.Text = questModel.QuestionItems[2].Option1;
-                    option10.Text = questModel.QuestionItems[2].Option2;
-                    option11.Text = questModel.QuestionItems[2].Option3;
-                    option12.Text = questModel.QuestionItems[2].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = true;
-                    if (tim == 2)
-                    {
-                        timer2.IsVisible = false;
-                        waittime1.IsVisible = false;
-                        knockout1.IsVisible = true;
-                        eliminatedmsg1.IsVisible = true;
-                        eliminatedmsg1.Text = "ELIMINATED";
-
-                    }
-                    // This timer plays the same role as in Button_Clicked1. It eliminates the
-                    // player if tim is still 1 after 10.1 seconds on the second question page.
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 1)
-                        {
-                            tim = 2;
-                            timer2.IsVisible = false;
-                            waittime1.IsVisible = false;
-                            knockout1.IsVisible = true;
-                            eliminatedmsg1.IsVisible = true;
-                            eliminatedmsg1.Text = "ELIMINATED";
-                        }
-                        return false;
-                    });
-                    return false;
-                });
-            }
+	                    return false;
+	                });
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option1.IsEnabled = option2.IsEnabled = option3.IsEnabled = option4.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+			}
         }
         /// <summary>
         /// Same flow as Button_Clicked1, but for option 4. It sends answer "4", and on a wrong
@@ -513,105 +537,113 @@ namespace test_sample
 			option4.IsEnabled = false;
 			XamarinForms.ViewModels.QuestionModel questModel = new XamarinForms.ViewModels.QuestionModel();
 			this.BindingContext = questModel;
-			using (HttpClient cl = new HttpClient())
+			try
 			{
-				var values = new[]{
-					new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
-					new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
-					new KeyValuePair<string, string>("user_id", id),
-	                new KeyValuePair<string, string>("answer", "4")
-	            };
-				var content = new FormUrlEncodedContent(values);
-				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
-				response.EnsureSuccessStatusCode();
+				using (HttpClient cl = new HttpClient())
+				{
+					var values = new[]{
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[0].Questionid),
+						new KeyValuePair<string, string>("user_id", id),
+		                new KeyValuePair<string, string>("answer", "4")
+		            };
+					var content = new FormUrlEncodedContent(values);
+					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
 
-				string jsonresponse = await response.Content.ReadAsStringAsync();
-				jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-				if (q.success == "1")
-				{
-					option4.BackgroundColor = Color.FromHex("#31d831");
-					option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
-					option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
-					option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
-					option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
-				}
-				else
-				{
-					option4.BackgroundColor = Color.FromHex("#f12424");
-	                if(questModel.QuestionItems[0].Answer.ToString() == "2")
-	                {
-	                    option2.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
-	                {
-	                    option3.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                else if (questModel.QuestionItems[0].Answer.ToString() == "1")
-	                {
-	                    option1.BackgroundColor = Color.FromHex("#31d831");
-	                }
-	                if (tim == 2)
-	                {
-	                    waittime.IsVisible = false;
-	                    eliminatedmsg.Text = "ELIMINATED" ;
-	                    eliminatedmsg.IsVisible = true;
+					string jsonresponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
+					if (q.success == "1")
+					{
+						option4.BackgroundColor = Color.FromHex("#31d831");
+						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
+						option2.Text = questModel.QuestionItems[0].Option2 + " (" + questModel.QuestionItems[0].Countoption2 + ")";
+						option3.Text = questModel.QuestionItems[0].Option3 + " (" + questModel.QuestionItems[0].Countoption3 + ")";
+						option4.Text = questModel.QuestionItems[0].Option4 + " (" + questModel.QuestionItems[0].Countoption4 + ")";
+					}
+					else
+					{
+						option4.BackgroundColor = Color.FromHex("#f12424");
+		                if(questModel.QuestionItems[0].Answer.ToString() == "2")
+		                {
+		                    option2.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "3")
+		                {
+		                    option3.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                else if (questModel.QuestionItems[0].Answer.ToString() == "1")
+		                {
+		                    option1.BackgroundColor = Color.FromHex("#31d831");
+		                }
+		                if (tim == 2)
+		                {
+		                    waittime.IsVisible = false;
+		                    eliminatedmsg.Text = "ELIMINATED" ;
+		                    eliminatedmsg.IsVisible = true;
 						
+		                }
+		                else
+		                {
+		                    eliminatedmsg.Text = q.message;
+		                    eliminatedmsg.IsVisible = true;
+		                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+		                    {
+		                        Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+
+		                    }
+		                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+		                    {
+		                        tim = 2;
+		                        eliminatedmsg.Text = "ELIMINATED";
+		                        return false;
+		                    });
+	                    }
 	                }
-	                else
+	                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
+
 	                {
-	                    eliminatedmsg.Text = q.message;
-	                    eliminatedmsg.IsVisible = true;
-	                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
+	                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
+	                    option9.Text = questModel.QuestionItems[2].Option1;
+	                    option10.Text = questModel.QuestionItems[2].Option2;
+	                    option11.Text = questModel.QuestionItems[2].Option3;
+	                    option12.Text = questModel.QuestionItems[2].Option4;
+	                    intro_page.IsVisible = false;
+	                    que_page1.IsVisible = false;
+	                    que_page2.IsVisible = true;
+	                    if (tim == 2)
 	                    {
-	                        Navigation.PushModalAsync(new NavigationPage(new home { Title = "Galvilin" }));
+	                        timer2.IsVisible = false;
+	                        waittime1.IsVisible = false;
+	                        knockout1.IsVisible = true;
+	                        eliminatedmsg1.IsVisible = true;
+	                        eliminatedmsg1.Text = "ELIMINATED";
 
 	                    }
-	                    Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+	                    // This timer plays the same role as in Button_Clicked1. It eliminates the
+	                    // player if tim is still 1 after 10.1 seconds on the second question page.
+	                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
 	                    {
-	                        tim = 2;
-	                        eliminatedmsg.Text = "ELIMINATED";
+	                        if (tim == 1)
+	                        {
+	                            tim = 2;
+	                            timer2.IsVisible = false;
+	                            waittime1.IsVisible = false;
+	                            knockout1.IsVisible = true;
+	                            eliminatedmsg1.IsVisible = true;
+	                            eliminatedmsg1.Text = "ELIMINATED";
+	                        }
 	                        return false;
 	                    });
-                    }
-                }
-                Device.StartTimer(TimeSpan.FromSeconds(3), () =>
-
-                {
-                    ques3.Text = "3. " + questModel.QuestionItems[2].Question;
-                    option9.Text = questModel.QuestionItems[2].Option1;
-                    option10.Text = questModel.QuestionItems[2].Option2;
-                    option11.Text = questModel.QuestionItems[2].Option3;
-                    option12.Text = questModel.QuestionItems[2].Option4;
-                    intro_page.IsVisible = false;
-                    que_page1.IsVisible = false;
-                    que_page2.IsVisible = true;
-                    if (tim == 2)
-                    {
-                        timer2.IsVisible = false;
-                        waittime1.IsVisible = false;
-                        knockout1.IsVisible = true;
-                        eliminatedmsg1.IsVisible = true;
-                        eliminatedmsg1.Text = "ELIMINATED";
-
-                    }
-                    // This timer plays the same role as in Button_Clicked1. It eliminates the
-                    // player if tim is still 1 after 10.1 seconds on the second question page.
-                    Device.StartTimer(TimeSpan.FromSeconds(10.1), () =>
-                    {
-                        if (tim == 1)
-                        {
-                            tim = 2;
-                            timer2.IsVisible = false;
-                            waittime1.IsVisible = false;
-                            knockout1.IsVisible = true;
-                            eliminatedmsg1.IsVisible = true;
-                            eliminatedmsg1.Text = "ELIMINATED";
-                        }
-                        return false;
-                    });
-                    return false;
-                });
-            }
+	                    return false;
+	                });
+	            }
+			}
+			catch (HttpRequestException)
+			{
+				option1.IsEnabled = option2.IsEnabled = option3.IsEnabled = option4.IsEnabled = true;
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+			}
         }
     }
 }

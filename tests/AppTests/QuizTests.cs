@@ -50,6 +50,16 @@ namespace AppTests
             Assert.Contains("Label ques1: 1. What is 2 + 3?", screen);
             for (int i = 0; i < 10; i++)
             {
+                if (i == 0 || i == 2)
+                {
+                    app.Store.Failing.Add("answer");
+                    screen = app.Do("tap " + RightAnswers[i], "wait 3");
+                    Assert.Contains(AppSession.NoServer, screen);
+                    Assert.DoesNotContain("(disabled)", screen.Split('\n').Single(l => l.Contains("[" + RightAnswers[i] + "]")));
+                    Assert.DoesNotContain("Label ques" + (i + 2), screen);
+                    app.Store.Failing.Clear();
+                    app.Do("alert OK");
+                }
                 screen = app.Do("tap " + RightAnswers[i]);
                 Assert.Contains("[" + RightAnswers[i] + " (0)] option", screen);
                 Assert.Contains(" (disabled) " + Green, screen.Split('\n').Single(l => l.Contains("[" + RightAnswers[i] + " (")));
