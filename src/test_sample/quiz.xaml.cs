@@ -105,37 +105,44 @@ namespace test_sample
 
             Application.Current.Properties["tick"] = 1;
 
-            var httpClient = new HttpClient();
-            httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-            httpClient.DefaultRequestHeaders.Accept.Clear();
-            var response_paper = await httpClient.GetAsync("http://rewardquiz.example/app/next_quiz");
-            response_paper.EnsureSuccessStatusCode();
-            string text = await response_paper.Content.ReadAsStringAsync();
-            var Json_papers_x = JsonConvert.DeserializeObject<jsonResponseClass4>(text);
-            if (Json_papers_x.success == "1")
+            try
             {
-                lblmsg.IsVisible = true;
-                lblnextmsg.IsVisible = true;
-                lbldate.Text = Json_papers_x.next_quiz_date;
-                lbltime.Text = Json_papers_x.next_quiz_time;
-                lblnextcaption.Text = Json_papers_x.caption.ToUpper();
+                var httpClient = new HttpClient();
+                httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                httpClient.DefaultRequestHeaders.Accept.Clear();
+                var response_paper = await httpClient.GetAsync("http://rewardquiz.example/app/next_quiz");
+                response_paper.EnsureSuccessStatusCode();
+                string text = await response_paper.Content.ReadAsStringAsync();
+                var Json_papers_x = JsonConvert.DeserializeObject<jsonResponseClass4>(text);
+                if (Json_papers_x.success == "1")
+                {
+                    lblmsg.IsVisible = true;
+                    lblnextmsg.IsVisible = true;
+                    lbldate.Text = Json_papers_x.next_quiz_date;
+                    lbltime.Text = Json_papers_x.next_quiz_time;
+                    lblnextcaption.Text = Json_papers_x.caption.ToUpper();
 
-                var quest_m = new QuestionModel();
-                BindingContext = (quest_m);
-                btnparti.IsVisible = quest_m.ActiveItems[0].visible;
+                    var quest_m = new QuestionModel();
+                    BindingContext = (quest_m);
+                    btnparti.IsVisible = quest_m.ActiveItems[0].visible;
 
+                }
+                else
+                {
+                    lblnextmsg.IsVisible = false;
+                    lblmsg.IsVisible = false;
+                    lblnextcaption.IsVisible = false;
+                    lbldate.Text = "Play Quiz";
+                    lbltime.Text = "Win & Earn Money";
+                    var quest_m = new QuestionModel();
+                    BindingContext = (quest_m);
+                    btnparti.IsVisible = quest_m.ActiveItems[0].visible;
+
+                }
             }
-            else
+            catch (HttpRequestException)
             {
-                lblnextmsg.IsVisible = false;
-                lblmsg.IsVisible = false;
-                lblnextcaption.IsVisible = false;
-                lbldate.Text = "Play Quiz";
-                lbltime.Text = "Win & Earn Money";
-                var quest_m = new QuestionModel();
-                BindingContext = (quest_m);
-                btnparti.IsVisible = quest_m.ActiveItems[0].visible;
-
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
 
 

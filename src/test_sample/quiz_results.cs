@@ -75,6 +75,7 @@ namespace test_sample
 
 
 				WalletItems = jsonObject1.wallet;
+				ToolbarItems.Clear ();
 
 
 				tbi.Text = WalletItems.ToString ();
@@ -140,20 +141,27 @@ namespace test_sample
 			
 		}
 		public async void data(){
-			HttpClient client = new HttpClient ();
-			client.DefaultRequestHeaders.Accept.Add (new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue ("application/json"));
-			client.DefaultRequestHeaders.Accept.Clear ();
+			try
+			{
+				HttpClient client = new HttpClient ();
+				client.DefaultRequestHeaders.Accept.Add (new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue ("application/json"));
+				client.DefaultRequestHeaders.Accept.Clear ();
 
-			HttpResponseMessage response = await client.GetAsync("http://quizapp.example/app/last_active");
-			response.EnsureSuccessStatusCode ();
+				HttpResponseMessage response = await client.GetAsync("http://quizapp.example/app/last_active");
+				response.EnsureSuccessStatusCode ();
 
-			var content = await response.Content.ReadAsStringAsync ();
-			json1 = content;
+				var content = await response.Content.ReadAsStringAsync ();
+				json1 = content;
 
-				RootObject jsonObject1 = new RootObject ();
-			jsonObject1 = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObject> (json1);
+					RootObject jsonObject1 = new RootObject ();
+				jsonObject1 = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObject> (json1);
 
-					listviewinner.ItemsSource = jsonObject1.winners;
+						listviewinner.ItemsSource = jsonObject1.winners;
+			}
+			catch (HttpRequestException)
+			{
+				await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+			}
 
 
 		}

@@ -117,26 +117,33 @@ namespace test_sample
         }
         public async void data()
         {
-            var http = new HttpClient();
-            http.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            http.DefaultRequestHeaders.Accept.Clear();
-            var Response = await http.GetAsync("http://winners-app.example/app/result/"+ sec_id);
+            try
+            {
+                var http = new HttpClient();
+                http.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                http.DefaultRequestHeaders.Accept.Clear();
+                var Response = await http.GetAsync("http://winners-app.example/app/result/"+ sec_id);
 
-            Response.EnsureSuccessStatusCode();
-            json1 = await Response.Content.ReadAsStringAsync();
-            var userDetails = new RootObject();
-            userDetails = JsonConvert.DeserializeObject<RootObject>(json1);
-            if (userDetails.exist == "1")
-            {
-                listviewWinners.IsVisible = true;
-                listviewWinners.ItemsSource = userDetails.winners;
-                listviewWinnersEmpty.IsVisible = false;
+                Response.EnsureSuccessStatusCode();
+                json1 = await Response.Content.ReadAsStringAsync();
+                var userDetails = new RootObject();
+                userDetails = JsonConvert.DeserializeObject<RootObject>(json1);
+                if (userDetails.exist == "1")
+                {
+                    listviewWinners.IsVisible = true;
+                    listviewWinners.ItemsSource = userDetails.winners;
+                    listviewWinnersEmpty.IsVisible = false;
+                }
+                else
+                {
+                    listviewWinners.IsVisible = false;
+                    listviewWinnersEmpty.ItemsSource = userDetails.exist;
+                    listviewWinnersEmpty.IsVisible = true;
+                }
             }
-            else
+            catch (HttpRequestException)
             {
-                listviewWinners.IsVisible = false;
-                listviewWinnersEmpty.ItemsSource = userDetails.exist;
-                listviewWinnersEmpty.IsVisible = true;
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
             }
             
         }

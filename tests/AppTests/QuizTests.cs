@@ -28,6 +28,9 @@ namespace AppTests
             Assert.Contains("Label lbldate: 2099-06-01", screen);
             Assert.Contains("Label lbltime: 18:00", screen);
             Assert.Contains("[Participate]", screen);
+            app.Store.Failing.Add("next_quiz");
+            Assert.Contains(AppSession.NoServer, app.Do("tab Posts", "tab Quizz"));
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -119,6 +122,11 @@ namespace AppTests
             string screen = app.Do("tap Results");
             Assert.Contains("Label: 2026-01-01", screen);
             Assert.Contains("No Winners...", app.Do("tap view"));
+            app.Store.Failing.Add("result");
+            app.Store.Failing.Add("last_active");
+            Assert.Contains(AppSession.NoServer, app.Do("back", "tap view"));
+            Assert.Contains(AppSession.NoServer, app.Do("alert OK", "back", "back", "tap Results"));
+            Assert.False(app.Crashed);
         }
     }
 }
