@@ -67,6 +67,7 @@ namespace test_sample
 
             jsonResponseClass1 users = JsonConvert.DeserializeObject<jsonResponseClass1>(await response.Content.ReadAsStringAsync());
             WalletItems = users.wallet;
+            this.ToolbarItems.Clear();
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 2;
             tbi.Order = ToolbarItemOrder.Primary;

@@ -224,16 +224,23 @@ namespace test_sample
                                     }
                      );
 
-                   HttpResponseMessage httpMethod = await client.PostAsync("http://www.giftshop.example/app/booking", parameters);
-
-                    httpMethod.EnsureSuccessStatusCode();
-                    string usercontent = await httpMethod.Content.ReadAsStringAsync();
-                    var user = JsonConvert.DeserializeObject<jsonResponseClass2>(usercontent);
-
-                    if (user.success == 1)
+                    try
                     {
-                        DisplayAlert("", "Submitted Successfully", "OK");
-                        LoadData1();
+                        HttpResponseMessage httpMethod = await client.PostAsync("https://www.giftshop.example/app/booking", parameters);
+
+                        httpMethod.EnsureSuccessStatusCode();
+                        string usercontent = await httpMethod.Content.ReadAsStringAsync();
+                        var user = JsonConvert.DeserializeObject<jsonResponseClass2>(usercontent);
+
+                        if (user.success == 1)
+                        {
+                            DisplayAlert("", "Submitted Successfully", "OK");
+                            LoadData1();
+                        }
+                    }
+                    catch (HttpRequestException)
+                    {
+                        await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
                     }
                 };
 

@@ -42,6 +42,7 @@ namespace test_sample
 			var responseString = await response1.Content.ReadAsStringAsync ();
 			var res12 = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString);
 			WalletItems = res12.wallet;
+			base.ToolbarItems.Clear ();
 			tbi.Text=WalletItems + "   ";
 			tbi.Priority = 3;
 			tbi.Order = ToolbarItemOrder.Primary;
@@ -93,79 +94,89 @@ namespace test_sample
 				Device.StartTimer (TimeSpan.FromMinutes (2), () =>
 				{
 					Task.Run (async () => {
-						using (var cl = new HttpClient ()) {
-							var formcontent = new FormUrlEncodedContent (new[] { 
-								new KeyValuePair<string, string> ("user_id",Application.Current.Properties["userid"].ToString()), 
-								new KeyValuePair<string, string> ("user_token", Application.Current.Properties["realtoken"].ToString()),
-							});
-							var wall = new FormUrlEncodedContent (new[] { 
-								new KeyValuePair<string, string> ("user_id",Application.Current.Properties["userid"].ToString()), 
-								new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()),
-							});
-							var counts = new FormUrlEncodedContent (new[] { 
-								new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()),
-							});
-							var last = new FormUrlEncodedContent (new[] { 
-								new KeyValuePair<string, string> ("user_id", Application.Current.Properties["userid"].ToString()),
-								new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()), 
-								new KeyValuePair<string, string> ("category",Application.Current.Properties["category"].ToString()), 
-							});
+						try
+						{
+							using (var cl = new HttpClient ()) {
+								var formcontent = new FormUrlEncodedContent (new[] { 
+									new KeyValuePair<string, string> ("user_id",Application.Current.Properties["userid"].ToString()), 
+									new KeyValuePair<string, string> ("user_token", Application.Current.Properties["realtoken"].ToString()),
+								});
+								var wall = new FormUrlEncodedContent (new[] { 
+									new KeyValuePair<string, string> ("user_id",Application.Current.Properties["userid"].ToString()), 
+									new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()),
+								});
+								var counts = new FormUrlEncodedContent (new[] { 
+									new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()),
+								});
+								var last = new FormUrlEncodedContent (new[] { 
+									new KeyValuePair<string, string> ("user_id", Application.Current.Properties["userid"].ToString()),
+									new KeyValuePair<string, string> ("item_id", Application.Current.Properties["item_id"].ToString()), 
+									new KeyValuePair<string, string> ("category",Application.Current.Properties["category"].ToString()), 
+								});
 
-							var lastad = new FormUrlEncodedContent (new[] { 
-								new KeyValuePair<string, string> ("user_id", Application.Current.Properties["userid"].ToString()) 
-							});
+								var lastad = new FormUrlEncodedContent (new[] { 
+									new KeyValuePair<string, string> ("user_id", Application.Current.Properties["userid"].ToString()) 
+								});
 
-							//HTTP POST
-							HttpResponseMessage responses = await cl.PostAsync ("http://app-server.example/app/check_count", wall);
-							responses.EnsureSuccessStatusCode ();
-							//read response
-							var request = await responses.Content.ReadAsStringAsync ();
-							var res1 = JsonConvert.DeserializeObject<jsonResponseClass> (request);
-							if (res1.status == "0") {
-								HttpResponseMessage response = await cl.PostAsync ("http://app-server.example/app/add_count", wall);
-								response.EnsureSuccessStatusCode ();
-								var responseJson = await response.Content.ReadAsStringAsync ();
-								var res2 = JsonConvert.DeserializeObject<jsonResponseClass1> (responseJson);
+								//HTTP POST
+								HttpResponseMessage responses = await cl.PostAsync ("https://app-server.example/app/check_count", wall);
+								responses.EnsureSuccessStatusCode ();
+								//read response
+								var request = await responses.Content.ReadAsStringAsync ();
+								var res1 = JsonConvert.DeserializeObject<jsonResponseClass> (request);
+								if (res1.status == "0") {
+									HttpResponseMessage response = await cl.PostAsync ("https://app-server.example/app/add_count", wall);
+									response.EnsureSuccessStatusCode ();
+									var responseJson = await response.Content.ReadAsStringAsync ();
+									var res2 = JsonConvert.DeserializeObject<jsonResponseClass1> (responseJson);
 
-								HttpResponseMessage response1 = await cl.PostAsync ("http://app-server.example/app/update_count", counts);
-								response1.EnsureSuccessStatusCode ();
-								var responseJson1 = await response1.Content.ReadAsStringAsync ();
-								var res3 = JsonConvert.DeserializeObject<jsonResponseClass1> (responseJson1);
+									HttpResponseMessage response1 = await cl.PostAsync ("https://app-server.example/app/update_count", counts);
+									response1.EnsureSuccessStatusCode ();
+									var responseJson1 = await response1.Content.ReadAsStringAsync ();
+									var res3 = JsonConvert.DeserializeObject<jsonResponseClass1> (responseJson1);
 
-								if (res2.status == "1" && res3.status=="1") {
+									if (res2.status == "1" && res3.status=="1") {
 
-									HttpResponseMessage response7 = await cl.PostAsync ("http://app-server.example/app/update_usertoken", formcontent);
-									//ensure response was a success (200 OK)
-									response7.EnsureSuccessStatusCode ();
-									//read response
-									var responseString = await response7.Content.ReadAsStringAsync ();
-									var res = JsonConvert.DeserializeObject<jsonResponseClass> (responseString);
+										HttpResponseMessage response7 = await cl.PostAsync ("https://app-server.example/app/update_usertoken", formcontent);
+										//ensure response was a success (200 OK)
+										response7.EnsureSuccessStatusCode ();
+										//read response
+										var responseString = await response7.Content.ReadAsStringAsync ();
+										var res = JsonConvert.DeserializeObject<jsonResponseClass> (responseString);
 
-									HttpResponseMessage response9 = await cl.PostAsync ("http://app-server.example/app/remaining_token", counts);
-									response9.EnsureSuccessStatusCode ();
-									var responseString1 = await response9.Content.ReadAsStringAsync ();
-									var res11 = JsonConvert.DeserializeObject<jsonResponseClass4> (responseString1);
-									if (res.status == "1") {
+										HttpResponseMessage response9 = await cl.PostAsync ("https://app-server.example/app/remaining_token", counts);
+										response9.EnsureSuccessStatusCode ();
+										var responseString1 = await response9.Content.ReadAsStringAsync ();
+										var res11 = JsonConvert.DeserializeObject<jsonResponseClass4> (responseString1);
+										if (res.status == "1") {
 										
-										var clien1 = new HttpClient ();
-										clien1.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
-										clien1.DefaultRequestHeaders.Accept.Clear ();
-										HttpResponseMessage response15 = await clien1.GetAsync ("http://app-server.example/app/wallet/"+this.id??"");
-										response15.EnsureSuccessStatusCode ();
-										var responseString1s = await response15.Content.ReadAsStringAsync ();
-										var res12 = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString1s);
-										WalletItems = res12.wallet;
-										ToolbarItems.Remove(tbi);
-										tbi1.Text=WalletItems.ToString();
-										tbi1.Priority = 1;
-										tbi1.Order = ToolbarItemOrder.Primary;
-										base.ToolbarItems.Add (tbi1);
-										DisplayAlert ("Alert", "Token collected successfully", "OK");
+											var clien1 = new HttpClient ();
+											clien1.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
+											clien1.DefaultRequestHeaders.Accept.Clear ();
+											HttpResponseMessage response15 = await clien1.GetAsync ("https://app-server.example/app/wallet/"+this.id??"");
+											response15.EnsureSuccessStatusCode ();
+											var responseString1s = await response15.Content.ReadAsStringAsync ();
+											var res12 = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString1s);
+											WalletItems = res12.wallet;
+											// The task runs off the main thread, so the page is changed on the main thread.
+											Device.BeginInvokeOnMainThread (() => {
+												ToolbarItems.Remove(tbi);
+												tbi1.Text=WalletItems.ToString();
+												tbi1.Priority = 1;
+												tbi1.Order = ToolbarItemOrder.Primary;
+												base.ToolbarItems.Add (tbi1);
+												DisplayAlert ("Alert", "Token collected successfully", "OK");
+											});
+										}
+
 									}
-
 								}
-							}
 
+							}
+						}
+						catch (HttpRequestException)
+						{
+							Device.BeginInvokeOnMainThread (() => DisplayAlert ("Alert", "Could not reach the server, try again", "OK"));
 						}
 
 

@@ -65,6 +65,9 @@ namespace AppTests
             Assert.DoesNotContain("ALERT", app.Phone.Screen());
             Assert.Single(app.Store.Orders);
             Assert.Contains("\"wallet\":10", app.Call("GET", "/app/wallet/1"));
+            app.Store.Failing.Add("booking");
+            Assert.Contains(AppSession.NoServer, app.Do("tap Submit"));
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -77,6 +80,10 @@ namespace AppTests
             Assert.Contains("Label: 120", screen);
             Assert.Contains("Label: The Long Road - trailer", screen);
             Assert.Equal(3, Rows(app.Do("tap Load More")));
+            app.Store.Failing.Add("update_view");
+            Assert.Contains(AppSession.NoServer, app.Do("tap The Long Road - trailer", "wait 1"));
+            Assert.Contains("(progress indicator hides)", app.Output.ToString().Split("> tap The Long Road - trailer")[1]);
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -99,6 +106,12 @@ namespace AppTests
             app.Do("back", "tap The Long Road - trailer", "wait 1", "wait 120");
             Assert.DoesNotContain("ALERT", app.Phone.Screen());
             Assert.Contains("\"wallet\":45", app.Call("GET", "/app/wallet/1"));
+
+            screen = app.Do("back", "tap Harbour Lights - the cast", "wait 1", "tap wallet", "back");
+            Assert.Contains("Toolbar: 45    | wallet | Galvilin                             | white_back.png\n", screen.Replace("\r", ""));
+            app.Store.Failing.Add("check_count");
+            Assert.Contains(AppSession.NoServer, app.Do("wait 120"));
+            Assert.False(app.Crashed);
         }
     }
 }

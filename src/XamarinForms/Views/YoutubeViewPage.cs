@@ -210,63 +210,72 @@ namespace XamarinForms.Views
             var listView = sender as ListView;
             listView.SelectedItem = null;
             jsonResponseClass2 responsejsonResponseClass2;
-            using (var client = new HttpClient())
+            try
             {
+                using (var client = new HttpClient())
+                {
 
-            var values = new[]
-                  {
-                    new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
-                };
+                var values = new[]
+                      {
+                        new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
+                    };
 
            
-            var content = new FormUrlEncodedContent(values);
+                var content = new FormUrlEncodedContent(values);
 
-            var values1 = new[]
-                  {
-                    new KeyValuePair<string, string>("user_id", Application.Current.Properties["userid"].ToString()),
-                     new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
-                };
-
-
-            var content1 = new FormUrlEncodedContent(values1);
+                var values1 = new[]
+                      {
+                        new KeyValuePair<string, string>("user_id", Application.Current.Properties["userid"].ToString()),
+                         new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
+                    };
 
 
-            var values2 = new[]
-                  {
-                    new KeyValuePair<string, string>("user_id", Application.Current.Properties["userid"].ToString()),
-                     new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
-                    new KeyValuePair<string, string>("category", videoViewModel?.category.ToString()),
+                var content1 = new FormUrlEncodedContent(values1);
 
 
-                };
+                var values2 = new[]
+                      {
+                        new KeyValuePair<string, string>("user_id", Application.Current.Properties["userid"].ToString()),
+                         new KeyValuePair<string, string>("item_id", videoViewModel?.item_id.ToString()),
+                        new KeyValuePair<string, string>("category", videoViewModel?.category.ToString()),
 
 
-            var content2 = new FormUrlEncodedContent(values2);
+                    };
 
-            var result = await client.PostAsync("http://rewards.example/app/update_view", content);
 
-            result.EnsureSuccessStatusCode();
+                var content2 = new FormUrlEncodedContent(values2);
 
-            var response =await result.Content.ReadAsStringAsync();
+                var result = await client.PostAsync("http://rewards.example/app/update_view", content);
+
+                result.EnsureSuccessStatusCode();
+
+                var response =await result.Content.ReadAsStringAsync();
       
-            responsejsonResponseClass2 = JsonConvert.DeserializeObject<jsonResponseClass2>(response);
+                responsejsonResponseClass2 = JsonConvert.DeserializeObject<jsonResponseClass2>(response);
 
-            var result1 = await client.PostAsync("http://rewards.example/app/check_view", content1);
-            result1.EnsureSuccessStatusCode();
+                var result1 = await client.PostAsync("http://rewards.example/app/check_view", content1);
+                result1.EnsureSuccessStatusCode();
 
-            var response1 = await result1.Content.ReadAsStringAsync();
+                var response1 = await result1.Content.ReadAsStringAsync();
 
-            var responsejsonResponseClass3 = JsonConvert.DeserializeObject<jsonResponseClass3>(response1);
-            if(responsejsonResponseClass3.status=="0")
-            { 
-             var result2 = await client.PostAsync("http://rewards.example/app/add_view", content2);
-                result2.EnsureSuccessStatusCode();
+                var responsejsonResponseClass3 = JsonConvert.DeserializeObject<jsonResponseClass3>(response1);
+                if(responsejsonResponseClass3.status=="0")
+                { 
+                 var result2 = await client.PostAsync("http://rewards.example/app/add_view", content2);
+                    result2.EnsureSuccessStatusCode();
 
-            var response2 = await result2.Content.ReadAsStringAsync();
+                var response2 = await result2.Content.ReadAsStringAsync();
 
             
-                var responsejsonResponseClass4 = JsonConvert.DeserializeObject<jsonResponseClass3>(response2);
+                    var responsejsonResponseClass4 = JsonConvert.DeserializeObject<jsonResponseClass3>(response2);
+                }
+                }
             }
+            catch (HttpRequestException)
+            {
+                Hide();
+                await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
+                return;
             }
 
             Application.Current.Properties["youtubeid"] = videoViewModel?.VideoId;
