@@ -65,6 +65,8 @@ namespace test_sample
 		}
 		public void LoadData()
 		{
+			// The stars are built anew below, so no earlier tap is still selected.
+			taps = taps1 = taps2 = taps3 = taps4 = rev = 0;
 			var viewmodel = new ReviewDetailModel();
 
 			BindingContext = viewmodel;
@@ -351,24 +353,31 @@ namespace test_sample
 				string useridspinner1 = id;
 				string rt = rev.ToString();
 
-				HttpClient hc = new HttpClient();
-				var content = new FormUrlEncodedContent(new[]
+				try
 				{
-		   new KeyValuePair< string, string >("review", reviews),
-		  new KeyValuePair< string, string >("film_id", Application.Current.Properties["filmid"].ToString()),
-		  new KeyValuePair< string, string >("user_id", id),
+					HttpClient hc = new HttpClient();
+					var content = new FormUrlEncodedContent(new[]
+					{
+			   new KeyValuePair< string, string >("review", reviews),
+			  new KeyValuePair< string, string >("film_id", Application.Current.Properties["filmid"].ToString()),
+			  new KeyValuePair< string, string >("user_id", id),
 
-		  new KeyValuePair< string, string >("rating",rat.ToString())
+			  new KeyValuePair< string, string >("rating",rat.ToString())
 
-	 });
-				HttpResponseMessage response = await hc.PostAsync("http://galvilin.com/app/insert_review/", content);
+		 });
+					HttpResponseMessage response = await hc.PostAsync("http://galvilin.com/app/insert_review/", content);
 
-				response.EnsureSuccessStatusCode();
-				var jsonResponse = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
-				if (jsonResponse.status != "0")
+					response.EnsureSuccessStatusCode();
+					var jsonResponse = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
+					if (jsonResponse.status != "0")
+					{
+						await DisplayAlert("", "Added Successfully", "OK");
+						LoadData();
+					}
+				}
+				catch (HttpRequestException)
 				{
-					await DisplayAlert("", "Added Successfully", "OK");
-					LoadData();
+					await DisplayAlert("Alert", "Could not reach the server, try again", "OK");
 				}
 
 			};

@@ -68,6 +68,7 @@ namespace test_sample
 			// A body without a "wallet" field leaves wallet at 0.
 			jsonResponseClass1 jsonModel = JsonConvert.DeserializeObject<jsonResponseClass1>(await response.Content.ReadAsStringAsync());
 			WalletItems = jsonModel.wallet;
+			ToolbarItems.Clear();
 
 
 			// The same tbi instance is reused on every refresh, so only its text changes.

@@ -81,6 +81,7 @@ namespace test_sample
 
             var resultObject = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
             WalletItems = resultObject.wallet;
+            ToolbarItems.Clear();
 
             tbi.Text = WalletItems.ToString();
 
@@ -143,7 +144,7 @@ namespace test_sample
 
         }
 
-        public void LoadData()
+        public async void LoadData()
 		{
 
             var winnbtns = new Button
@@ -169,16 +170,23 @@ namespace test_sample
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
             var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id + "");
-            JObject resultObject = JsonConvert.DeserializeObject<dynamic>(response.Result);
-            resultObject.Value<JArray>("mytickes");
+            try
+            {
+                JObject resultObject = JsonConvert.DeserializeObject<dynamic>(await response);
+                resultObject.Value<JArray>("mytickes");
 
-            if (resultObject.Value<string>("status") == "1")
-            {
-                winnbtns.IsVisible = true;
+                if (resultObject.Value<string>("status") == "1")
+                {
+                    winnbtns.IsVisible = true;
+                }
+                else
+                {
+                    winnbtns.IsVisible = false;
+                }
             }
-            else
+            catch (HttpRequestException)
             {
-                winnbtns.IsVisible = false;
+                // Without the reply the win is not known, so the button stays hidden.
             }
 
 
@@ -554,7 +562,7 @@ namespace test_sample
                 Navigation.PushAsync(new wallet { Title = "Galvilin" });
            
         }
-        public void LoadData1()
+        public async void LoadData1()
 		{
             var winnbtns = new Button
             {
@@ -579,16 +587,23 @@ namespace test_sample
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
             var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id + "");
-            JObject resultObject = JsonConvert.DeserializeObject<dynamic>(response.Result);
-            resultObject.Value<JArray>("mytickes");
+            try
+            {
+                JObject resultObject = JsonConvert.DeserializeObject<dynamic>(await response);
+                resultObject.Value<JArray>("mytickes");
 
-            if (resultObject.Value<string>("status") == "1")
-            {
-                winnbtns.IsVisible = true;
+                if (resultObject.Value<string>("status") == "1")
+                {
+                    winnbtns.IsVisible = true;
+                }
+                else
+                {
+                    winnbtns.IsVisible = false;
+                }
             }
-            else
+            catch (HttpRequestException)
             {
-                winnbtns.IsVisible = false;
+                // Without the reply the win is not known, so the button stays hidden.
             }
 
 

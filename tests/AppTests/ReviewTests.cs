@@ -54,6 +54,9 @@ namespace AppTests
             Assert.Contains("Label: 40 %", screen);
             Assert.Contains("[User Reviews (1)]", screen);
             Assert.Contains("Entry: Changed my mind", screen);
+            app.Store.Failing.Add("insert_review");
+            Assert.Contains(AppSession.NoServer, app.Do("tap Submit"));
+            Assert.False(app.Crashed);
         }
 
         [Fact]
@@ -64,8 +67,14 @@ namespace AppTests
             {
                 app.Call("POST", "/app/registration", $"first_name=Fan{i}&last_name=X&email=fan{i}%40example.com&password=p&conf_password=p&mobile=1");
                 app.Call("POST", "/app/insert_review/", $"review=Review+{i}&film_id=2&user_id={3 + i}&rating={1 + i % 5}");
+                if (i == 10)
+                {
+                    string all = app.Do("tap Load More", "tap Harbour Lights", "tap User Reviews (10)");
+                    Assert.Equal(10, Rows(all));
+                    Assert.DoesNotContain("[Load More]", all);
+                    app.Do("back", "back");
+                }
             }
-            app.Do("tap Load More");
             // The page loads its list when it is built and again when it appears: ten at first.
             string screen = app.Do("tap Harbour Lights", "tap User Reviews (12)");
             Assert.Equal(10, Rows(screen));

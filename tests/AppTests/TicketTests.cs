@@ -84,6 +84,15 @@ namespace AppTests
             string screen = app.Do("tab Ticket");
             Assert.DoesNotContain("You won the ticket", screen);
             Assert.Contains("[Lucky Winners]", screen);
+
+            using var winner = new AppSession();
+            winner.Store.Failing.Add("myTickets");
+            winner.Store.Failing.Add("district");
+            winner.SignIn("anna@example.com", "anna123");
+            screen = winner.Do("tab Ticket");
+            Assert.DoesNotContain("You won the ticket", screen);
+            Assert.Equal(2, Rows(screen));
+            Assert.False(winner.Crashed);
         }
 
         [Fact]

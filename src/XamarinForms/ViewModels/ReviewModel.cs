@@ -160,9 +160,9 @@ namespace XamarinForms.ViewModels
             {
 
 
-                // Result waits here inside the try, so a failed request ends in the catch. An
-                // empty result then goes through the setter's short-list branch.
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                // The request is awaited here inside the try, so a failed request ends in the catch.
+                // An empty result then goes through the setter's short-list branch.
+                JObject response = JsonConvert.DeserializeObject<dynamic>((await sResult).ToString());
                 JArray data = response.Value<JArray>("reviews");
                 
                 string existSt = "";

@@ -131,9 +131,8 @@ namespace XamarinForms.ViewModels
 
 
         /// <summary>
-        /// Nothing here is inside a try. A failed district request, or a reply without "district",
-        /// faults the returned task before MoviesItems or DistrictItems is set. The names gathered
-        /// here are only the method's return value.
+        /// A failed district request, or a reply without "district", leaves the names gathered
+        /// here empty; they are only the method's return value.
         /// </summary>
         async Task<List<string>> Getdetails()
         {
@@ -160,12 +159,18 @@ namespace XamarinForms.ViewModels
 
             List<string> districts = new List<string>();
 
-            JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
-           
-            foreach (JToken result in response.Value<JArray>("district"))
+            try
             {
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+           
+                foreach (JToken result in response.Value<JArray>("district"))
+                {
 
-                districts.Add(result.Value<string>("d_name"));
+                    districts.Add(result.Value<string>("d_name"));
+                }
+            }
+            catch (Exception e)
+            {
             }
 
 
@@ -178,8 +183,8 @@ namespace XamarinForms.ViewModels
         }
 
         /// <summary>
-        /// The district list is requested again here. Like the step above it has no catch, so a
-        /// failure faults the task and DistrictItems is not assigned.
+        /// The district list is requested again here. Like the step above, a failure ends in the
+        /// catch, and the districts read before it are returned.
         /// </summary>
         async Task<List<DistrictItem>> Getdistricts()
         {
@@ -192,22 +197,28 @@ namespace XamarinForms.ViewModels
             var sResult = http.GetStringAsync(apiUrlFordistrict);
 
             List<string> districts = new List<string>();
-            JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
-            JArray data2 = response.Value<JArray>("district");
-
-
             List<DistrictItem> DistrictItems = new List<DistrictItem>();
+            try
+            {
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JArray data2 = response.Value<JArray>("district");
+
+
             
 
-            foreach (JToken result in data2)
-            {
-
-                DistrictItem data3 = new DistrictItem()
+                foreach (JToken result in data2)
                 {
-                    DistrictId = result.Value<string>("d_id"),
-                    District = result.Value<string>("d_name"),
-                };
-                DistrictItems.Add(data3);
+
+                    DistrictItem data3 = new DistrictItem()
+                    {
+                        DistrictId = result.Value<string>("d_id"),
+                        District = result.Value<string>("d_name"),
+                    };
+                    DistrictItems.Add(data3);
+                }
+            }
+            catch (Exception e)
+            {
             }
 
             return DistrictItems;

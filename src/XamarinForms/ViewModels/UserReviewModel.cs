@@ -52,10 +52,10 @@ namespace XamarinForms.ViewModels
 
                     }
 
-                    // There is no equality check after the loop, unlike the review and ticket
-                    // lists. While reviews remain, btnuserreviewloader keeps whatever value it
-                    // already had.
                     Application.Current.Properties["userreviewcount"] = items.Count();
+                    // The flag is 1 when every review is shown and 0 when more remain, as in the
+                    // review and ticket lists.
+                    Application.Current.Properties["btnuserreviewloader"] = items.Count() == value.Count() ? 1 : 0;
 
 
                     _userreviewItems = items;

@@ -110,7 +110,7 @@ namespace XamarinForms.ViewModels
 
             try
             {
-                JObject json = JsonConvert.DeserializeObject<dynamic>(response.Result);
+                JObject json = JsonConvert.DeserializeObject<dynamic>(await response);
                 var list = json.Value<JArray>("mytickes");
 
                 foreach (JToken item in list)
@@ -168,10 +168,10 @@ namespace XamarinForms.ViewModels
 
 
 
-                // Reading Result waits for the download inside the try, so a failed request or
+                // The download is awaited inside the try, so a failed request or
                 // malformed reply ends in the catch, and the films parsed before it are still
                 // returned.
-                JObject json = JsonConvert.DeserializeObject<dynamic>(response.Result);
+                JObject json = JsonConvert.DeserializeObject<dynamic>(await response);
 
 
                 var list = json.Value<JArray>("films");
