@@ -300,7 +300,7 @@ namespace XamarinForms.ViewModels
 
 
                     // Value<DateTime> on "fr_date" throws if the value cannot convert. The catch
-                    // then returns the films added before this one.
+                    // then shows an alert and returns the films added before this one.
                     MovieItem data2 = new MovieItem()
                     {
                         Filmid = result.Value<string>("ft_id"),
@@ -322,7 +322,7 @@ namespace XamarinForms.ViewModels
             }
             catch (Exception e)
             {
-
+                Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.DisplayAlert("Alert", "Could not reach the server, try again", "OK"));
                 return MoviesItems;
             }
 
