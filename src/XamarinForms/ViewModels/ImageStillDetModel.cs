@@ -54,7 +54,7 @@ namespace XamarinForms.ViewModels
             List<ImageStillItem> items = new List<ImageStillItem>();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 items.Add(ImageStillModel.ToItem(response.Value<JObject>("image_still")));
             }
             catch (Exception e)

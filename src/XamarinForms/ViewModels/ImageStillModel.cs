@@ -49,7 +49,7 @@ namespace XamarinForms.ViewModels
             List<ImageStillItem> items = new List<ImageStillItem>();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 foreach (JToken result in response.Value<JArray>("image_still"))
                 {
                     items.Add(ToItem(result));

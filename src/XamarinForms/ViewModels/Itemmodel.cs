@@ -54,7 +54,7 @@ namespace XamarinForms.ViewModels
             List<Item> items = new List<Item>();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 foreach (JToken result in response.Value<JArray>("gifts"))
                 {
                     items.Add(new Item()

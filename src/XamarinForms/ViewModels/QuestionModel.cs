@@ -67,7 +67,7 @@ namespace XamarinForms.ViewModels
             activeItem active = new activeItem();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 JArray data = response.Value<JArray>("questions");
                 foreach (JToken result in data)
                 {

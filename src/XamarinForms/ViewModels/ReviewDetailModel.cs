@@ -36,7 +36,6 @@ namespace XamarinForms.ViewModels
 
 
         private List<MoviessItem> _reviewdetItems;
-        private List<MoviessItem> _reviewdetItemsfull;
         private string apiUrlForreviewsdetails = "http://films.example/app/single_film/";
 
 
@@ -123,7 +122,7 @@ namespace XamarinForms.ViewModels
 
 
 
-            List<MoviessItem> MoviesItems = new List<MoviessItem>();
+            List<MoviessItem> movies = new List<MoviessItem>();
 
 
             try
@@ -132,10 +131,8 @@ namespace XamarinForms.ViewModels
 
                 // Reading Result waits for the request here, inside the try, so a failed request
                 // ends in the catch just like a malformed reply.
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 JObject data = response.Value<JObject>("reviews");
-
-                var filmname = data.Value<string>("film_name");
 
                 string rateVisible = "";
                 // "visiblit" is read without a ContainsKey check, so if it is missing the lookup
@@ -168,17 +165,17 @@ namespace XamarinForms.ViewModels
                 };
                 // The item is added only after every field has been read, so a failure anywhere
                 // leaves the list empty rather than holding a half-filled item.
-                MoviesItems.Add(data2);
+                movies.Add(data2);
                
 
 
 
-                return MoviesItems;
+                return movies;
             }
             catch (Exception e)
             {
 
-                return MoviesItems;
+                return movies;
             }
 
         }

@@ -52,8 +52,6 @@ namespace XamarinForms.ViewModels
 
                     Application.Current.Properties["reviewcount"] = items.Count();
 
-                    int x = Convert.ToInt16(Application.Current.Properties["reviewcount"].ToString());
-
                     // The flag is 1 when every film is shown and 0 when more remain.
                     if (Convert.ToInt16(Application.Current.Properties["reviewcount"].ToString()) == value.Count()) {
                         Application.Current.Properties["btnreviewloader"] = 1;
@@ -153,7 +151,7 @@ namespace XamarinForms.ViewModels
 
 
 
-            List<MoviessItem> MoviesItems = new List<MoviessItem>();
+            List<MoviessItem> movies = new List<MoviessItem>();
 
 
             try
@@ -162,7 +160,7 @@ namespace XamarinForms.ViewModels
 
                 // The request is awaited here inside the try, so a failed request ends in the catch.
                 // An empty result then goes through the setter's short-list branch.
-                JObject response = JsonConvert.DeserializeObject<dynamic>((await sResult).ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(await sResult);
                 JArray data = response.Value<JArray>("reviews");
                 
                 string existSt = "";
@@ -197,17 +195,17 @@ namespace XamarinForms.ViewModels
                     };
                     // An exception partway through returns the films added so far, not an empty
                     // list.
-                    MoviesItems.Add(data2);
+                    movies.Add(data2);
                 }
 
 
 
-                return MoviesItems;
+                return movies;
             }
             catch (Exception e)
             {
 
-                return MoviesItems;
+                return movies;
             }
 
         }

@@ -52,8 +52,6 @@ namespace XamarinForms.ViewModels
 
                     Application.Current.Properties["moviescount"] = items.Count();
 
-                    int x = Convert.ToInt16(Application.Current.Properties["moviescount"].ToString());
-
                     if (Convert.ToInt16(Application.Current.Properties["moviescount"].ToString()) == value.Count())
                     {
                         Application.Current.Properties["btnloader"] = 1;
@@ -161,7 +159,7 @@ namespace XamarinForms.ViewModels
 
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
            
                 foreach (JToken result in response.Value<JArray>("district"))
                 {
@@ -196,11 +194,10 @@ namespace XamarinForms.ViewModels
 
             var sResult = http.GetStringAsync(apiUrlFordistrict);
 
-            List<string> districts = new List<string>();
-            List<DistrictItem> DistrictItems = new List<DistrictItem>();
+            List<DistrictItem> districts = new List<DistrictItem>();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 JArray data2 = response.Value<JArray>("district");
 
 
@@ -214,14 +211,14 @@ namespace XamarinForms.ViewModels
                         DistrictId = result.Value<string>("d_id"),
                         District = result.Value<string>("d_name"),
                     };
-                    DistrictItems.Add(data3);
+                    districts.Add(data3);
                 }
             }
             catch (Exception e)
             {
             }
 
-            return DistrictItems;
+            return districts;
         }
 
 
@@ -253,19 +250,19 @@ namespace XamarinForms.ViewModels
 
 
 
-            List<MovieItem> MoviesItems = new List<MovieItem>();
+            List<MovieItem> movies = new List<MovieItem>();
 
 
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 JArray data = response.Value<JArray>("films");
 
                 // These are declared outside the loop, but every branch below sets all four, so
                 // nothing carries over from the previous film.
-                string visiblity = "";
+                string visibility = "";
                 string enableVisibility = "";
-                string StatusVisivle = "";
+                string statusVisible = "";
                 string labelVisible = "";
 
                 foreach (JToken result in data)
@@ -277,24 +274,24 @@ namespace XamarinForms.ViewModels
                     // shows visible and labelVisible.
                     if (result.Value<string>("status") == "1")
                     {
-                        visiblity = "false";
+                        visibility = "false";
                         enableVisibility = "false";
-                        StatusVisivle = "true";
+                        statusVisible = "true";
                         labelVisible = "true";
                     }
                     else if(result.Value<string>("exist") == "0")
                     {
-                        visiblity = "false";
+                        visibility = "false";
                         enableVisibility = "true";
-                        StatusVisivle = "false";
+                        statusVisible = "false";
                         labelVisible = "false";
                     }
                     else
                     {
-                        visiblity = "true";
+                        visibility = "true";
                         labelVisible = "true";
                         enableVisibility = "false";
-                        StatusVisivle = "false";
+                        statusVisible = "false";
                     }
 
 
@@ -310,20 +307,20 @@ namespace XamarinForms.ViewModels
                         Exist = result.Value<string>("exist"),
                         Status = result.Value<string>("status"),
 
-                        visible = visiblity,
+                        visible = visibility,
                         visiblebtn = enableVisibility,
-                        statVisible = StatusVisivle,
+                        statVisible = statusVisible,
                         labelVisible = labelVisible,
                     };
-                    MoviesItems.Add(data2);
+                    movies.Add(data2);
                 }
 
-                return MoviesItems;
+                return movies;
             }
             catch (Exception e)
             {
                 Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.DisplayAlert("Alert", "Could not reach the server, try again", "OK"));
-                return MoviesItems;
+                return movies;
             }
 
         }

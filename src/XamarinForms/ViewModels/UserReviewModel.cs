@@ -115,7 +115,7 @@ namespace XamarinForms.ViewModels
 
 
 
-            UserReviewsItems = await GetMovies();
+            UserReviewsItems = await GetUserReviews();
 
 
 
@@ -123,7 +123,7 @@ namespace XamarinForms.ViewModels
             return "";
         }
 
-        async Task<List<UserReviewItem>> GetMovies()
+        async Task<List<UserReviewItem>> GetUserReviews()
         {
 
 
@@ -159,7 +159,7 @@ namespace XamarinForms.ViewModels
 
 
 
-            List<UserReviewItem> MoviesItems = new List<UserReviewItem>();
+            List<UserReviewItem> reviews = new List<UserReviewItem>();
 
 
             try
@@ -168,7 +168,7 @@ namespace XamarinForms.ViewModels
 
                 // Result waits inside the try, so a failed request also lands in the catch and
                 // returns an empty list.
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 JArray data = response.Value<JArray>("review_list");
 
                 // This is declared outside the loop and set only for ratings "0" to "5". Any other
@@ -217,19 +217,19 @@ namespace XamarinForms.ViewModels
 
 
                     };
-                    MoviesItems.Add(data2);
+                    reviews.Add(data2);
                 }
 
 
 
 
 
-                return MoviesItems;
+                return reviews;
             }
             catch (Exception e)
             {
 
-                return MoviesItems;
+                return reviews;
             }
 
         }

@@ -91,7 +91,6 @@ namespace XamarinForms.ViewModels
         #region Private Members
         async Task<List<MovieItem>> GetMovies()
         {
-            DateTime Now = DateTime.Now.ToLocalTime();
             var client = new HttpClient();
 
 
@@ -115,21 +114,16 @@ namespace XamarinForms.ViewModels
 
                 foreach (JToken item in list)
                 {
-                    string name = item[0].Value<string>("name");
-                    var count = item.Count();
-
-                    var i = 0;
-
-                    // Only element 0 of each ticket entry is read, since i stays 0.
-                    var todo = new MovieItem
+                    // Only element 0 of each ticket entry is read.
+                    var movie = new MovieItem
                     {
-                        Filmname = item[i].Value<string>("name"),
-                        Releasedate = item[i].Value<DateTime>("res_date"),
-                        Filmpic = "http://movietickets.example/assets/site/images/movie/" + item[i].Value<string>("pic"),
+                        Filmname = item[0].Value<string>("name"),
+                        Releasedate = item[0].Value<DateTime>("res_date"),
+                        Filmpic = "http://movietickets.example/assets/site/images/movie/" + item[0].Value<string>("pic"),
 
                     };
 
-                    items.Add(todo);
+                    items.Add(movie);
 
                 }
 
@@ -152,7 +146,6 @@ namespace XamarinForms.ViewModels
 
         async Task<List<WinnerItem>> Getwinners()
         {
-            int i = 0;
             var client = new HttpClient();
             var response = client.GetStringAsync(apiUrlForwinners);
 
@@ -178,24 +171,23 @@ namespace XamarinForms.ViewModels
 
                 foreach (JToken item in list)
                 {
-                    int count = list.Count();
                     // Each film entry is an array: element 0 holds the film's name, date and
                     // picture, and elements 1 to 3 hold the three winners; the fourth winner slot
                     // is always filled with empty strings.
-                    var todo = new WinnerItem
+                    var winner = new WinnerItem
                     {
-                        Filmnames = item[i].Value<string>("name"),
-                        Filmreldates = item[i].Value<DateTime>("res_date"),
-                        Filmpics = "http://movietickets.example/assets/site/images/movie/" + item[i].Value<string>("pic"),
-                        Winnername1 = item[i + 1].Value<string>("w_name"),
-                        Lottonum1 = item[i + 1].Value<string>("w_num"),
-                        Winnerimage1 = "http://movietickets.example/assets/site/images/profile/" + item[i + 1].Value<string>("w_pic"),
-                        Winnername2 = item[i + 2].Value<string>("w_name"),
-                        Lottonum2 = item[i + 2].Value<string>("w_num"),
-                        Winnerimage2 = "http://movietickets.example/assets/site/images/profile/" + item[i + 2].Value<string>("w_pic"),
-                        Winnername3 = item[i + 3].Value<string>("w_name"),
-                        Lottonum3 = item[i + 3].Value<string>("w_num"),
-                        Winnerimage3 = "http://movietickets.example/assets/site/images/profile/" + item[i + 3].Value<string>("w_pic"),
+                        Filmnames = item[0].Value<string>("name"),
+                        Filmreldates = item[0].Value<DateTime>("res_date"),
+                        Filmpics = "http://movietickets.example/assets/site/images/movie/" + item[0].Value<string>("pic"),
+                        Winnername1 = item[1].Value<string>("w_name"),
+                        Lottonum1 = item[1].Value<string>("w_num"),
+                        Winnerimage1 = "http://movietickets.example/assets/site/images/profile/" + item[1].Value<string>("w_pic"),
+                        Winnername2 = item[2].Value<string>("w_name"),
+                        Lottonum2 = item[2].Value<string>("w_num"),
+                        Winnerimage2 = "http://movietickets.example/assets/site/images/profile/" + item[2].Value<string>("w_pic"),
+                        Winnername3 = item[3].Value<string>("w_name"),
+                        Lottonum3 = item[3].Value<string>("w_num"),
+                        Winnerimage3 = "http://movietickets.example/assets/site/images/profile/" + item[3].Value<string>("w_pic"),
 
                         Winnername4 = "",
                         Lottonum4 = "",
@@ -204,7 +196,7 @@ namespace XamarinForms.ViewModels
                     };
 
 
-                    items.Add(todo);
+                    items.Add(winner);
                 }
 
 

@@ -55,7 +55,7 @@ namespace XamarinForms.ViewModels
             List<YoutubeItem> items = new List<YoutubeItem>();
             try
             {
-                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result.ToString());
+                JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 foreach (JToken result in response.Value<JArray>("videos"))
                 {
                     items.Add(new YoutubeItem()
