@@ -50,7 +50,7 @@ namespace test_sample
             client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
             client.DefaultRequestHeaders.Accept.Clear();
-            HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/wallet/" + id + "");
+            HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/wallet/" + id);
             httpResponse.EnsureSuccessStatusCode();
             var contentString = await httpResponse.Content.ReadAsStringAsync();
             jsonResponseClass1 jsonResults = JsonConvert.DeserializeObject<jsonResponseClass1>(contentString);
@@ -83,11 +83,10 @@ namespace test_sample
                 client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
                 client.DefaultRequestHeaders.Accept.Clear();
-                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
+                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id);
                 httpResponse.EnsureSuccessStatusCode();
                 var contentString = await httpResponse.Content.ReadAsStringAsync();
-                RootObject jsonResults = new RootObject();
-                jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
+                RootObject jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
                 if (jsonResults.in_friends.Count == 0 && jsonResults.act_friends.Count == 0)
                 {
                     stack1.IsVisible = false;
@@ -167,7 +166,7 @@ namespace test_sample
 
         public class ActFriend
         {
-            bool visiblility;
+            bool visibility;
             public string si_no { get; set; }
             public string f_id { get; set; }
             public string f_user { get; set; }
@@ -192,15 +191,15 @@ namespace test_sample
                 {
                     if (f_status == "1")
                     {
-                        visiblility = true;
-                        return visiblility;
+                        visibility = true;
+                        return visibility;
                     }
                     else if (f_status == "2")
                     {
-                        visiblility = false;
-                        return visiblility;
+                        visibility = false;
+                        return visibility;
                     }
-                    return visiblility;
+                    return visibility;
                 }
             }
         }
@@ -232,7 +231,7 @@ namespace test_sample
 
                      };
                     var content = new FormUrlEncodedContent(values);
-                    var response = await client.PostAsync("http://rewards-api.example/app/friend/" + id + "", content);
+                    var response = await client.PostAsync("http://rewards-api.example/app/friend/" + id, content);
                     response.EnsureSuccessStatusCode();
                     var contentString = await response.Content.ReadAsStringAsync();
                     jsonResponseClass jsonResults = JsonConvert.DeserializeObject<jsonResponseClass>(contentString);
@@ -293,15 +292,13 @@ namespace test_sample
             HttpClient client = new HttpClient();
             try
             {
-                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id + "");
+                HttpResponseMessage httpResponse = await client.GetAsync("http://rewards-api.example/app/friend_invite/" + id);
                 httpResponse.EnsureSuccessStatusCode();
                 var contentString = await httpResponse.Content.ReadAsStringAsync();
-                RootObject jsonResults = new RootObject();
-                jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
-                var item = (Button)sender;
-                var ls = jsonResults.act_friends.Where(itm => (itm.f_id == item.CommandParameter.ToString()) );
-                var ls1 = ls.FirstOrDefault();
-                if (ls1 == null)
+                RootObject jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
+                var button = (Button)sender;
+                var friend = jsonResults.act_friends.Where(itm => (itm.f_id == button.CommandParameter.ToString()) ).FirstOrDefault();
+                if (friend == null)
                 {
                     // Collected already, so the list on screen was out of date.
                     LoadData();
@@ -310,8 +307,8 @@ namespace test_sample
 
                 var values = new[]
                      {
-                     new KeyValuePair<string, string>("f_id",ls1.f_id),
-                     new KeyValuePair<string, string>("user_id",ls1.f_user)
+                     new KeyValuePair<string, string>("f_id",friend.f_id),
+                     new KeyValuePair<string, string>("user_id",friend.f_user)
 
 
                      };

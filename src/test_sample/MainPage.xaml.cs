@@ -63,9 +63,9 @@ namespace test_sample
                     // A non-2xx status throws here and ends in the catch below, which shows an alert.
                     response.EnsureSuccessStatusCode();
                 
-                    var cardList = await response.Content.ReadAsStringAsync();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
                
-                    var res = JsonConvert.DeserializeObject<jsonResponseClass>(cardList);
+                    var res = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
                   
                     // Stored only on success, so a failed sign-in keeps the "userid" stored before.
                     if (res.success == "1")

@@ -33,15 +33,15 @@ namespace test_sample
 
         public async Task<int> walletdata()
         {
-            var httpClient3 = new HttpClient();
-            httpClient3.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            httpClient3.DefaultRequestHeaders.Accept.Clear();
-            var uri3 = "http://galvilin.example/app/wallet/" + id;
-            var response3 = await httpClient3.GetAsync(uri3);
-            response3.EnsureSuccessStatusCode();
-            var content = await response3.Content.ReadAsStringAsync();
-            jsonResponseClass1 abc = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass1>(content);
-            WalletItems = abc.wallet;
+            var httpClient = new HttpClient();
+            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            httpClient.DefaultRequestHeaders.Accept.Clear();
+            var uri = "http://galvilin.example/app/wallet/" + id;
+            var response = await httpClient.GetAsync(uri);
+            response.EnsureSuccessStatusCode();
+            var content = await response.Content.ReadAsStringAsync();
+            jsonResponseClass1 output = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass1>(content);
+            WalletItems = output.wallet;
             tbi.Text =WalletItems.ToString();
             tbi.Priority = 1;
             tbi.Order = ToolbarItemOrder.Primary;
@@ -51,7 +51,7 @@ namespace test_sample
                 await Navigation.PushAsync(new wallet() { Title = "Galvilin" });
 
             }, ToolbarItemOrder.Primary, 0));
-            return abc.wallet;
+            return output.wallet;
 
         }
 

@@ -33,7 +33,7 @@ namespace test_sample
 			// appended.
 			if(Application.Current.Properties.ContainsKey("userid"))
 			{
-				id = (string)Application.Current.Properties["userid"].ToString();
+				id = Application.Current.Properties["userid"].ToString();
 			}
 			ToolbarItems.Add(new ToolbarItem("About", "about.png",() => {Navigation.PushAsync(new About{ Title = "Galvilin"});}, ToolbarItemOrder.Secondary, 0));
 			ToolbarItems.Add(new ToolbarItem("Contact", "contact.png",() => {Navigation.PushAsync(new contact{ Title = "Galvilin"});}, ToolbarItemOrder.Secondary, 1));

@@ -40,15 +40,15 @@ namespace test_sample
         }
         public async System.Threading.Tasks.Task<int> walletdata()
         {
-            var d = new HttpClient();
-            d.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            d.DefaultRequestHeaders.Accept.Clear();
-            var response = await d.GetAsync("http://app-backend.example/app/wallet/" + id);
+            var client = new HttpClient();
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Accept.Clear();
+            var response = await client.GetAsync("http://app-backend.example/app/wallet/" + id);
             response.EnsureSuccessStatusCode();
 
             var result = await response.Content.ReadAsStringAsync();
-            var sr = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
-            this.WalletItems = sr.wallet; tbi.Text = this.WalletItems.ToString();
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
+            this.WalletItems = output.wallet; tbi.Text = this.WalletItems.ToString();
             ToolbarItems.Clear();
             tbi.Priority = 1;
             tbi.Order = ToolbarItemOrder.Primary;
@@ -57,19 +57,19 @@ namespace test_sample
             {
                 Navigation.PushAsync(new wallet() { Title = "Galvilin" });
             }, ToolbarItemOrder.Primary, 0));
-            return sr.wallet;
+            return output.wallet;
         }
         public async System.Threading.Tasks.Task<int> walletdata1()
         {
-            var d = new HttpClient();
-            d.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            d.DefaultRequestHeaders.Accept.Clear();
-            var response = await d.GetAsync("http://app-backend.example/app/wallet/" + id);
+            var client = new HttpClient();
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Accept.Clear();
+            var response = await client.GetAsync("http://app-backend.example/app/wallet/" + id);
             response.EnsureSuccessStatusCode();
 
             var result = await response.Content.ReadAsStringAsync();
-            var sr = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
-            this.WalletItems = sr.wallet;
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(result);
+            this.WalletItems = output.wallet;
             ToolbarItems.Clear();
             tbi.Text = this.WalletItems.ToString();
             tbi.Priority = 1;
@@ -79,7 +79,7 @@ namespace test_sample
             {
                 Navigation.PushAsync(new wallet() { Title = "Galvilin" });
             }, ToolbarItemOrder.Primary, 0));
-            return sr.wallet;
+            return output.wallet;
         }
         protected override void OnAppearing()
         {

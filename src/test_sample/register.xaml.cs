@@ -53,7 +53,7 @@ namespace test_sample
 				{
 					using (HttpClient cl = new HttpClient())
 					{
-						var i = new FormUrlEncodedContent(new[]
+						var content = new FormUrlEncodedContent(new[]
 						{
 					new KeyValuePair<string, string>("first_name", frst.Text),
 					new KeyValuePair<string, string>("last_name", last.Text),
@@ -63,11 +63,11 @@ namespace test_sample
 					new KeyValuePair<string, string>("mobile",mob.Text),
 
 						});
-						var Response = await cl.PostAsync("https://www.registration-service.example/app/registration", i);
+						var response = await cl.PostAsync("https://www.registration-service.example/app/registration", content);
 						// Throws on any non-2xx status, so the server's message is shown only for
 						// replies with a success status.
-						Response.EnsureSuccessStatusCode();
-						var responseString = await Response.Content.ReadAsStringAsync();
+						response.EnsureSuccessStatusCode();
+						var responseString = await response.Content.ReadAsStringAsync();
 						var res = JsonConvert.DeserializeObject<jsonResponselogin>(responseString);
 						// Since success is a string, only the exact text "1" counts as success.
 						if (res.success == "1")

@@ -34,22 +34,22 @@ namespace test_sample
                 {
                     using (HttpClient client = new HttpClient())
                     {
-                        var val = new FormUrlEncodedContent(new[]  {
+                        var content = new FormUrlEncodedContent(new[]  {
                      new KeyValuePair<string, string>("otp", otp.Text),
                      new KeyValuePair<string, string>("npassword", pswd.Text),
                      new KeyValuePair<string, string>("cpassword", cnfrmpswd.Text)
                               });
                         // The three field values go as an application/x-www-form-urlencoded body; the
                         // server, not this page, compares the two passwords.
-                        var r = await client.PostAsync("https://app.example/app/reset_password", val);
+                        var response = await client.PostAsync("https://app.example/app/reset_password", content);
                         // A non-2xx status throws here and ends in the catch below, as a failed
                         // connection does.
-                        r.EnsureSuccessStatusCode();
-                        var respp = await r.Content.ReadAsStringAsync();
-                        var ress = JsonConvert.DeserializeObject<jsonResponselogin>(respp);
+                        response.EnsureSuccessStatusCode();
+                        var jsonResponse = await response.Content.ReadAsStringAsync();
+                        var output = JsonConvert.DeserializeObject<jsonResponselogin>(jsonResponse);
                         // Only the string "1" counts as success; any other value, or a missing field,
                         // shows the mismatch text.
-                        if (ress.success == "1")
+                        if (output.success == "1")
                         {
                             Msge.IsVisible = true;
                             Msge.Text = "* Password changed successfully!";

@@ -74,7 +74,7 @@ namespace test_sample
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
 
-            HttpResponseMessage response = await client.GetAsync("http://movietickets.example/app/wallet/" + id + "");
+            HttpResponseMessage response = await client.GetAsync("http://movietickets.example/app/wallet/" + id);
             response.EnsureSuccessStatusCode();
 
             string result = await response.Content.ReadAsStringAsync();
@@ -106,7 +106,7 @@ namespace test_sample
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
 
-            HttpResponseMessage response = await client.GetAsync("http://movietickets.example/app/wallet/" + id + "");
+            HttpResponseMessage response = await client.GetAsync("http://movietickets.example/app/wallet/" + id);
             response.EnsureSuccessStatusCode();
 
             string result = await response.Content.ReadAsStringAsync();
@@ -169,7 +169,7 @@ namespace test_sample
             var client = new HttpClient();
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
-            var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id + "");
+            var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id);
             try
             {
                 JObject resultObject = JsonConvert.DeserializeObject<dynamic>(await response);
@@ -586,7 +586,7 @@ namespace test_sample
             var client = new HttpClient();
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Accept.Clear();
-            var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id + "");
+            var response = client.GetStringAsync("http://movietickets.example/app/myTickets/" + id);
             try
             {
                 JObject resultObject = JsonConvert.DeserializeObject<dynamic>(await response);
