@@ -164,16 +164,12 @@ namespace test_sample
 				HttpResponseMessage response = await client.GetAsync("https://www.rewards.example/app/token_table/" + id);
 				response.EnsureSuccessStatusCode();
 
-				var responseString = await response.Content.ReadAsStringAsync();
+				json1 = await response.Content.ReadAsStringAsync();
 
-				json1 = responseString;
-
-				RootObject rParts = new RootObject();
-
-				rParts = JsonConvert.DeserializeObject<RootObject>(json1);
+				RootObject tokenTable = JsonConvert.DeserializeObject<RootObject>(json1);
 
 
-				listviewConacts.ItemsSource = rParts.usertoken;
+				listviewConacts.ItemsSource = tokenTable.usertoken;
 			}
 			catch (HttpRequestException)
 			{
@@ -199,17 +195,15 @@ namespace test_sample
 
 			listviewConacts.BeginRefresh();
 
-			RootObject rParts = new RootObject();
-
 			// Each keystroke re-parses the cached JSON, so filtering always starts from the full
 			// list rather than from the last filtered result.
-			rParts = JsonConvert.DeserializeObject<RootObject>(json1);
+			RootObject tokenTable = JsonConvert.DeserializeObject<RootObject>(json1);
 
-			listviewConacts.ItemsSource = rParts.usertoken;
+			listviewConacts.ItemsSource = tokenTable.usertoken;
 			if (string.IsNullOrWhiteSpace(e.NewTextValue))
-				listviewConacts.ItemsSource = rParts.usertoken;
+				listviewConacts.ItemsSource = tokenTable.usertoken;
 			else
-				listviewConacts.ItemsSource = rParts.usertoken.Where(i => i.title.ToLower().Contains(e.NewTextValue.ToLower()));
+				listviewConacts.ItemsSource = tokenTable.usertoken.Where(i => i.title.ToLower().Contains(e.NewTextValue.ToLower()));
 
 			listviewConacts.EndRefresh();
 		}

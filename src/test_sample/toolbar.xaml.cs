@@ -12,7 +12,7 @@ namespace test_sample
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class toolbar : ContentPage
     {
-        public string valu
+        public string section
         {
             get;
             set;
@@ -33,14 +33,14 @@ namespace test_sample
             }
             if (Xamarin.Forms.Application.Current.Properties.ContainsKey("val"))
             {
-                valu = Xamarin.Forms.Application.Current.Properties["val"].ToString();
+                section = Xamarin.Forms.Application.Current.Properties["val"].ToString();
             }
-            if (valu == "6")
+            if (section == "6")
             {
                 edit_profile.IsVisible = false;
                 change.IsVisible = true;
             }
-            else if(valu=="5")
+            else if(section=="5")
             {
                 edit_profile.IsVisible = true;
                 change.IsVisible = false;
@@ -66,18 +66,18 @@ namespace test_sample
             HttpResponseMessage response = await client.GetAsync("https://service.example/app/wallet/"+id);
             response.EnsureSuccessStatusCode();
 
-            string resStr = await response.Content.ReadAsStringAsync();
-            jsonResponseClass1 r = JsonConvert.DeserializeObject<jsonResponseClass1>(resStr);
+            string jsonResponse = await response.Content.ReadAsStringAsync();
+            jsonResponseClass1 output = JsonConvert.DeserializeObject<jsonResponseClass1>(jsonResponse);
 
 
-            WalletItems = r.wallet;
+            WalletItems = output.wallet;
 
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 1; // menu item order
             tbi.Order = ToolbarItemOrder.Primary;
             this.ToolbarItems.Add(tbi);
             this.ToolbarItems.Add(new ToolbarItem("wallet", "money1.png", () => { Navigation.PushAsync(new wallet() { Title = "Galvilin" }); }, ToolbarItemOrder.Primary, 0));
-            return r.wallet;
+            return output.wallet;
 
 
         }
@@ -99,12 +99,12 @@ namespace test_sample
                 client.DefaultRequestHeaders.Accept.Clear();
                 HttpResponseMessage response = await client.GetAsync("https://www.service.example/app/profile/"+id);
                 response.EnsureSuccessStatusCode();
-                string resStr = await response.Content.ReadAsStringAsync();
-                RootObject r = JsonConvert.DeserializeObject<RootObject>(resStr);
-                frst.Text = r.profile.au_fname;
-                last.Text = r.profile.au_lname;
-                emailid.Text = r.profile.au_email;
-                mobile.Text = r.profile.au_mob;
+                string jsonResponse = await response.Content.ReadAsStringAsync();
+                RootObject output = JsonConvert.DeserializeObject<RootObject>(jsonResponse);
+                frst.Text = output.profile.au_fname;
+                last.Text = output.profile.au_lname;
+                emailid.Text = output.profile.au_email;
+                mobile.Text = output.profile.au_mob;
             }
             catch (HttpRequestException)
             {
@@ -139,10 +139,10 @@ namespace test_sample
                     });
                         HttpResponseMessage response = await client.PostAsync("https://service.example/app/change_password/"+id, param);
                         response.EnsureSuccessStatusCode();
-                        string resStr = await response.Content.ReadAsStringAsync();
-                        jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
+                        string jsonResponse = await response.Content.ReadAsStringAsync();
+                        jsonResponseClass output = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                        if (r.success == "1")
+                        if (output.success == "1")
                         {
 
                             lbl_msg.IsVisible = true;
@@ -150,13 +150,13 @@ namespace test_sample
                             lbl_msg.Text = "Password changed successfully!";
 
                         }
-                        else if (r.success == "2")
+                        else if (output.success == "2")
                         {
 
                             lbl_msg.IsVisible = false;
 
                         }
-                        else if (r.success == "0")
+                        else if (output.success == "0")
                         {
 
                             lbl_msg.IsVisible = true;
@@ -202,10 +202,10 @@ namespace test_sample
                     });
                         HttpResponseMessage response = await client.PostAsync("https://service.example/app/edit_profile", param);
                         response.EnsureSuccessStatusCode();
-                        string resStr = await response.Content.ReadAsStringAsync();
-                        jsonResponseClass r = JsonConvert.DeserializeObject<jsonResponseClass>(resStr);
+                        string jsonResponse = await response.Content.ReadAsStringAsync();
+                        jsonResponseClass output = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                        if (r.success == "1")
+                        if (output.success == "1")
                         {
                             old.Text = "";
                             newp.Text = "";

@@ -229,11 +229,8 @@ namespace test_sample
 
                 response.EnsureSuccessStatusCode();
 
-                var data1 = await response.Content.ReadAsStringAsync();
-                json1 = data1;
-                    RootObject data = new RootObject();
-           
-                    data= JsonConvert.DeserializeObject<RootObject>
+                json1 = await response.Content.ReadAsStringAsync();
+                RootObject data = JsonConvert.DeserializeObject<RootObject>
                         (json1);
 
                 listviewConacts.ItemsSource = data.usertoken;
@@ -261,9 +258,7 @@ namespace test_sample
                 return;
 
             listviewConacts.BeginRefresh();
-            RootObject data = new RootObject();
-
-            data = JsonConvert.DeserializeObject<RootObject>
+            RootObject data = JsonConvert.DeserializeObject<RootObject>
                 (json1);
 
             listviewConacts.ItemsSource = data.usertoken;
