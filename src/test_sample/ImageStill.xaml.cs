@@ -24,7 +24,6 @@ namespace test_sample
             adInterstitial.ShowAd();
         }
         ToolbarItem tbi = new ToolbarItem();
-        ToolbarItem tbi1 = new ToolbarItem();
         public ImageStill()
         {
 

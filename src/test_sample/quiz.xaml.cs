@@ -61,19 +61,19 @@ namespace test_sample
             httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             httpClient.DefaultRequestHeaders.Accept.Clear();
 
-            var response_paper = await httpClient.GetAsync("http://rewardquiz.example/app/wallet/" + id);
-            response_paper.EnsureSuccessStatusCode();
-            string text = await response_paper.Content.ReadAsStringAsync();
-            var Json_papers_x = JsonConvert.DeserializeObject<jsonResponseClass1>(text);
+            var response = await httpClient.GetAsync("http://rewardquiz.example/app/wallet/" + id);
+            response.EnsureSuccessStatusCode();
+            string text = await response.Content.ReadAsStringAsync();
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(text);
 
-            WalletItems = Json_papers_x.wallet;
+            WalletItems = output.wallet;
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 2;
             tbi.Order = ToolbarItemOrder.Secondary;
             ToolbarItems.Add(tbi);
             ToolbarItems.Add(new ToolbarItem("wallet", "money1.png", () => { Navigation.PushAsync(new wallet() { Title = "Galvilin" }); }, ToolbarItemOrder.Secondary, 1));
 
-            return Json_papers_x.wallet;
+            return output.wallet;
         }
 
         public async Task<int> walletdata1()
@@ -82,19 +82,19 @@ namespace test_sample
             httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             httpClient.DefaultRequestHeaders.Accept.Clear();
 
-            var response_paper = await httpClient.GetAsync("http://rewardquiz.example/app/wallet/" + id);
-            response_paper.EnsureSuccessStatusCode();
-            string text = await response_paper.Content.ReadAsStringAsync();
-            var Json_papers_x = JsonConvert.DeserializeObject<jsonResponseClass1>(text);
+            var response = await httpClient.GetAsync("http://rewardquiz.example/app/wallet/" + id);
+            response.EnsureSuccessStatusCode();
+            string text = await response.Content.ReadAsStringAsync();
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(text);
 
-            WalletItems = Json_papers_x.wallet;
+            WalletItems = output.wallet;
             ToolbarItems.Clear();
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 2;
             tbi.Order = ToolbarItemOrder.Secondary;
             ToolbarItems.Add(tbi);
             ToolbarItems.Add(new ToolbarItem("wallet", "money1.png", () => { Navigation.PushAsync(new wallet() { Title = "Galvilin" }); }, ToolbarItemOrder.Secondary, 1));
-            return Json_papers_x.wallet;
+            return output.wallet;
         }
 
         protected override async void OnAppearing()
@@ -110,21 +110,21 @@ namespace test_sample
                 var httpClient = new HttpClient();
                 httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                 httpClient.DefaultRequestHeaders.Accept.Clear();
-                var response_paper = await httpClient.GetAsync("http://rewardquiz.example/app/next_quiz");
-                response_paper.EnsureSuccessStatusCode();
-                string text = await response_paper.Content.ReadAsStringAsync();
-                var Json_papers_x = JsonConvert.DeserializeObject<jsonResponseClass4>(text);
-                if (Json_papers_x.success == "1")
+                var response = await httpClient.GetAsync("http://rewardquiz.example/app/next_quiz");
+                response.EnsureSuccessStatusCode();
+                string text = await response.Content.ReadAsStringAsync();
+                var output = JsonConvert.DeserializeObject<jsonResponseClass4>(text);
+                if (output.success == "1")
                 {
                     lblmsg.IsVisible = true;
                     lblnextmsg.IsVisible = true;
-                    lbldate.Text = Json_papers_x.next_quiz_date;
-                    lbltime.Text = Json_papers_x.next_quiz_time;
-                    lblnextcaption.Text = Json_papers_x.caption.ToUpper();
+                    lbldate.Text = output.next_quiz_date;
+                    lbltime.Text = output.next_quiz_time;
+                    lblnextcaption.Text = output.caption.ToUpper();
 
-                    var quest_m = new QuestionModel();
-                    BindingContext = (quest_m);
-                    btnparti.IsVisible = quest_m.ActiveItems[0].visible;
+                    var questModel = new QuestionModel();
+                    BindingContext = questModel;
+                    btnparti.IsVisible = questModel.ActiveItems[0].visible;
 
                 }
                 else
@@ -134,9 +134,9 @@ namespace test_sample
                     lblnextcaption.IsVisible = false;
                     lbldate.Text = "Play Quiz";
                     lbltime.Text = "Win & Earn Money";
-                    var quest_m = new QuestionModel();
-                    BindingContext = (quest_m);
-                    btnparti.IsVisible = quest_m.ActiveItems[0].visible;
+                    var questModel = new QuestionModel();
+                    BindingContext = questModel;
+                    btnparti.IsVisible = questModel.ActiveItems[0].visible;
 
                 }
             }

@@ -150,11 +150,9 @@ namespace test_sample
 				HttpResponseMessage response = await client.GetAsync("http://quizapp.example/app/last_active");
 				response.EnsureSuccessStatusCode ();
 
-				var content = await response.Content.ReadAsStringAsync ();
-				json1 = content;
+				json1 = await response.Content.ReadAsStringAsync ();
 
-					RootObject jsonObject1 = new RootObject ();
-				jsonObject1 = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObject> (json1);
+				RootObject jsonObject1 = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObject> (json1);
 
 						listviewinner.ItemsSource = jsonObject1.winners;
 			}
@@ -175,8 +173,8 @@ namespace test_sample
 		public async void btnresults_Clicked (object sender, EventArgs e)
 		{
 
-			var qidcollect = (Button)sender;
-			Navigation.PushAsync (new view_winners (qidcollect.CommandParameter.ToString ()) {
+			var button = (Button)sender;
+			Navigation.PushAsync (new view_winners (button.CommandParameter.ToString ()) {
 				Title = "Galvilin"
 			});
 		}

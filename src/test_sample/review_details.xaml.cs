@@ -24,8 +24,6 @@ namespace test_sample
 		{
 			public int wallet { get; set; }
 		}
-		ToolbarItem tbi = new ToolbarItem();
-		ToolbarItem tbi1 = new ToolbarItem();
 		public review_details()
 		{
 			Application.Current.Properties["summ"] = "true";

@@ -25,7 +25,6 @@ namespace test_sample
 		public string id { get; set; }
 		ToolbarItem tbi = new ToolbarItem();
 
-		ToolbarItem tbi1 = new ToolbarItem();
 		public reviews()
 		{
 			// Without a stored userid, id stays null and is still appended to the wallet URL.

@@ -18,7 +18,6 @@ namespace test_sample
 		public string json1 { get; set; }
 		public string id { get; set; }
 		int _walletItems;
-		int count = 1;
 
 		public class jsonResponseClass1
 		{

@@ -35,7 +35,6 @@ namespace test_sample
 
         }
         ToolbarItem tbi = new ToolbarItem();
-        ToolbarItem tbi1 = new ToolbarItem();
         public ticket()
 		{
             Application.Current.Properties["tick"] = 0;

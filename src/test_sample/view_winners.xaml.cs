@@ -5,8 +5,6 @@ using Xamarin.Forms;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using System.Net.Http.Headers;
-using Newtonsoft.Json;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 namespace test_sample
@@ -70,10 +68,10 @@ namespace test_sample
             var http = new HttpClient();
             http.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             http.DefaultRequestHeaders.Accept.Clear();
-            var Response = await http.GetAsync("http://winners-app.example/app/wallet/" + id);
-            Response.EnsureSuccessStatusCode();
-            var userDetails = JsonConvert.DeserializeObject<jsonResponseClass1>(await Response.Content.ReadAsStringAsync());
-            WalletItems = userDetails.wallet;
+            var response = await http.GetAsync("http://winners-app.example/app/wallet/" + id);
+            response.EnsureSuccessStatusCode();
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(await response.Content.ReadAsStringAsync());
+            WalletItems = output.wallet;
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 1;
             tbi.Order = ToolbarItemOrder.Primary;
@@ -83,17 +81,17 @@ namespace test_sample
                 Navigation.PushAsync(new wallet() { Title = "Flickbucks" });
             };
             ToolbarItems.Add(new ToolbarItem("wallet", "money1.png", act, ToolbarItemOrder.Primary, 0));
-            return userDetails.wallet;
+            return output.wallet;
         }
         public async Task<int> walletdata1()
         {
             var http = new HttpClient();
             http.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             http.DefaultRequestHeaders.Accept.Clear();
-            var Response = await http.GetAsync("http://winners-app.example/app/wallet/" + id);
-            Response.EnsureSuccessStatusCode();
-            var userDetails = JsonConvert.DeserializeObject<jsonResponseClass1>(await Response.Content.ReadAsStringAsync());
-            WalletItems = userDetails.wallet;
+            var response = await http.GetAsync("http://winners-app.example/app/wallet/" + id);
+            response.EnsureSuccessStatusCode();
+            var output = JsonConvert.DeserializeObject<jsonResponseClass1>(await response.Content.ReadAsStringAsync());
+            WalletItems = output.wallet;
             ToolbarItems.Clear();
             tbi.Text = WalletItems.ToString();
             tbi.Priority = 1;
@@ -104,7 +102,7 @@ namespace test_sample
                 Navigation.PushAsync(new wallet() { Title = "Flickbucks" });
             };
             ToolbarItems.Add(new ToolbarItem("wallet", "money1.png", act, ToolbarItemOrder.Primary, 0));
-            return userDetails.wallet;
+            return output.wallet;
         }
         protected override void OnAppearing()
         {
@@ -122,22 +120,21 @@ namespace test_sample
                 var http = new HttpClient();
                 http.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 http.DefaultRequestHeaders.Accept.Clear();
-                var Response = await http.GetAsync("http://winners-app.example/app/result/"+ sec_id);
+                var response = await http.GetAsync("http://winners-app.example/app/result/"+ sec_id);
 
-                Response.EnsureSuccessStatusCode();
-                json1 = await Response.Content.ReadAsStringAsync();
-                var userDetails = new RootObject();
-                userDetails = JsonConvert.DeserializeObject<RootObject>(json1);
-                if (userDetails.exist == "1")
+                response.EnsureSuccessStatusCode();
+                json1 = await response.Content.ReadAsStringAsync();
+                var results = JsonConvert.DeserializeObject<RootObject>(json1);
+                if (results.exist == "1")
                 {
                     listviewWinners.IsVisible = true;
-                    listviewWinners.ItemsSource = userDetails.winners;
+                    listviewWinners.ItemsSource = results.winners;
                     listviewWinnersEmpty.IsVisible = false;
                 }
                 else
                 {
                     listviewWinners.IsVisible = false;
-                    listviewWinnersEmpty.ItemsSource = userDetails.exist;
+                    listviewWinnersEmpty.ItemsSource = results.exist;
                     listviewWinnersEmpty.IsVisible = true;
                 }
             }

@@ -81,8 +81,6 @@ namespace test_sample
             set { _walletItems = value; }
         }
 
-        private int count = 1;
-
         //tabs in wallet
         private ToolbarItem tbi = new ToolbarItem();
 

@@ -57,7 +57,7 @@ namespace XamarinForms.ViewModels
                 JObject response = JsonConvert.DeserializeObject<dynamic>(sResult.Result);
                 items.Add(ImageStillModel.ToItem(response.Value<JObject>("image_still")));
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 

@@ -55,7 +55,7 @@ namespace XamarinForms.ViewModels
                     items.Add(ToItem(result));
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 

@@ -71,7 +71,7 @@ namespace XamarinForms.ViewModels
                     });
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 

@@ -94,7 +94,7 @@ namespace XamarinForms.ViewModels
                 active.Exist = response.Value<int>("exist");
                 active.visible = active.Exist == 0 && items.Count == 10;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 active.visible = false;
             }

@@ -172,7 +172,7 @@ namespace XamarinForms.ViewModels
 
                 return movies;
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
                 return movies;

@@ -61,8 +61,6 @@ namespace XamarinForms.ViewModels
                     }
 
                     _reviewItems = items;
-                    // The full list is kept next to the shown slice.
-                    _reviewItemsfull = value;
                 }
                 else {
                     _reviewItems = value;
@@ -78,7 +76,6 @@ namespace XamarinForms.ViewModels
 
 
         List<MoviessItem> _reviewItems;
-        List<MoviessItem> _reviewItemsfull;
         private string apiUrlForreviews = "http://films.example/app/review_list/";
 
 
@@ -127,16 +124,6 @@ namespace XamarinForms.ViewModels
         async Task<List<MoviessItem>> GetMovies()
         {
 
-
-            string userid = "";
-
-            if (Application.Current.Properties.ContainsKey(
-                "userid"))
-            {
-                userid = Application.Current.
-                Properties["userid"].
-                ToString();
-            }
 
 
 
@@ -202,7 +189,7 @@ namespace XamarinForms.ViewModels
 
                 return movies;
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
                 return movies;

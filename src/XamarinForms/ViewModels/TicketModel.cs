@@ -61,7 +61,6 @@ namespace XamarinForms.ViewModels
                     }
 
                     _movieItems = items;
-                    _movieItemsfull = value;
                 }
                 else {
                     _movieItems = value;
@@ -93,7 +92,6 @@ namespace XamarinForms.ViewModels
 
 
         List<MovieItem> _movieItems;
-        List<MovieItem> _movieItemsfull;
 
         List<DistrictItem> _districtItems;
         private string apiUrlFormovies = "http://films.example/app/ticket/";
@@ -136,18 +134,6 @@ namespace XamarinForms.ViewModels
         {
 
 
-            string userid = "";
-
-
-            if (Application.Current.Properties.ContainsKey(
-                "userid"))
-            {
-
-                userid = Application.Current.
-                Properties["userid"].
-                ToString();
-            }
-
 
             var http = new HttpClient();
 
@@ -167,7 +153,7 @@ namespace XamarinForms.ViewModels
                     districts.Add(result.Value<string>("d_name"));
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -214,7 +200,7 @@ namespace XamarinForms.ViewModels
                     districts.Add(data3);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -317,7 +303,7 @@ namespace XamarinForms.ViewModels
 
                 return movies;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.DisplayAlert("Alert", "Could not reach the server, try again", "OK"));
                 return movies;

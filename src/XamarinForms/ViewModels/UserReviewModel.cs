@@ -59,7 +59,6 @@ namespace XamarinForms.ViewModels
 
 
                     _userreviewItems = items;
-                    _userreviewItemsfull = value;
                 }
                 else
                 {
@@ -77,7 +76,6 @@ namespace XamarinForms.ViewModels
 
 
         List<UserReviewItem> _userreviewItems;
-        List<UserReviewItem> _userreviewItemsfull;
         private string apiUrlForuserreviewsdetails = "http://films.example/app/user_review/";
 
 
@@ -128,16 +126,7 @@ namespace XamarinForms.ViewModels
 
 
 
-            string userid = "";
             string filmid = "";
-
-            if (Application.Current.Properties.ContainsKey(
-                "userid"))
-            {
-                userid = Application.Current.
-                Properties["userid"].
-                ToString();
-            }
 
             if (Application.Current.Properties.ContainsKey(
               "filmid"))
@@ -226,7 +215,7 @@ namespace XamarinForms.ViewModels
 
                 return reviews;
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
                 return reviews;

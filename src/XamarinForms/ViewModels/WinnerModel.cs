@@ -131,7 +131,7 @@ namespace XamarinForms.ViewModels
 
                 return items;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -202,7 +202,7 @@ namespace XamarinForms.ViewModels
 
                 return items;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }

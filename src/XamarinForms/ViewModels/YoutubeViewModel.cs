@@ -73,7 +73,7 @@ namespace XamarinForms.ViewModels
                     });
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 

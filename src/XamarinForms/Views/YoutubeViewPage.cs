@@ -16,9 +16,6 @@ namespace XamarinForms.Views
     public class YoutubeViewPage : BasePage
     {
          IAdInterstitial adInterstitial;
-        ObservableCollection<string> Items;
-        bool isLoading;
-        Page page;
         int _walletItems;
         ToolbarItem tbi;
         public string id { get; set; }
