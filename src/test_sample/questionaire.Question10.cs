@@ -53,11 +53,11 @@ namespace test_sample
 					var content = new FormUrlEncodedContent(values);
 					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
-					var jsonResult = await response.Content.ReadAsStringAsync();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 			
-					if (Jsondata.success == "1")
+					if (result.success == "1")
 					{
 
 						option37.BackgroundColor = Color.FromHex("#31d831");
@@ -92,7 +92,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.Text = result.message;
 							eliminatedmsg9.IsVisible = true;
 							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 							{
@@ -105,16 +105,16 @@ namespace test_sample
 
 
 
-						HttpClient clients = new HttpClient();
+						HttpClient resultsClient = new HttpClient();
 				
-								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-								clients.DefaultRequestHeaders.Accept.Clear();
-								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-								responses.EnsureSuccessStatusCode();
-								var jsonResults = await responses.Content.ReadAsStringAsync();
-								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-								lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								resultsClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								resultsClient.DefaultRequestHeaders.Accept.Clear();
+								var resultsResponse = await resultsClient.GetAsync("http://api.quizgame.example/app/result_api");
+								resultsResponse.EnsureSuccessStatusCode();
+								var resultsJson = await resultsResponse.Content.ReadAsStringAsync();
+								Participants participants = JsonConvert.DeserializeObject<Participants>(resultsJson);
+								lblwinn.Text = "Participants: " + participants.participants;
+								lblwin.Text = "Winners: " + participants.winners;
 
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
@@ -184,11 +184,11 @@ namespace test_sample
 					var content = new FormUrlEncodedContent(values);
 					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
-					var jsonResult = await response.Content.ReadAsStringAsync();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 			
-					if (Jsondata.success == "1")
+					if (result.success == "1")
 					{
 
 						option38.BackgroundColor = Color.FromHex("#31d831");
@@ -223,7 +223,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.Text = result.message;
 							eliminatedmsg9.IsVisible = true;
 							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 							{
@@ -237,16 +237,16 @@ namespace test_sample
 
 
 
-							HttpClient clients = new HttpClient();
+							HttpClient resultsClient = new HttpClient();
 				
-								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-								clients.DefaultRequestHeaders.Accept.Clear();
-								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-								responses.EnsureSuccessStatusCode();
-								var jsonResults = await responses.Content.ReadAsStringAsync();
-								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-								lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								resultsClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								resultsClient.DefaultRequestHeaders.Accept.Clear();
+								var resultsResponse = await resultsClient.GetAsync("http://api.quizgame.example/app/result_api");
+								resultsResponse.EnsureSuccessStatusCode();
+								var resultsJson = await resultsResponse.Content.ReadAsStringAsync();
+								Participants participants = JsonConvert.DeserializeObject<Participants>(resultsJson);
+								lblwinn.Text = "Participants: " + participants.participants;
+								lblwin.Text = "Winners: " + participants.winners;
 
 
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
@@ -317,11 +317,11 @@ namespace test_sample
 					var content = new FormUrlEncodedContent(values);
 					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
-					var jsonResult = await response.Content.ReadAsStringAsync();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 			
-					if (Jsondata.success == "1")
+					if (result.success == "1")
 					{
 
 						option39.BackgroundColor = Color.FromHex("#31d831");
@@ -356,7 +356,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.Text = result.message;
 							eliminatedmsg9.IsVisible = true;
 							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 							{
@@ -370,16 +370,16 @@ namespace test_sample
 
 
 
-						HttpClient clients = new HttpClient();
+						HttpClient resultsClient = new HttpClient();
 				
-								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-								clients.DefaultRequestHeaders.Accept.Clear();
-								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-								responses.EnsureSuccessStatusCode();
-								var jsonResults = await responses.Content.ReadAsStringAsync();
-								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-								lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								resultsClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								resultsClient.DefaultRequestHeaders.Accept.Clear();
+								var resultsResponse = await resultsClient.GetAsync("http://api.quizgame.example/app/result_api");
+								resultsResponse.EnsureSuccessStatusCode();
+								var resultsJson = await resultsResponse.Content.ReadAsStringAsync();
+								Participants participants = JsonConvert.DeserializeObject<Participants>(resultsJson);
+								lblwinn.Text = "Participants: " + participants.participants;
+								lblwin.Text = "Winners: " + participants.winners;
 
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
@@ -448,11 +448,11 @@ namespace test_sample
 					var content = new FormUrlEncodedContent(values);
 					var response = await client.PostAsync("http://api.quizgame.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
-					var jsonResult = await response.Content.ReadAsStringAsync();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					jsonResponseClass Jsondata = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResult);
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 			
-					if (Jsondata.success == "1")
+					if (result.success == "1")
 					{
 
 						option40.BackgroundColor = Color.FromHex("#31d831");
@@ -487,7 +487,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg9.Text = Jsondata.message;
+							eliminatedmsg9.Text = result.message;
 							eliminatedmsg9.IsVisible = true;
 							Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 							{
@@ -501,16 +501,16 @@ namespace test_sample
 
 
 
-						HttpClient clients = new HttpClient();
+						HttpClient resultsClient = new HttpClient();
 				
-								clients.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-								clients.DefaultRequestHeaders.Accept.Clear();
-								var responses = await clients.GetAsync("http://api.quizgame.example/app/result_api");
-								responses.EnsureSuccessStatusCode();
-								var jsonResults = await responses.Content.ReadAsStringAsync();
-								Participants ParticipantsObj = JsonConvert.DeserializeObject<Participants>(jsonResults);
-								lblwinn.Text = "Participants: " + ParticipantsObj.participants;
-								lblwin.Text = "Winners: " + ParticipantsObj.winners;
+								resultsClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+								resultsClient.DefaultRequestHeaders.Accept.Clear();
+								var resultsResponse = await resultsClient.GetAsync("http://api.quizgame.example/app/result_api");
+								resultsResponse.EnsureSuccessStatusCode();
+								var resultsJson = await resultsResponse.Content.ReadAsStringAsync();
+								Participants participants = JsonConvert.DeserializeObject<Participants>(resultsJson);
+								lblwinn.Text = "Participants: " + participants.participants;
+								lblwin.Text = "Winners: " + participants.winners;
 
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{

@@ -58,7 +58,7 @@ namespace test_sample
                     // Form fields posted to the answer endpoint. "answer" is the 1-based position of
                     // the tapped button, so option5 posts "1", option6 "2", option7 "3" and option8
                     // "4".
-                    var myContent = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                     {
                       new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
                       new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
@@ -66,7 +66,7 @@ namespace test_sample
                       new KeyValuePair<string, string>("answer", "1")
                 });
 
-                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", content);
                     // A non-success HTTP status throws here. The catch below enables the options
                     // again and shows an alert; none of the colouring or the timers below run for
                     // this tap.
@@ -226,7 +226,7 @@ namespace test_sample
                 using (var client = new HttpClient())
                 {
 
-                    var myContent = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                     {
                       new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
                       new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
@@ -234,7 +234,7 @@ namespace test_sample
                       new KeyValuePair<string, string>("answer", "2")
                 });
 
-                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
                     var jsonResponse = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
@@ -360,7 +360,7 @@ namespace test_sample
                 using (var client = new HttpClient())
                 {
 
-                    var myContent = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                     {
                       new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
                       new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
@@ -368,7 +368,7 @@ namespace test_sample
                       new KeyValuePair<string, string>("answer", "3")
                 });
 
-                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
                     var jsonResponse = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
@@ -493,7 +493,7 @@ namespace test_sample
                 using (var client = new HttpClient())
                 {
 
-                    var myContent = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                     {
                       new KeyValuePair<string, string>("sec_id",questModel.QuestionItems[1].Section),
                       new KeyValuePair<string, string>("q_id", questModel.QuestionItems[1].Questionid),
@@ -501,7 +501,7 @@ namespace test_sample
                       new KeyValuePair<string, string>("answer", "4")
                 });
 
-                    var response = await client.PostAsync("http://quizgame.example/app/answer", myContent);
+                    var response = await client.PostAsync("http://quizgame.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
                     var jsonResponse = await response.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);

@@ -41,7 +41,7 @@ namespace test_sample
             //sending answer to database
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     var content = new FormUrlEncodedContent(new[]
                    {
@@ -50,14 +50,14 @@ namespace test_sample
                     new KeyValuePair<string, string>("user_id", id),
                     new KeyValuePair<string, string>("answer", "1")
                     });
-                    var response = await cl.PostAsync("http://quizserver.example/app/answer", content);
+                    var response = await client.PostAsync("http://quizserver.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
-                    var jr = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
                     //end of the code
 
 
                     //code if user have selected right answer
-                    if (jr.success == "1")
+                    if (result.success == "1")
                     {
                         //making button color if correct answer
                         option9.BackgroundColor = Color.FromHex("#31d831");
@@ -100,7 +100,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg2.Text = jr.message;
+                            eliminatedmsg2.Text = result.message;
                             eliminatedmsg2.IsVisible = true;
                             if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                             {
@@ -215,7 +215,7 @@ namespace test_sample
             //sending answer to database
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     var content = new FormUrlEncodedContent(new[]
                    {
@@ -224,13 +224,13 @@ namespace test_sample
                     new KeyValuePair<string, string>("user_id", id),
                     new KeyValuePair<string, string>("answer", "2")
                     });
-                    var response = await cl.PostAsync("http://quizserver.example/app/answer", content);
+                    var response = await client.PostAsync("http://quizserver.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
-                    var jr = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
                     //end of the code
 
                     //code if user have selected right answer
-                    if (jr.success == "1")
+                    if (result.success == "1")
                     {
                         //making button color if correct answer
                         option10.BackgroundColor = Color.FromHex("#31d831");
@@ -270,7 +270,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg2.Text = jr.message;
+                            eliminatedmsg2.Text = result.message;
                             eliminatedmsg2.IsVisible = true;
                             if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                                 Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
@@ -383,7 +383,7 @@ namespace test_sample
             //sending answer to database
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     var content = new FormUrlEncodedContent(new[]
                    {
@@ -392,13 +392,13 @@ namespace test_sample
                     new KeyValuePair<string, string>("user_id", id),
                     new KeyValuePair<string, string>("answer", "3")
                     });
-                    var response = await cl.PostAsync("http://quizserver.example/app/answer", content);
+                    var response = await client.PostAsync("http://quizserver.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
-                    var jr = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
                     //end of the code
 
                     //code if user have selected right answer
-                    if (jr.success == "1")
+                    if (result.success == "1")
                     {
                         //making button color if correct answer
                         option11.BackgroundColor = Color.FromHex("#31d831");
@@ -439,7 +439,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg2.Text = jr.message;
+                            eliminatedmsg2.Text = result.message;
                             eliminatedmsg2.IsVisible = true;
                             if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No")) 
                             Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
@@ -550,7 +550,7 @@ namespace test_sample
             //sending answer to database
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     var content = new FormUrlEncodedContent(new[]
                    {
@@ -559,13 +559,13 @@ namespace test_sample
                     new KeyValuePair<string, string>("user_id", id),
                     new KeyValuePair<string, string>("answer", "4")
                     });
-                    var response = await cl.PostAsync("http://quizserver.example/app/answer", content);
+                    var response = await client.PostAsync("http://quizserver.example/app/answer", content);
                     response.EnsureSuccessStatusCode();
-                    var jr = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());
                     //end of the code
 
                     //code if user have selected right answer
-                    if (jr.success == "1")
+                    if (result.success == "1")
                     {
                         //making button color if correct answer
                         option12.BackgroundColor = Color.FromHex("#31d831");
@@ -606,7 +606,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg2.Text = jr.message;
+                            eliminatedmsg2.Text = result.message;
                             eliminatedmsg2.IsVisible = true;
                             if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                                     Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));

@@ -67,12 +67,12 @@ namespace test_sample
                         // never started if the post or the parse throws.
                         try
                         {
-                            using (var cl = new HttpClient())
+                            using (var client = new HttpClient())
                             {
 
                                 // Form fields sent to the server: section and question id of item 4,
                                 // the player's id, and the chosen option number as text ("1" to "4").
-                                var p = new FormUrlEncodedContent(new[]
+                                var content = new FormUrlEncodedContent(new[]
                                    {
                                         new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
                                         new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
@@ -82,19 +82,19 @@ namespace test_sample
                                          });
                                 // If this await fails, the catch below enables the options again
                                 // and the handler ends there, so question six does not open yet.
-                                var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
+                                var response = await client.PostAsync("http://quiz-server.example/app/answer", content);
                                 // Throws on any non-success status, so the JSON below is only read
                                 // from a success reply.
-                                res.EnsureSuccessStatusCode();
-                                var adata = await res.Content.ReadAsStringAsync();
-                                // jassignment is null if the body is empty or the literal null. The
+                                response.EnsureSuccessStatusCode();
+                                var jsonResponse = await response.Content.ReadAsStringAsync();
+                                // result is null if the body is empty or the literal null. The
                                 // success check would then throw.
-                                var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
+                                var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
                            
                                     // The server decides correctness. Any success value other than the
                                     // string "1" is handled as a wrong answer, including a missing
                                     // field.
-                                    if (jassignment.success=="1")
+                                    if (result.success=="1")
                                     {
                                         option17.BackgroundColor = Color.FromHex("#31d831");
                                         // Vote counts come from the model built on this tap, not from
@@ -143,7 +143,7 @@ namespace test_sample
                                             
                                                    // Shows the server's message first. The 1-second
                                                    // timer below replaces it with "ELIMINATED".
-                                                   eliminatedmsg4.Text = jassignment.message;
+                                                   eliminatedmsg4.Text = result.message;
                                                 eliminatedmsg4.IsVisible = true;
                                                 // The handler waits here until the dialog is closed.
                                                 // The 3-second timer that opens question six is only
@@ -278,10 +278,10 @@ namespace test_sample
 
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
 
-                    var p = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                                    {
                                         new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
                                         new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
@@ -289,12 +289,12 @@ namespace test_sample
 
                                         new KeyValuePair<string, string>("answer", "2"),
                                          });
-                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                    res.EnsureSuccessStatusCode();
-                    var adata = await res.Content.ReadAsStringAsync();
-                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
+                    var response = await client.PostAsync("http://quiz-server.example/app/answer", content);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (jassignment.success == "1")
+                    if (result.success == "1")
                     {
                         option18.BackgroundColor = Color.FromHex("#31d831");
                         option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
@@ -329,7 +329,7 @@ namespace test_sample
                         else
                         {
 
-                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.Text = result.message;
                             eliminatedmsg4.IsVisible = true;
                             bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
                             if (!answer)
@@ -430,10 +430,10 @@ namespace test_sample
 
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
 
-                    var p = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                                    {
                                         new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
                                         new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
@@ -441,12 +441,12 @@ namespace test_sample
 
                                         new KeyValuePair<string, string>("answer", "3"),
                                          });
-                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                    res.EnsureSuccessStatusCode();
-                    var adata = await res.Content.ReadAsStringAsync();
-                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
+                    var response = await client.PostAsync("http://quiz-server.example/app/answer", content);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (jassignment.success == "1")
+                    if (result.success == "1")
                     {
                         option19.BackgroundColor = Color.FromHex("#31d831");
                         option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
@@ -481,7 +481,7 @@ namespace test_sample
                         else
                         {
 
-                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.Text = result.message;
                             eliminatedmsg4.IsVisible = true;
                             bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
                             if (!answer)
@@ -584,10 +584,10 @@ namespace test_sample
 
             try
             {
-                using (var cl = new HttpClient())
+                using (var client = new HttpClient())
                 {
 
-                    var p = new FormUrlEncodedContent(new[]
+                    var content = new FormUrlEncodedContent(new[]
                                    {
                                         new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[4].Section),
                                         new KeyValuePair<string, string>("q_id", questModel.QuestionItems[4].Questionid),
@@ -595,12 +595,12 @@ namespace test_sample
 
                                         new KeyValuePair<string, string>("answer", "4"),
                                          });
-                    var res = await cl.PostAsync("http://quiz-server.example/app/answer", p);
-                    res.EnsureSuccessStatusCode();
-                    var adata = await res.Content.ReadAsStringAsync();
-                    var jassignment = JsonConvert.DeserializeObject<jsonResponseClass>(adata);
+                    var response = await client.PostAsync("http://quiz-server.example/app/answer", content);
+                    response.EnsureSuccessStatusCode();
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (jassignment.success == "1")
+                    if (result.success == "1")
                     {
                         option20.BackgroundColor = Color.FromHex("#31d831");
                         option17.Text = (questModel.QuestionItems[4].Option1) + " (" + questModel.QuestionItems[4].Countoption1 + ")";
@@ -635,7 +635,7 @@ namespace test_sample
                         else
                         {
 
-                            eliminatedmsg4.Text = jassignment.message;
+                            eliminatedmsg4.Text = result.message;
                             eliminatedmsg4.IsVisible = true;
                             bool answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
                             if (!answer)

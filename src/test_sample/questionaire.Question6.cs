@@ -48,16 +48,16 @@ namespace test_sample
 						new KeyValuePair<string, string>("answer", "1")
 					};
 
-					var contentp = new FormUrlEncodedContent(values);
+					var content = new FormUrlEncodedContent(values);
 
-					var responsep = await client.PostAsync("http://quizgame.example/app/answer", contentp);
+					var response = await client.PostAsync("http://quizgame.example/app/answer", content);
 
-					responsep.EnsureSuccessStatusCode();
+					response.EnsureSuccessStatusCode();
 
-					var responseString = await responsep.Content.ReadAsStringAsync();
-					var jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(responseString);
+					var jsonResponse = await response.Content.ReadAsStringAsync();
+					var result = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-					if (jsonResponse.success == "1")
+					if (result.success == "1")
 					{
 					
 						option21.BackgroundColor = Color.FromHex("#31d831");
@@ -97,7 +97,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg5.Text = jsonResponse.message;
+							eliminatedmsg5.Text = result.message;
 							eliminatedmsg5.IsVisible = true;
 							var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
 							if (!answer)
@@ -207,16 +207,16 @@ namespace test_sample
 						new KeyValuePair<string, string>("answer", "2")
 					};
 
-						var contentp = new FormUrlEncodedContent(values);
+						var content = new FormUrlEncodedContent(values);
 
-						var responsep = await client.PostAsync("http://quizgame.example/app/answer", contentp);
+						var response = await client.PostAsync("http://quizgame.example/app/answer", content);
 
-						responsep.EnsureSuccessStatusCode();
+						response.EnsureSuccessStatusCode();
 
-						var responseString = await responsep.Content.ReadAsStringAsync();
-						var jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(responseString);
+						var jsonResponse = await response.Content.ReadAsStringAsync();
+						var result = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-						if (jsonResponse.success == "1")
+						if (result.success == "1")
 						{
 							//correct
 							option22.BackgroundColor = Color.FromHex("#31d831");
@@ -261,7 +261,7 @@ namespace test_sample
 							}
 							else
 							{
-								eliminatedmsg5.Text = jsonResponse.message;
+								eliminatedmsg5.Text = result.message;
 								eliminatedmsg5.IsVisible = true;
 								var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
 								if (!answer)
@@ -374,16 +374,16 @@ namespace test_sample
 						new KeyValuePair<string, string>("answer", "3")
 					};
 
-						var contentp = new FormUrlEncodedContent(values);
+						var content = new FormUrlEncodedContent(values);
 
-						var responsep = await client.PostAsync("http://quizgame.example/app/answer", contentp);
+						var response = await client.PostAsync("http://quizgame.example/app/answer", content);
 
-						responsep.EnsureSuccessStatusCode();
+						response.EnsureSuccessStatusCode();
 
-						var responseString = await responsep.Content.ReadAsStringAsync();
-						var jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(responseString);
+						var jsonResponse = await response.Content.ReadAsStringAsync();
+						var result = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-						if (jsonResponse.success == "1")
+						if (result.success == "1")
 						{
 							//correct
 							option23.BackgroundColor = Color.FromHex("#31d831");
@@ -427,7 +427,7 @@ namespace test_sample
 							}
 							else
 							{
-								eliminatedmsg5.Text = jsonResponse.message;
+								eliminatedmsg5.Text = result.message;
 								eliminatedmsg5.IsVisible = true;
 								var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
 								if (!answer)
@@ -540,16 +540,16 @@ namespace test_sample
 						new KeyValuePair<string, string>("answer", "4")
 					};
 
-						var contentp = new FormUrlEncodedContent(values);
+						var content = new FormUrlEncodedContent(values);
 
-						var responsep = await client.PostAsync("http://quizgame.example/app/answer", contentp);
+						var response = await client.PostAsync("http://quizgame.example/app/answer", content);
 
-						responsep.EnsureSuccessStatusCode();
+						response.EnsureSuccessStatusCode();
 
-						var responseString = await responsep.Content.ReadAsStringAsync();
-						var jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(responseString);
+						var jsonResponse = await response.Content.ReadAsStringAsync();
+						var result = Newtonsoft.Json.JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-						if (jsonResponse.success == "1")
+						if (result.success == "1")
 						{
 							//correct
 							option24.BackgroundColor = Color.FromHex("#31d831");
@@ -590,7 +590,7 @@ namespace test_sample
 							}
 							else
 							{
-								eliminatedmsg5.Text = jsonResponse.message;
+								eliminatedmsg5.Text = result.message;
 								eliminatedmsg5.IsVisible = true;
 								var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
 								if (!answer)

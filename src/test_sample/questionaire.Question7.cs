@@ -36,7 +36,7 @@ namespace test_sample
 
 	try
 	{
-		using (var cl = new HttpClient())
+		using (var client = new HttpClient())
 		{
 			var content = new FormUrlEncodedContent(new[] 
 			{
@@ -46,11 +46,11 @@ namespace test_sample
 				new KeyValuePair<string, string>("answer", "1")
 			});
 			
-			var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-			result.EnsureSuccessStatusCode();
-			string resultContent = await result.Content.ReadAsStringAsync();
-			var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-			if (arrResult.success == "1")
+			var response = await client.PostAsync("http://quizserver.example/app/answer", content);
+			response.EnsureSuccessStatusCode();
+			string jsonResponse = await response.Content.ReadAsStringAsync();
+			var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+			if (result.success == "1")
 			{
 
 	                    option25.BackgroundColor = Color.FromHex("#31d831");
@@ -81,10 +81,10 @@ namespace test_sample
 	                       eliminatedmsg6.IsVisible=true;
 	                    }
 	                    else {
-	                        eliminatedmsg6.Text = arrResult.message;
+	                        eliminatedmsg6.Text = result.message;
 	                        eliminatedmsg6.IsVisible=true;
-	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-	                        if (ans == false)
+	                        var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (answer == false)
 	                        {
 	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
@@ -175,7 +175,7 @@ namespace test_sample
             BindingContext = questModel;
 			try
 			{
-				using (var cl = new HttpClient())
+				using (var client = new HttpClient())
 		        {
 			        var content = new FormUrlEncodedContent(new[] 
 			        {
@@ -185,11 +185,11 @@ namespace test_sample
 				        new KeyValuePair<string, string>("answer", "2")
 			        });
 			
-			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-			        result.EnsureSuccessStatusCode();
-			        string resultContent = await result.Content.ReadAsStringAsync();
-			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-			        if (arrResult.success == "1")
+			        var response = await client.PostAsync("http://quizserver.example/app/answer", content);
+			        response.EnsureSuccessStatusCode();
+			        string jsonResponse = await response.Content.ReadAsStringAsync();
+			        var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+			        if (result.success == "1")
 			        {
 
 	                    option26.BackgroundColor = Color.FromHex("#31d831");
@@ -222,10 +222,10 @@ namespace test_sample
 	                        eliminatedmsg6.IsVisible=true;
 	                    }
 	                    else
-	                    {   eliminatedmsg6.Text = arrResult.message;
+	                    {   eliminatedmsg6.Text = result.message;
 	                       eliminatedmsg6.IsVisible=true;
-	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-	                        if (ans == false)
+	                        var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (answer == false)
 	                        {
 	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
@@ -320,7 +320,7 @@ namespace test_sample
             BindingContext = questModel;
 			try
 			{
-				using (var cl = new HttpClient())
+				using (var client = new HttpClient())
 		        {
 			        var content = new FormUrlEncodedContent(new[] 
 			        {
@@ -330,11 +330,11 @@ namespace test_sample
 				        new KeyValuePair<string, string>("answer", "3")
 			        });
 			
-			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-			        result.EnsureSuccessStatusCode();
-			        string resultContent = await result.Content.ReadAsStringAsync();
-			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-			        if (arrResult.success == "1")
+			        var response = await client.PostAsync("http://quizserver.example/app/answer", content);
+			        response.EnsureSuccessStatusCode();
+			        string jsonResponse = await response.Content.ReadAsStringAsync();
+			        var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+			        if (result.success == "1")
 			        {
 
 	                    option27.BackgroundColor = Color.FromHex("#31d831");
@@ -366,10 +366,10 @@ namespace test_sample
 	                        eliminatedmsg6.IsVisible=true;
 	                    }
 	                    else
-	                    {   eliminatedmsg6.Text = arrResult.message;
+	                    {   eliminatedmsg6.Text = result.message;
 	                       eliminatedmsg6.IsVisible=true;
-	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-	                        if (ans == false)
+	                        var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (answer == false)
 	                        {
 	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 
@@ -460,7 +460,7 @@ namespace test_sample
             BindingContext = questModel;
 			try
 			{
-				using (var cl = new HttpClient())
+				using (var client = new HttpClient())
 		        {
 			        var content = new FormUrlEncodedContent(new[] 
 			        {
@@ -470,11 +470,11 @@ namespace test_sample
 				        new KeyValuePair<string, string>("answer", "4")
 			        });
 			
-			        var result = await cl.PostAsync("http://quizserver.example/app/answer", content);
-			        result.EnsureSuccessStatusCode();
-			        string resultContent = await result.Content.ReadAsStringAsync();
-			        var arrResult = JsonConvert.DeserializeObject<jsonResponseClass>(resultContent);
-			        if (arrResult.success == "1")
+			        var response = await client.PostAsync("http://quizserver.example/app/answer", content);
+			        response.EnsureSuccessStatusCode();
+			        string jsonResponse = await response.Content.ReadAsStringAsync();
+			        var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+			        if (result.success == "1")
 			        {
 
 	                    option28.BackgroundColor = Color.FromHex("#31d831");
@@ -506,10 +506,10 @@ namespace test_sample
 	                        eliminatedmsg6.IsVisible=true;
 	                    }
 	                    else
-	                    {   eliminatedmsg6.Text = arrResult.message;
+	                    {   eliminatedmsg6.Text = result.message;
 	                       eliminatedmsg6.IsVisible=true;
-	                        var ans = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
-	                        if (ans == false)
+	                        var answer = await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No");
+	                        if (answer == false)
 	                        {
 	                            Navigation.PushModalAsync(new NavigationPage(new home() { Title = "Galvilin" }));
 

@@ -48,47 +48,47 @@ namespace test_sample
 			// A fresh QuestionModel is built on each click and bound to the page. The indexes
 			// below assume QuestionItems holds at least ten entries: item 7 is the question being
 			// answered and item 9 is the next one loaded.
-			QuestionModel QuestionModel = new QuestionModel();
-			BindingContext = QuestionModel;
+			QuestionModel questModel = new QuestionModel();
+			BindingContext = questModel;
 
 
 			try
 			{
-				using (var httpClient = new HttpClient())
+				using (var client = new HttpClient())
 				{
 					// The server needs the section, question and user ids along with the option
 					// number. Option numbers run 1 to 4, matching option29 to option32.
 					var content = new FormUrlEncodedContent(new[]
 					{
-						new KeyValuePair<string, string>("sec_id", QuestionModel.QuestionItems[7].Section),
-						new KeyValuePair<string, string>("q_id", QuestionModel.QuestionItems[7].Questionid),
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[7].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[7].Questionid),
 						new KeyValuePair<string, string>("user_id", id),
 						new KeyValuePair<string, string>("answer", "1"),
 					});
 
-					var result = await httpClient.PostAsync("http://quizapp.example/app/answer", content);
+					var response = await client.PostAsync("http://quizapp.example/app/answer", content);
 					// This throws on any non-success status. Nothing below runs in that case: the
 					// catch enables the buttons again and the next question is not scheduled.
-					result.EnsureSuccessStatusCode();
+					response.EnsureSuccessStatusCode();
 
-					var json = await result.Content.ReadAsStringAsync();
-					var myOutput = JsonConvert.DeserializeObject<jsonResponseClass>(json);
+					var jsonResponse = await response.Content.ReadAsStringAsync();
+					var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
 					// success is compared as the string "1". Any other value, including a missing one,
 					// is treated as a wrong answer.
-					if (myOutput.success == "1")
+					if (result.success == "1")
 					{
 						option29.BackgroundColor = Color.FromHex("#31d831");
 
 						// The vote counts come from the locally loaded question item, not from the
 						// answer response.
-						option29.Text = QuestionModel.QuestionItems[7].Option1 + " (" + QuestionModel.QuestionItems[7].Countoption1 + ")";
+						option29.Text = questModel.QuestionItems[7].Option1 + " (" + questModel.QuestionItems[7].Countoption1 + ")";
 
-						option30.Text = QuestionModel.QuestionItems[7].Option2 + " (" + QuestionModel.QuestionItems[7].Countoption2 + ")";
+						option30.Text = questModel.QuestionItems[7].Option2 + " (" + questModel.QuestionItems[7].Countoption2 + ")";
 
-						option31.Text = QuestionModel.QuestionItems[7].Option3 + " (" + QuestionModel.QuestionItems[7].Countoption3 + ")";
+						option31.Text = questModel.QuestionItems[7].Option3 + " (" + questModel.QuestionItems[7].Countoption3 + ")";
 
-						option32.Text = QuestionModel.QuestionItems[7].Option4 + " (" + QuestionModel.QuestionItems[7].Countoption4 + ")";
+						option32.Text = questModel.QuestionItems[7].Option4 + " (" + questModel.QuestionItems[7].Countoption4 + ")";
 					}
 					else
 					{
@@ -99,15 +99,15 @@ namespace test_sample
 						// The correct option is highlighted by comparing Answer's text with "2", "3"
 						// or "4". The tapped option is left out because in this branch it cannot be
 						// the correct one. An Answer outside 1 to 4 highlights nothing.
-						if (QuestionModel.QuestionItems[7].Answer.ToString() == "2")
+						if (questModel.QuestionItems[7].Answer.ToString() == "2")
 						{
 							option30.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "3")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "3")
 						{
 							option31.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "4")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "4")
 						{
 							option32.BackgroundColor = Color.FromHex("#31d831");
 						}
@@ -121,7 +121,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg7.Text = myOutput.message;
+							eliminatedmsg7.Text = result.message;
 							eliminatedmsg7.IsVisible = true;
 							// The dialog is awaited, so the 1 second and 3 second timers below start
 							// only after the player responds.
@@ -149,11 +149,11 @@ namespace test_sample
 					// shown on que_page9 because page numbering is one behind the question label.
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
-						ques10.Text = "10. " + QuestionModel.QuestionItems[9].Question;
-						option37.Text = QuestionModel.QuestionItems[9].Option1;
-						option38.Text = QuestionModel.QuestionItems[9].Option2;
-						option39.Text = QuestionModel.QuestionItems[9].Option3;
-						option40.Text = QuestionModel.QuestionItems[9].Option4;
+						ques10.Text = "10. " + questModel.QuestionItems[9].Question;
+						option37.Text = questModel.QuestionItems[9].Option1;
+						option38.Text = questModel.QuestionItems[9].Option2;
+						option39.Text = questModel.QuestionItems[9].Option3;
+						option40.Text = questModel.QuestionItems[9].Option4;
 
 						// Every earlier page is hidden, so only the new question remains visible.
 						intro_page.IsVisible = false;
@@ -231,53 +231,53 @@ namespace test_sample
 			option30.IsEnabled = false;
 			option31.IsEnabled = false;
 			option32.IsEnabled = false;
-			QuestionModel QuestionModel = new QuestionModel();
-			BindingContext = QuestionModel;
+			QuestionModel questModel = new QuestionModel();
+			BindingContext = questModel;
 			try
 			{
-				using (var httpClient = new HttpClient())
+				using (var client = new HttpClient())
 				{
 					var content = new FormUrlEncodedContent(new[]
 					{
-						new KeyValuePair<string, string>("sec_id", QuestionModel.QuestionItems[7].Section),
-						new KeyValuePair<string, string>("q_id", QuestionModel.QuestionItems[7].Questionid),
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[7].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[7].Questionid),
 						new KeyValuePair<string, string>("user_id", id),
 						new KeyValuePair<string, string>("answer", "2"),
 					});
 
-					var result = await httpClient.PostAsync("http://quizapp.example/app/answer", content);
-					result.EnsureSuccessStatusCode();
+					var response = await client.PostAsync("http://quizapp.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
 
-					var json = await result.Content.ReadAsStringAsync();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					var myOutput = JsonConvert.DeserializeObject<jsonResponseClass>(json);
+					var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-					if (myOutput.success == "1")
+					if (result.success == "1")
 					{
 						option30.BackgroundColor = Color.FromHex("#31d831");
 
-						option29.Text = QuestionModel.QuestionItems[7].Option1 + " (" + QuestionModel.QuestionItems[7].Countoption1 + ")";
+						option29.Text = questModel.QuestionItems[7].Option1 + " (" + questModel.QuestionItems[7].Countoption1 + ")";
 
-						option30.Text = QuestionModel.QuestionItems[7].Option2 + " (" + QuestionModel.QuestionItems[7].Countoption2 + ")";
+						option30.Text = questModel.QuestionItems[7].Option2 + " (" + questModel.QuestionItems[7].Countoption2 + ")";
 
-						option31.Text = QuestionModel.QuestionItems[7].Option3 + " (" + QuestionModel.QuestionItems[7].Countoption3 + ")";
+						option31.Text = questModel.QuestionItems[7].Option3 + " (" + questModel.QuestionItems[7].Countoption3 + ")";
 
-						option32.Text = QuestionModel.QuestionItems[7].Option4 + " (" + QuestionModel.QuestionItems[7].Countoption4 + ")";
+						option32.Text = questModel.QuestionItems[7].Option4 + " (" + questModel.QuestionItems[7].Countoption4 + ")";
 					}
 					else
 					{
 						option30.BackgroundColor = Color.FromHex("#f12424");
 						// Option 2 is the pick here, so only options 1, 3 and 4 can be marked as
 						// correct.
-						if (QuestionModel.QuestionItems[7].Answer.ToString() == "1")
+						if (questModel.QuestionItems[7].Answer.ToString() == "1")
 						{
 							option29.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "3")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "3")
 						{
 							option31.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "4")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "4")
 						{
 							option32.BackgroundColor = Color.FromHex("#31d831");
 						}
@@ -290,7 +290,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg7.Text = myOutput.message;
+							eliminatedmsg7.Text = result.message;
 							eliminatedmsg7.IsVisible = true;
 							var answer = await DisplayAlert("", "You are eliminated." + "You can continue Playing the game !!!", "Yes", "No");
 							if (!answer)
@@ -312,11 +312,11 @@ namespace test_sample
 					// onto que_page9.
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
-						ques10.Text = "10. " + QuestionModel.QuestionItems[9].Question;
-						option37.Text = QuestionModel.QuestionItems[9].Option1;
-						option38.Text = QuestionModel.QuestionItems[9].Option2;
-						option39.Text = QuestionModel.QuestionItems[9].Option3;
-						option40.Text = QuestionModel.QuestionItems[9].Option4;
+						ques10.Text = "10. " + questModel.QuestionItems[9].Question;
+						option37.Text = questModel.QuestionItems[9].Option1;
+						option38.Text = questModel.QuestionItems[9].Option2;
+						option39.Text = questModel.QuestionItems[9].Option3;
+						option40.Text = questModel.QuestionItems[9].Option4;
 
 						intro_page.IsVisible = false;
 						que_page1.IsVisible = false;
@@ -385,53 +385,53 @@ namespace test_sample
 			option31.IsEnabled = false;
 			option32.IsEnabled = false;
 
-			QuestionModel QuestionModel = new QuestionModel();
-			BindingContext = QuestionModel;
+			QuestionModel questModel = new QuestionModel();
+			BindingContext = questModel;
 
 			try
 			{
-				using (var httpClient = new HttpClient())
+				using (var client = new HttpClient())
 				{
 					var content = new FormUrlEncodedContent(new[]
 					{
-						new KeyValuePair<string, string>("sec_id", QuestionModel.QuestionItems[7].Section),
-						new KeyValuePair<string, string>("q_id", QuestionModel.QuestionItems[7].Questionid),
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[7].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[7].Questionid),
 						new KeyValuePair<string, string>("user_id", id),
 						new KeyValuePair<string, string>("answer", "3"),
 					});
 
-					var result = await httpClient.PostAsync("http://quizapp.example/app/answer", content);
-					result.EnsureSuccessStatusCode();
+					var response = await client.PostAsync("http://quizapp.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
 
-					var json = await result.Content.ReadAsStringAsync();
-					var myOutput = JsonConvert.DeserializeObject<jsonResponseClass>(json);
+					var jsonResponse = await response.Content.ReadAsStringAsync();
+					var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-					if (myOutput.success == "1")
+					if (result.success == "1")
 					{
 						option31.BackgroundColor = Color.FromHex("#31d831");
 
-						option29.Text = QuestionModel.QuestionItems[7].Option1 + " (" + QuestionModel.QuestionItems[7].Countoption1 + ")";
+						option29.Text = questModel.QuestionItems[7].Option1 + " (" + questModel.QuestionItems[7].Countoption1 + ")";
 
-						option30.Text = QuestionModel.QuestionItems[7].Option2 + " (" + QuestionModel.QuestionItems[7].Countoption2 + ")";
+						option30.Text = questModel.QuestionItems[7].Option2 + " (" + questModel.QuestionItems[7].Countoption2 + ")";
 
-						option31.Text = QuestionModel.QuestionItems[7].Option3 + " (" + QuestionModel.QuestionItems[7].Countoption3 + ")";
+						option31.Text = questModel.QuestionItems[7].Option3 + " (" + questModel.QuestionItems[7].Countoption3 + ")";
 
-						option32.Text = QuestionModel.QuestionItems[7].Option4 + " (" + QuestionModel.QuestionItems[7].Countoption4 + ")";
+						option32.Text = questModel.QuestionItems[7].Option4 + " (" + questModel.QuestionItems[7].Countoption4 + ")";
 					}
 					else
 					{
 						option31.BackgroundColor = Color.FromHex("#f12424");
 						// Option 3 is the pick here, so only options 1, 2 and 4 can be marked as
 						// correct.
-						if (QuestionModel.QuestionItems[7].Answer.ToString() == "1")
+						if (questModel.QuestionItems[7].Answer.ToString() == "1")
 						{
 							option29.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "2")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "2")
 						{
 							option30.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "4")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "4")
 						{
 							option32.BackgroundColor = Color.FromHex("#31d831");
 						}
@@ -444,7 +444,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg7.Text = myOutput.message;
+							eliminatedmsg7.Text = result.message;
 							eliminatedmsg7.IsVisible = true;
 							var answer = await DisplayAlert("", "You are eliminated." + "You can continue Playing the game !!!", "Yes", "No");
 							if (!answer)
@@ -462,11 +462,11 @@ namespace test_sample
 					}
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
-						ques10.Text = "10. " + QuestionModel.QuestionItems[9].Question;
-						option37.Text = QuestionModel.QuestionItems[9].Option1;
-						option38.Text = QuestionModel.QuestionItems[9].Option2;
-						option39.Text = QuestionModel.QuestionItems[9].Option3;
-						option40.Text = QuestionModel.QuestionItems[9].Option4;
+						ques10.Text = "10. " + questModel.QuestionItems[9].Question;
+						option37.Text = questModel.QuestionItems[9].Option1;
+						option38.Text = questModel.QuestionItems[9].Option2;
+						option39.Text = questModel.QuestionItems[9].Option3;
+						option40.Text = questModel.QuestionItems[9].Option4;
 
 						intro_page.IsVisible = false;
 						que_page1.IsVisible = false;
@@ -534,53 +534,53 @@ namespace test_sample
 			option31.IsEnabled = false;
 			option32.IsEnabled = false;
 
-			QuestionModel QuestionModel = new QuestionModel();
-			BindingContext = QuestionModel;
+			QuestionModel questModel = new QuestionModel();
+			BindingContext = questModel;
 
 			try
 			{
-				using (var httpClient = new HttpClient())
+				using (var client = new HttpClient())
 				{
 					var content = new FormUrlEncodedContent(new[]
 					{
-						new KeyValuePair<string, string>("sec_id", QuestionModel.QuestionItems[7].Section),
-						new KeyValuePair<string, string>("q_id", QuestionModel.QuestionItems[7].Questionid),
+						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[7].Section),
+						new KeyValuePair<string, string>("q_id", questModel.QuestionItems[7].Questionid),
 						new KeyValuePair<string, string>("user_id", id),
 						new KeyValuePair<string, string>("answer", "4"),
 					});
 
-					var result = await httpClient.PostAsync("http://quizapp.example/app/answer", content);
-					result.EnsureSuccessStatusCode();
-					var json = await result.Content.ReadAsStringAsync();
+					var response = await client.PostAsync("http://quizapp.example/app/answer", content);
+					response.EnsureSuccessStatusCode();
+					var jsonResponse = await response.Content.ReadAsStringAsync();
 
-					var myOutput = JsonConvert.DeserializeObject<jsonResponseClass>(json);
+					var result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-					if (myOutput.success == "1")
+					if (result.success == "1")
 					{
 						option32.BackgroundColor = Color.FromHex("#31d831");
 
-						option29.Text = QuestionModel.QuestionItems[7].Option1 + " (" + QuestionModel.QuestionItems[7].Countoption1 + ")";
+						option29.Text = questModel.QuestionItems[7].Option1 + " (" + questModel.QuestionItems[7].Countoption1 + ")";
 
-						option30.Text = QuestionModel.QuestionItems[7].Option2 + " (" + QuestionModel.QuestionItems[7].Countoption2 + ")";
+						option30.Text = questModel.QuestionItems[7].Option2 + " (" + questModel.QuestionItems[7].Countoption2 + ")";
 
-						option31.Text = QuestionModel.QuestionItems[7].Option3 + " (" + QuestionModel.QuestionItems[7].Countoption3 + ")";
+						option31.Text = questModel.QuestionItems[7].Option3 + " (" + questModel.QuestionItems[7].Countoption3 + ")";
 
-						option32.Text = QuestionModel.QuestionItems[7].Option4 + " (" + QuestionModel.QuestionItems[7].Countoption4 + ")";
+						option32.Text = questModel.QuestionItems[7].Option4 + " (" + questModel.QuestionItems[7].Countoption4 + ")";
 					}
 					else
 					{
 						option32.BackgroundColor = Color.FromHex("#f12424");
 
 						// Option 4 is the pick here, so only options 1 to 3 can be marked as correct.
-						if (QuestionModel.QuestionItems[7].Answer.ToString() == "1")
+						if (questModel.QuestionItems[7].Answer.ToString() == "1")
 						{
 							option29.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "2")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "2")
 						{
 							option30.BackgroundColor = Color.FromHex("#31d831");
 						}
-						else if (QuestionModel.QuestionItems[7].Answer.ToString() == "3")
+						else if (questModel.QuestionItems[7].Answer.ToString() == "3")
 						{
 							option31.BackgroundColor = Color.FromHex("#31d831");
 						}
@@ -593,7 +593,7 @@ namespace test_sample
 						}
 						else
 						{
-							eliminatedmsg7.Text = myOutput.message;
+							eliminatedmsg7.Text = result.message;
 							eliminatedmsg7.IsVisible = true;
 							var answer = await DisplayAlert("", "You are eliminated." + "You can continue Playing the game !!!", "Yes", "No");
 							if (!answer)
@@ -612,11 +612,11 @@ namespace test_sample
 					Device.StartTimer(TimeSpan.FromSeconds(3), () =>
 					{
 
-						ques10.Text = "10. " + QuestionModel.QuestionItems[9].Question;
-						option37.Text = QuestionModel.QuestionItems[9].Option1;
-						option38.Text = QuestionModel.QuestionItems[9].Option2;
-						option39.Text = QuestionModel.QuestionItems[9].Option3;
-						option40.Text = QuestionModel.QuestionItems[9].Option4;
+						ques10.Text = "10. " + questModel.QuestionItems[9].Question;
+						option37.Text = questModel.QuestionItems[9].Option1;
+						option38.Text = questModel.QuestionItems[9].Option2;
+						option39.Text = questModel.QuestionItems[9].Option3;
+						option40.Text = questModel.QuestionItems[9].Option4;
 
 						intro_page.IsVisible = false;
 						que_page1.IsVisible = false;

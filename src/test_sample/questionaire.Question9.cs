@@ -34,7 +34,7 @@ namespace test_sample
             BindingContext = questModel;
             try
             {
-                using (HttpClient cl = new HttpClient())
+                using (HttpClient client = new HttpClient())
                 {
 
                     var values = new FormUrlEncodedContent(new[]
@@ -44,12 +44,12 @@ namespace test_sample
                         new KeyValuePair<string,string>("user_id" ,id),
                          new KeyValuePair<string,string>("answer" ,"1")
                          });
-                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    var response = await client.PostAsync("http://galvilin.example/app/answer", values);
                     response.EnsureSuccessStatusCode();
-                    var test = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (details.success == "1")
+                    if (result.success == "1")
                     {
                         option33.BackgroundColor = Color.FromHex("#31d831");
                         option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
@@ -80,7 +80,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg8.Text = details.message;
+                            eliminatedmsg8.Text = result.message;
                             eliminatedmsg8.IsVisible = true;
                             if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                             {
@@ -169,7 +169,7 @@ namespace test_sample
             BindingContext = questModel;
             try
             {
-                using (HttpClient cl = new HttpClient())
+                using (HttpClient client = new HttpClient())
                 {
 
                     var values = new FormUrlEncodedContent(new[]
@@ -179,12 +179,12 @@ namespace test_sample
                         new KeyValuePair<string,string>("user_id" , id),
                          new KeyValuePair<string,string>("answer" ,"2")
                          });
-                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    var response = await client.PostAsync("http://galvilin.example/app/answer", values);
                     response.EnsureSuccessStatusCode();
-                    var test = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (details.success == "1")
+                    if (result.success == "1")
                     {
                         option34.BackgroundColor = Color.FromHex("#31d831");
                         option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
@@ -215,7 +215,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg8.Text =  details.message ;
+                            eliminatedmsg8.Text =  result.message ;
                             eliminatedmsg8.IsVisible = true;
                              if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                             {
@@ -296,7 +296,7 @@ namespace test_sample
             BindingContext = questModel;
             try
             {
-                using (HttpClient cl = new HttpClient())
+                using (HttpClient client = new HttpClient())
                 {
 
                     var values = new FormUrlEncodedContent(new[]
@@ -306,12 +306,12 @@ namespace test_sample
                         new KeyValuePair<string,string>("user_id" ,id),
                          new KeyValuePair<string,string>("answer" ,"3")
                          });
-                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    var response = await client.PostAsync("http://galvilin.example/app/answer", values);
                     response.EnsureSuccessStatusCode();
-                    var test = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (details.success == "1")
+                    if (result.success == "1")
                     {
                         option35.BackgroundColor = Color.FromHex("#31d831");
                         option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
@@ -343,7 +343,7 @@ namespace test_sample
                         else
                         {
 
-                            eliminatedmsg8.Text =  details.message;
+                            eliminatedmsg8.Text =  result.message;
                             eliminatedmsg8.IsVisible = true;
                              if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                             {
@@ -429,7 +429,7 @@ namespace test_sample
             BindingContext = questModel;
             try
             {
-                using (HttpClient cl = new HttpClient())
+                using (HttpClient client = new HttpClient())
                 {
 
                     var values = new FormUrlEncodedContent(new[]
@@ -439,12 +439,12 @@ namespace test_sample
                         new KeyValuePair<string,string>("user_id" , id ),
                          new KeyValuePair<string,string>("answer" ,"4")
                          });
-                    var response = await cl.PostAsync("http://galvilin.example/app/answer", values);
+                    var response = await client.PostAsync("http://galvilin.example/app/answer", values);
                     response.EnsureSuccessStatusCode();
-                    var test = await response.Content.ReadAsStringAsync();
-                    jsonResponseClass details = JsonConvert.DeserializeObject<jsonResponseClass>(test);
+                    var jsonResponse = await response.Content.ReadAsStringAsync();
+                    jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 
-                    if (details.success == "1")
+                    if (result.success == "1")
                     {
                         option36.BackgroundColor = Color.FromHex("#31d831");
                         option33.Text = questModel.QuestionItems[8].Option1 + " (" + questModel.QuestionItems[8].Countoption1 + ")";
@@ -475,7 +475,7 @@ namespace test_sample
                         }
                         else
                         {
-                            eliminatedmsg8.Text =  details.message;
+                            eliminatedmsg8.Text =  result.message;
                             eliminatedmsg8.IsVisible =true ;
                              if (! await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
                             {

@@ -91,7 +91,7 @@ namespace test_sample
             // capture questModel and the page's controls, not the client.
             try
             {
-                using (HttpClient cl = new HttpClient())
+                using (HttpClient client = new HttpClient())
                 {
     	            // The form fields are sec_id, q_id, user_id and answer. The answer value is the
     	            // one-based position of the clicked option, "1" in this handler.
@@ -105,17 +105,17 @@ namespace test_sample
     				// This await suspends the handler without blocking the UI. Everything after it
     				// runs when the response arrives, by which time the player may have waited a
     				// while.
-    				HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
+    				HttpResponseMessage response = await client.PostAsync("http://quiz-service.example/app/answer",content);
     				// A non-success HTTP status throws here; the catch below enables the options
     				// again and shows an alert.
     				response.EnsureSuccessStatusCode();
 
-    				string jsonresponse = await response.Content.ReadAsStringAsync();
+    				string jsonResponse = await response.Content.ReadAsStringAsync();
     	            // The reply is expected to be JSON with a string success field and a message
     	            // field. success is compared with "1", so the number 1 or a boolean true would
     	            // both take the wrong-answer branch.
-    	            jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-    	            if (q.success == "1")
+    	            jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+    	            if (result.success == "1")
     	            {
     	                option1.BackgroundColor = Color.FromHex("#31d831");
     					// On a right answer, each option label gets its vote count appended in
@@ -159,7 +159,7 @@ namespace test_sample
     	                {
     						// On a first elimination, the server's message is shown. The one-second
     						// timer below later replaces it with "ELIMINATED".
-    						eliminatedmsg.Text = q.message;
+    						eliminatedmsg.Text = result.message;
     	                    eliminatedmsg.IsVisible = true;
     	                    // DisplayAlert returns true for "Yes" and false for "No". Only "No" pushes
     	                    // the home page as a modal. The code after the if still runs in both
@@ -275,7 +275,7 @@ namespace test_sample
 			this.BindingContext = questModel;
 			try
 			{
-				using (HttpClient cl = new HttpClient())
+				using (HttpClient client = new HttpClient())
 				{
 					var values = new[]{
 						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
@@ -284,14 +284,14 @@ namespace test_sample
 		                new KeyValuePair<string, string>("answer", "2")
 		            };
 					var content = new FormUrlEncodedContent(values);
-					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
+					HttpResponseMessage response = await client.PostAsync("http://quiz-service.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
 
-					string jsonresponse = await response.Content.ReadAsStringAsync();
-					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
+					string jsonResponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
 					// success "1" means option 2 was right. All four labels then show their vote
 					// counts from item 0.
-					if (q.success == "1")
+					if (result.success == "1")
 					{
 						option2.BackgroundColor = Color.FromHex("#31d831");
 						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
@@ -323,7 +323,7 @@ namespace test_sample
 		                }
 		                else
 		                {
-		                        eliminatedmsg.Text = q.message;
+		                        eliminatedmsg.Text = result.message;
 		                        eliminatedmsg.IsVisible = true;
 		                        if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
 		                        {
@@ -408,7 +408,7 @@ namespace test_sample
 			this.BindingContext = questModel;
 			try
 			{
-				using (HttpClient cl = new HttpClient())
+				using (HttpClient client = new HttpClient())
 				{
 					var values = new[]{
 						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
@@ -417,12 +417,12 @@ namespace test_sample
 		                new KeyValuePair<string, string>("answer", "3")
 		            };
 					var content = new FormUrlEncodedContent(values);
-					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer",content);
+					HttpResponseMessage response = await client.PostAsync("http://quiz-service.example/app/answer",content);
 					response.EnsureSuccessStatusCode();
 
-					string jsonresponse = await response.Content.ReadAsStringAsync();
-					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-					if (q.success == "1")
+					string jsonResponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+					if (result.success == "1")
 					{
 						option3.BackgroundColor = Color.FromHex("#31d831");
 						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
@@ -454,7 +454,7 @@ namespace test_sample
 		                }
 		                else
 		                {
-		                    eliminatedmsg.Text = q.message;
+		                    eliminatedmsg.Text = result.message;
 		                    eliminatedmsg.IsVisible = true;
 		                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
 		                    {
@@ -539,7 +539,7 @@ namespace test_sample
 			this.BindingContext = questModel;
 			try
 			{
-				using (HttpClient cl = new HttpClient())
+				using (HttpClient client = new HttpClient())
 				{
 					var values = new[]{
 						new KeyValuePair<string, string>("sec_id", questModel.QuestionItems[0].Section),
@@ -548,12 +548,12 @@ namespace test_sample
 		                new KeyValuePair<string, string>("answer", "4")
 		            };
 					var content = new FormUrlEncodedContent(values);
-					HttpResponseMessage response = await cl.PostAsync("http://quiz-service.example/app/answer", content);
+					HttpResponseMessage response = await client.PostAsync("http://quiz-service.example/app/answer", content);
 					response.EnsureSuccessStatusCode();
 
-					string jsonresponse = await response.Content.ReadAsStringAsync();
-					jsonResponseClass q = JsonConvert.DeserializeObject<jsonResponseClass>(jsonresponse);
-					if (q.success == "1")
+					string jsonResponse = await response.Content.ReadAsStringAsync();
+					jsonResponseClass result = JsonConvert.DeserializeObject<jsonResponseClass>(jsonResponse);
+					if (result.success == "1")
 					{
 						option4.BackgroundColor = Color.FromHex("#31d831");
 						option1.Text = questModel.QuestionItems[0].Option1 + " (" + questModel.QuestionItems[0].Countoption1 + ")";
@@ -585,7 +585,7 @@ namespace test_sample
 		                }
 		                else
 		                {
-		                    eliminatedmsg.Text = q.message;
+		                    eliminatedmsg.Text = result.message;
 		                    eliminatedmsg.IsVisible = true;
 		                    if (!await DisplayAlert("", "You are eliminated.You can continue Playing the game !!!", "Yes", "No"))
 		                    {
