@@ -146,7 +146,7 @@ namespace test_sample
         public async void LoadData()
 		{
 
-            var winnbtns = new Button
+            var winButton = new Button
             {
                 IsVisible = false,
                 HorizontalOptions = LayoutOptions.Center,
@@ -176,11 +176,11 @@ namespace test_sample
 
                 if (resultObject.Value<string>("status") == "1")
                 {
-                    winnbtns.IsVisible = true;
+                    winButton.IsVisible = true;
                 }
                 else
                 {
-                    winnbtns.IsVisible = false;
+                    winButton.IsVisible = false;
                 }
             }
             catch (HttpRequestException)
@@ -225,7 +225,7 @@ namespace test_sample
             };
 
 
-            var btns = new Button
+            var loadMoreButton = new Button
             {
                 BackgroundColor = Color.FromHex("#FB3738"),
                 TextColor = Color.White,
@@ -237,15 +237,7 @@ namespace test_sample
 
             var template = new DataTemplate(() =>
             {
-                var auto1 = new Label
-                {
-                    TextColor = Color.FromHex("#9a9696"),
-                    FontSize = 14,
-
-                    Margin = new Thickness(0, 0, 0, 20),
-
-                };
-                var btnlogout1 = new Button
+                var participateButton = new Button
                 {
                     BackgroundColor = Color.FromHex("#FB3738"),
                     BorderRadius = 5,
@@ -257,16 +249,8 @@ namespace test_sample
 
                 };
 
-                var editor = new Entry
-                {
-                    TextColor = Color.Black,
-                    PlaceholderColor = Color.FromHex("#9a9696"),
-                    WidthRequest = 200,
-                    Placeholder = "Your Locality",
-                    FontSize = 16,
-                };
 
-                var Label1 = new Label
+                var filmNameLabel = new Label
                 {
                     Margin = new Thickness(0, 6, 0, 0),
                     FontAttributes = FontAttributes.Bold,
@@ -274,14 +258,14 @@ namespace test_sample
                     FontSize = 16,
 
                 };
-                var Label11 = new Label
+                var releaseDateLabel = new Label
                 {
                     TextColor = Color.FromHex("#fff"),
                     FontSize = 16,
 
                 };
 
-                var Label111 = new Label
+                var existLabel = new Label
                 {
                     TextColor = Color.Black,
                     FontSize = 16,
@@ -289,11 +273,7 @@ namespace test_sample
                 };
 
 
-                var Labelurl = new Label
-                {
-                    IsVisible = false
-                };
-                var Label124 = new Label
+                var districtPromptLabel = new Label
                 {
                     Text = "Submit your district to participate",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -302,7 +282,7 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var Label1245 = new Label
+                var luckLabel = new Label
                 {
                     Text = "Best of Luck...",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -311,7 +291,7 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var Label12450 = new Label
+                var statusLuckLabel = new Label
                 {
                     Text = "Best of Luck...",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -320,45 +300,44 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var p1 = new Picker
+                var districtPicker = new Picker
                 {
                     Title = "District",
                     WidthRequest = 150,
                     VerticalOptions = LayoutOptions.CenterAndExpand
 
                 };
-                var Labelimage = new Image
+                var filmImage = new Image
                 {
                     WidthRequest = 365,
                     HeightRequest = 180,
                     Aspect = Aspect.Fill
 
                 };
-                btnlogout1.SetBinding(Button.CommandParameterProperty, new Binding("Filmid"));
-                Label1.SetBinding(Label.TextProperty, new Binding("Filmname"));
-                btnlogout1.SetBinding(Button.IsVisibleProperty, new Binding("visiblebtn"));
-                Label124.SetBinding(Label.IsVisibleProperty, new Binding("visiblebtn"));
-                Labelimage.SetBinding(Image.SourceProperty, new Binding("Filmpic"));
-                Label11.SetBinding(Label.TextProperty, new Binding("Releasedate", stringFormat: "{0:dd-MM-yyyy}"));
-                Label111.SetBinding(Label.IsVisibleProperty, new Binding("labelVisible"));
-                Label1245.SetBinding(Label.IsVisibleProperty, new Binding("visible"));
-                Label12450.SetBinding(Label.IsVisibleProperty, new Binding("statVisible"));
-                Label111.SetBinding(Label.TextProperty, new Binding("Exist"));
-                p1.SetBinding(Picker.IsVisibleProperty, new Binding("visiblebtn"));
+                participateButton.SetBinding(Button.CommandParameterProperty, new Binding("Filmid"));
+                filmNameLabel.SetBinding(Label.TextProperty, new Binding("Filmname"));
+                participateButton.SetBinding(Button.IsVisibleProperty, new Binding("visiblebtn"));
+                districtPromptLabel.SetBinding(Label.IsVisibleProperty, new Binding("visiblebtn"));
+                filmImage.SetBinding(Image.SourceProperty, new Binding("Filmpic"));
+                releaseDateLabel.SetBinding(Label.TextProperty, new Binding("Releasedate", stringFormat: "{0:dd-MM-yyyy}"));
+                existLabel.SetBinding(Label.IsVisibleProperty, new Binding("labelVisible"));
+                luckLabel.SetBinding(Label.IsVisibleProperty, new Binding("visible"));
+                statusLuckLabel.SetBinding(Label.IsVisibleProperty, new Binding("statVisible"));
+                existLabel.SetBinding(Label.TextProperty, new Binding("Exist"));
+                districtPicker.SetBinding(Picker.IsVisibleProperty, new Binding("visiblebtn"));
                 foreach (var item in ticketModel.DistrictItems)
                 {
-                    p1.Items.Add(item.District.ToString());
+                    districtPicker.Items.Add(item.District.ToString());
                 }
 
 
 
-                btnlogout1.Clicked += async (sender, e) =>
+                participateButton.Clicked += async (sender, e) =>
                 {
                     sample();
-                    var entryValue = ((Button)sender).CommandParameter;
+                    var filmId = ((Button)sender).CommandParameter;
 
                     string Location = "Thrissur";
-                    var userl = id;
                     const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
                     var stringChars = new char[10];
                     var random = new Random();
@@ -377,8 +356,8 @@ namespace test_sample
                     {
 
                        new KeyValuePair<string, string>("lotto_no",lotto),
-                       new KeyValuePair<string, string>("movie_id",entryValue.ToString()),
-                       new KeyValuePair<string, string>("user_id",userl),
+                       new KeyValuePair<string, string>("movie_id",filmId.ToString()),
+                       new KeyValuePair<string, string>("user_id",id),
                         new KeyValuePair<string, string>("location",Location)
 
                     });
@@ -402,8 +381,8 @@ namespace test_sample
 
 
                 };
-                winnbtns.Clicked -= ars;
-                winnbtns.Clicked += ars;
+                winButton.Clicked -= winButton_Clicked;
+                winButton.Clicked += winButton_Clicked;
 
 
                 // Return an assembled ViewCell.
@@ -430,7 +409,7 @@ namespace test_sample
                                     new StackLayout
                                     {
                                        Orientation = StackOrientation.Vertical,
-                                        Children = {Label1,Label11},
+                                        Children = {filmNameLabel,releaseDateLabel},
                                     }
                                 }
 
@@ -442,20 +421,20 @@ namespace test_sample
                                 Padding = new Thickness(0,-7,0,0),
                              Orientation = StackOrientation.Horizontal,
                                  TranslationY = -7,
-                               Children = {Labelimage}
+                               Children = {filmImage}
 
 
                             },
                             new StackLayout
                             {
                             Orientation = StackOrientation.Horizontal,
-                                Children = {btnlogout1,Label111}
+                                Children = {participateButton,existLabel}
 
                             },
                             new StackLayout
                             {
                                 Orientation = StackOrientation.Horizontal,
-                                Children = {Label12450,Label1245}
+                                Children = {statusLuckLabel,luckLabel}
 
                             }
 
@@ -482,20 +461,20 @@ namespace test_sample
                     if (Application.Current.Properties["btnloader"].ToString() == "1")
                     {
 
-                        btns.IsVisible = false;
+                        loadMoreButton.IsVisible = false;
 
                     }
                     else
                     {
 
-                        btns.IsVisible = true;
+                        loadMoreButton.IsVisible = true;
                     }
             };
             btwinner.Clicked += btwinner_Clicked;
-            btns.Clicked += btload_Clicked;
+            loadMoreButton.Clicked += btload_Clicked;
 
 
-            var list1 = new StackLayout
+            var pageLayout = new StackLayout
             {
                 IsVisible = Convert.ToBoolean(Application.Current.Properties["visi"].ToString()),
                 Orientation = StackOrientation.Vertical,
@@ -516,7 +495,7 @@ namespace test_sample
                           new StackLayout
                         {
                             Margin = new Thickness(0, 0, 0, 0),
-                              Children = { winnbtns },
+                              Children = { winButton },
                             Orientation = StackOrientation.Horizontal
 
 
@@ -530,7 +509,7 @@ namespace test_sample
                                 listView,
                                 new StackLayout
                                 {
-                                    Children = {btns },
+                                    Children = {loadMoreButton },
 
                                     Orientation = StackOrientation.Vertical
                                 }
@@ -544,7 +523,7 @@ namespace test_sample
             };
 
             // Build the page.
-            this.Content = list1;
+            this.Content = pageLayout;
 
         }
         protected override void OnAppearing()
@@ -563,7 +542,7 @@ namespace test_sample
         }
         public async void LoadData1()
 		{
-            var winnbtns = new Button
+            var winButton = new Button
             {
                 IsVisible = false,
                 HorizontalOptions = LayoutOptions.Center,
@@ -593,11 +572,11 @@ namespace test_sample
 
                 if (resultObject.Value<string>("status") == "1")
                 {
-                    winnbtns.IsVisible = true;
+                    winButton.IsVisible = true;
                 }
                 else
                 {
-                    winnbtns.IsVisible = false;
+                    winButton.IsVisible = false;
                 }
             }
             catch (HttpRequestException)
@@ -644,15 +623,7 @@ namespace test_sample
 
             var template = new DataTemplate(() =>
             {
-                var auto1 = new Label
-                {
-                    TextColor = Color.FromHex("#9a9696"),
-                    FontSize = 14,
-
-                    Margin = new Thickness(0, 0, 0, 20),
-
-                };
-                var btnlogout1 = new Button
+                var participateButton = new Button
                 {
                     BackgroundColor = Color.FromHex("#FB3738"),
                     BorderRadius = 5,
@@ -664,16 +635,8 @@ namespace test_sample
 
                 };
 
-                var editor = new Entry
-                {
-                    TextColor = Color.Black,
-                    PlaceholderColor = Color.FromHex("#9a9696"),
-                    WidthRequest = 200,
-                    Placeholder = "Your Locality",
-                    FontSize = 16,
-                };
 
-                var Label1 = new Label
+                var filmNameLabel = new Label
                 {
 
                     Margin = new Thickness(0, 6, 0, 0),
@@ -682,14 +645,14 @@ namespace test_sample
                     FontSize = 16,
 
                 };
-                var Label11 = new Label
+                var releaseDateLabel = new Label
                 {
                     TextColor = Color.FromHex("#fff"),
                     FontSize = 16,
 
                 };
 
-                var Label111 = new Label
+                var existLabel = new Label
                 {
                     TextColor = Color.Black,
                     FontSize = 16,
@@ -697,11 +660,7 @@ namespace test_sample
                 };
 
 
-                var Labelurl = new Label
-                {
-                    IsVisible = false
-                };
-                var Label124 = new Label
+                var districtPromptLabel = new Label
                 {
                     Text = "Submit your district to participate",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -710,7 +669,7 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var Label1245 = new Label
+                var luckLabel = new Label
                 {
                     Text = "Best of Luck...",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -719,7 +678,7 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var Label12450 = new Label
+                var statusLuckLabel = new Label
                 {
                     Text = "Best of Luck...",
                     TextColor = Color.FromHex("#16ae9f"),
@@ -728,34 +687,34 @@ namespace test_sample
                     Margin = new Thickness(0, 0, 0, 5)
 
                 };
-                var p1 = new Picker
+                var districtPicker = new Picker
                 {
                     Title = "District",
                     WidthRequest = 150,
                     VerticalOptions = LayoutOptions.CenterAndExpand
 
                 };
-                var Labelimage = new Image
+                var filmImage = new Image
                 {
                     WidthRequest = 330,
                     HeightRequest = 240,
                     Aspect = Aspect.Fill
 
                 };
-                btnlogout1.SetBinding(Button.CommandParameterProperty, new Binding("Filmid"));
-                Label1.SetBinding(Label.TextProperty, new Binding("Filmname"));
-                btnlogout1.SetBinding(Button.IsVisibleProperty, new Binding("visiblebtn"));
-                Label124.SetBinding(Label.IsVisibleProperty, new Binding("visiblebtn"));
-                Labelimage.SetBinding(Image.SourceProperty, new Binding("Filmpic"));
-                Label11.SetBinding(Label.TextProperty, new Binding("Releasedate", stringFormat: "{0:dd-MM-yyyy}"));
-                Label111.SetBinding(Label.IsVisibleProperty, new Binding("labelVisible"));
-                Label1245.SetBinding(Label.IsVisibleProperty, new Binding("visible"));
-                Label12450.SetBinding(Label.IsVisibleProperty, new Binding("statVisible"));
-                Label111.SetBinding(Label.TextProperty, new Binding("Exist"));
-                p1.SetBinding(Picker.IsVisibleProperty, new Binding("visiblebtn"));
+                participateButton.SetBinding(Button.CommandParameterProperty, new Binding("Filmid"));
+                filmNameLabel.SetBinding(Label.TextProperty, new Binding("Filmname"));
+                participateButton.SetBinding(Button.IsVisibleProperty, new Binding("visiblebtn"));
+                districtPromptLabel.SetBinding(Label.IsVisibleProperty, new Binding("visiblebtn"));
+                filmImage.SetBinding(Image.SourceProperty, new Binding("Filmpic"));
+                releaseDateLabel.SetBinding(Label.TextProperty, new Binding("Releasedate", stringFormat: "{0:dd-MM-yyyy}"));
+                existLabel.SetBinding(Label.IsVisibleProperty, new Binding("labelVisible"));
+                luckLabel.SetBinding(Label.IsVisibleProperty, new Binding("visible"));
+                statusLuckLabel.SetBinding(Label.IsVisibleProperty, new Binding("statVisible"));
+                existLabel.SetBinding(Label.TextProperty, new Binding("Exist"));
+                districtPicker.SetBinding(Picker.IsVisibleProperty, new Binding("visiblebtn"));
                 foreach (var item in ticketModel.DistrictItems)
                 {
-                    p1.Items.Add(item.District.ToString());
+                    districtPicker.Items.Add(item.District.ToString());
                 }
 
 
@@ -783,7 +742,7 @@ namespace test_sample
                                     new StackLayout
                                     {
                                        Orientation = StackOrientation.Vertical,
-                                        Children = {Label1,Label11},
+                                        Children = {filmNameLabel,releaseDateLabel},
                                     }
                                 }
 
@@ -795,20 +754,20 @@ namespace test_sample
                                 Padding = new Thickness(0,-7,0,0),
                              Orientation = StackOrientation.Horizontal,
                                  TranslationY = -7,
-                               Children = {Labelimage}
+                               Children = {filmImage}
 
 
                             },
                             new StackLayout
                             {
                             Orientation = StackOrientation.Horizontal,
-                                Children = {btnlogout1,Label111}
+                                Children = {participateButton,existLabel}
 
                             },
                             new StackLayout
                             {
                                 Orientation = StackOrientation.Horizontal,
-                                Children = {Label12450,Label1245}
+                                Children = {statusLuckLabel,luckLabel}
 
                             }
 
@@ -833,7 +792,7 @@ namespace test_sample
             btwinner.Clicked += btwinner_Clicked;
 
 
-            var list1 = new StackLayout
+            var pageLayout = new StackLayout
             {
                 IsVisible = Convert.ToBoolean(Application.Current.Properties["visi"].ToString()),
                 Orientation = StackOrientation.Vertical,
@@ -854,7 +813,7 @@ namespace test_sample
                           new StackLayout
                         {
                             Margin = new Thickness(0, 0, 0, 0),
-                              Children = { winnbtns },
+                              Children = { winButton },
                             Orientation = StackOrientation.Horizontal
 
 
@@ -918,7 +877,7 @@ namespace test_sample
 
             var template = new DataTemplate(() =>
             {
-                var Label35 = new Label
+                var lottoNum1 = new Label
                 {
                     TextColor = Color.Black,
                     HorizontalTextAlignment = TextAlignment.Start,
@@ -927,7 +886,7 @@ namespace test_sample
                     FontSize = 14
                 };
 
-                var Label2 = new Label
+                var winnerName1 = new Label
                 {
                     TextColor = Color.Black,
                     HorizontalTextAlignment = TextAlignment.Start,
@@ -937,7 +896,7 @@ namespace test_sample
 
                 };
 
-                var Labelimage = new Image
+                var winnerImage1 = new Image
                 {
                     WidthRequest = 50,
                     HeightRequest = 50,
@@ -945,7 +904,7 @@ namespace test_sample
 
                 };
 
-                var Labelw = new Label
+                var lottoNum2 = new Label
                 {
                     TextColor = Color.Black,
                     HorizontalTextAlignment = TextAlignment.Start,
@@ -955,7 +914,7 @@ namespace test_sample
 
                 };
 
-                var Label2w = new Label
+                var winnerName2 = new Label
                 {
                     TextColor = Color.Black,
                     HorizontalTextAlignment = TextAlignment.Start,
@@ -965,45 +924,7 @@ namespace test_sample
 
                 };
 
-                var Labelimagew = new Image
-                {
-                    WidthRequest = 50,
-                    HeightRequest = 50,
-                    Aspect = Aspect.Fill
-
-                };
-
-
-                var Labela3 = new Label
-                {
-                    TextColor = Color.Black,
-                    HorizontalTextAlignment = TextAlignment.Start,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    FontAttributes = FontAttributes.Bold,
-                    FontSize = 14
-
-                };
-
-                var Labelimagea3 = new Image
-                {
-                    WidthRequest = 50,
-                    HeightRequest = 50,
-                    Aspect = Aspect.Fill
-
-                };
-
-                var Label2a3 = new Label
-                {
-                    TextColor = Color.Black,
-                    HorizontalTextAlignment = TextAlignment.Start,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    FontAttributes = FontAttributes.Bold,
-                    FontSize = 14
-
-                };
-
-
-                var Labelimagea2 = new Image
+                var winnerImage2 = new Image
                 {
                     WidthRequest = 50,
                     HeightRequest = 50,
@@ -1012,16 +933,7 @@ namespace test_sample
                 };
 
 
-                var Labelampm = new Label
-                {
-                    TextColor = Color.Black,
-                    HorizontalTextAlignment = TextAlignment.Start,
-                    VerticalTextAlignment = TextAlignment.Center,
-                    FontAttributes = FontAttributes.Bold,
-                    FontSize = 14
-
-                };
-                var Labelampm1 = new Label
+                var lottoNum3 = new Label
                 {
                     TextColor = Color.Black,
                     HorizontalTextAlignment = TextAlignment.Start,
@@ -1031,7 +943,47 @@ namespace test_sample
 
                 };
 
-                var Labelimagea1 = new Image
+                var winnerImage3 = new Image
+                {
+                    WidthRequest = 50,
+                    HeightRequest = 50,
+                    Aspect = Aspect.Fill
+
+                };
+
+                var winnerName3 = new Label
+                {
+                    TextColor = Color.Black,
+                    HorizontalTextAlignment = TextAlignment.Start,
+                    VerticalTextAlignment = TextAlignment.Center,
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 14
+
+                };
+
+
+
+
+                var lottoNum4 = new Label
+                {
+                    TextColor = Color.Black,
+                    HorizontalTextAlignment = TextAlignment.Start,
+                    VerticalTextAlignment = TextAlignment.Center,
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 14
+
+                };
+                var winnerName4 = new Label
+                {
+                    TextColor = Color.Black,
+                    HorizontalTextAlignment = TextAlignment.Start,
+                    VerticalTextAlignment = TextAlignment.Center,
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 14
+
+                };
+
+                var winnerImage4 = new Image
                 {
                     WidthRequest = 50,
                     HeightRequest = 50,
@@ -1040,7 +992,7 @@ namespace test_sample
                 };
 
 
-                var ticket = new Label
+                var winnersTitle = new Label
                 {
                     Text = "WINNERS",
                     TextColor = Color.FromHex("#26a69a"),
@@ -1069,7 +1021,7 @@ namespace test_sample
 
                 };
 
-                var Labelpics = new Image
+                var filmImage = new Image
                 {
                     WidthRequest = 70,
                     HeightRequest = 60,
@@ -1079,20 +1031,20 @@ namespace test_sample
 
 
 
-                Label2.SetBinding(Label.TextProperty, new Binding("Winnername1"));
-                Labelimage.SetBinding(Image.SourceProperty, new Binding("Winnerimage1"));
-                Label35.SetBinding(Label.TextProperty, new Binding("Lottonum1"));
-                Label2w.SetBinding(Label.TextProperty, new Binding("Winnername2"));
-                Labelimagew.SetBinding(Image.SourceProperty, new Binding("Winnerimage2"));
-                Labelw.SetBinding(Label.TextProperty, new Binding("Lottonum2"));
-                Label2a3.SetBinding(Label.TextProperty, new Binding("Winnername3"));
-                Labelimagea3.SetBinding(Image.SourceProperty, new Binding("Winnerimage3"));
-                Labela3.SetBinding(Label.TextProperty, new Binding("Lottonum3"));
-                Labelampm1.SetBinding(Label.TextProperty, new Binding("Winnername4"));
-                Labelimagea1.SetBinding(Image.SourceProperty, new Binding("Winnerimage4"));
-                Labelampm.SetBinding(Label.TextProperty, new Binding("Lottonum4"));
+                winnerName1.SetBinding(Label.TextProperty, new Binding("Winnername1"));
+                winnerImage1.SetBinding(Image.SourceProperty, new Binding("Winnerimage1"));
+                lottoNum1.SetBinding(Label.TextProperty, new Binding("Lottonum1"));
+                winnerName2.SetBinding(Label.TextProperty, new Binding("Winnername2"));
+                winnerImage2.SetBinding(Image.SourceProperty, new Binding("Winnerimage2"));
+                lottoNum2.SetBinding(Label.TextProperty, new Binding("Lottonum2"));
+                winnerName3.SetBinding(Label.TextProperty, new Binding("Winnername3"));
+                winnerImage3.SetBinding(Image.SourceProperty, new Binding("Winnerimage3"));
+                lottoNum3.SetBinding(Label.TextProperty, new Binding("Lottonum3"));
+                winnerName4.SetBinding(Label.TextProperty, new Binding("Winnername4"));
+                winnerImage4.SetBinding(Image.SourceProperty, new Binding("Winnerimage4"));
+                lottoNum4.SetBinding(Label.TextProperty, new Binding("Lottonum4"));
                 Filmnames.SetBinding(Label.TextProperty, new Binding("Filmnames", stringFormat: "Movie: {0:n0}"));
-                Labelpics.SetBinding(Image.SourceProperty, new Binding("Filmpics"));
+                filmImage.SetBinding(Image.SourceProperty, new Binding("Filmpics"));
                 Filmreldates.SetBinding(Label.TextProperty, new Binding("Filmreldates", stringFormat: "Result: {0:dd-MMM-yyyy}"));
 
 
@@ -1118,7 +1070,7 @@ namespace test_sample
                                 Children =
                                 {
 
-                                    Labelpics,
+                                    filmImage,
                                   new StackLayout
                                   {
                                       Padding = new Thickness(0,6,0,6),
@@ -1135,7 +1087,7 @@ namespace test_sample
                                  Orientation = StackOrientation.Horizontal,
                                  Children =
                                 {
-                                ticket
+                                winnersTitle
 
                                     }
 
@@ -1151,13 +1103,13 @@ namespace test_sample
                                   {
                                          Padding = new Thickness(10,10,10,0),
                                       Orientation = StackOrientation.Horizontal,
-                                      Children ={Labelimage }
+                                      Children ={winnerImage1 }
                                   },
                                   new StackLayout
                                   {
                                          Padding = new Thickness(0,10,0,0),
                                       Orientation = StackOrientation.Vertical,
-                                      Children ={Label2,Label35}
+                                      Children ={winnerName1,lottoNum1}
                                   }
 
                                     }
@@ -1174,13 +1126,13 @@ namespace test_sample
                                   {
                                          Padding = new Thickness(10,10,10,0),
                                       Orientation = StackOrientation.Horizontal,
-                                      Children ={Labelimagew }
+                                      Children ={winnerImage2 }
                                   },
                                   new StackLayout
                                   {
                                          Padding = new Thickness(0,10,0,0),
                                       Orientation = StackOrientation.Vertical,
-                                      Children ={Label2w,Labelw}
+                                      Children ={winnerName2,lottoNum2}
                                   }
 
                                     }
@@ -1196,13 +1148,13 @@ namespace test_sample
                                   {
                                          Padding = new Thickness(10,10,10,0),
                                       Orientation = StackOrientation.Horizontal,
-                                      Children ={Labelimagea3 }
+                                      Children ={winnerImage3 }
                                   },
                                   new StackLayout
                                   {
                                          Padding = new Thickness(0,10,0,0),
                                       Orientation = StackOrientation.Vertical,
-                                      Children ={Label2a3,Labela3}
+                                      Children ={winnerName3,lottoNum3}
                                   }
 
                                     }
@@ -1218,8 +1170,8 @@ namespace test_sample
                                             Orientation = StackOrientation.Vertical,
                                       Children =
                                       {
-                                         Labelampm1,
-                                         Labelampm
+                                         winnerName4,
+                                         lottoNum4
 
                                       }
                                   }
@@ -1337,7 +1289,7 @@ namespace test_sample
         }
 
 
-        async void ars(object sender, EventArgs e)
+        async void winButton_Clicked(object sender, EventArgs e)
         {
             Show();
             Device.StartTimer(TimeSpan.FromSeconds(6), () =>
