@@ -107,14 +107,6 @@ namespace test_sample
             Application.Current.Properties["btnimagestillloader"] = 0;
             var vm = new ImageStillModel();
             BindingContext = vm;
-            var pageTitle2 = new Label
-            {
-                Text = "Posters",
-                Margin = new Thickness(6, 0, 0, 0),
-                FontAttributes = FontAttributes.Bold,
-                TextColor = Color.Black,
-                FontSize = 20
-            };
             Button btns = new Button
             {
                 BackgroundColor = Color.FromHex("#FB3738"),
@@ -186,7 +178,7 @@ namespace test_sample
                 };
 
                 lblread.GestureRecognizers.Add(tapGestureRecognizer);
-                var grid = new ViewCell
+                var cell = new ViewCell
                 {
                     View = new StackLayout
                     {
@@ -232,7 +224,7 @@ namespace test_sample
                     }
 
                 };
-                return grid;
+                return cell;
             });
             ListView listviewimages = new ListView()
             {
@@ -321,7 +313,7 @@ namespace test_sample
                 imgdescription.SetBinding(Image.SourceProperty, new Binding("MainPic"));
                 lbldescription.SetBinding(Label.TextProperty, new Binding("Description"));
                 lblread1.SetBinding(Label.TextProperty, new Binding("Still_id"));
-                var grid = new ViewCell
+                var cell = new ViewCell
                 {
                     View = new StackLayout
                     {
@@ -368,7 +360,7 @@ namespace test_sample
                     }
 
                 };
-                return grid;
+                return cell;
             });
             ListView listviewimages = new ListView()
             {

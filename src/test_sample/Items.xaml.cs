@@ -77,13 +77,13 @@ namespace test_sample
         HttpClient client = new HttpClient();
         client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         client.DefaultRequestHeaders.Accept.Clear();
-       HttpResponseMessage httpMethod = await client.GetAsync("http://giftshop.example/app/wallet/"+id);   
+       HttpResponseMessage response = await client.GetAsync("http://giftshop.example/app/wallet/"+id);   
 
-        httpMethod.EnsureSuccessStatusCode();
-        string usercontent = await httpMethod.Content.ReadAsStringAsync();
-        var user = JsonConvert.DeserializeObject<jsonResponseClass1>(usercontent);
+        response.EnsureSuccessStatusCode();
+        string jsonResponse = await response.Content.ReadAsStringAsync();
+        var output = JsonConvert.DeserializeObject<jsonResponseClass1>(jsonResponse);
 
-        WalletItems = user.wallet;
+        WalletItems = output.wallet;
 
          tbi.Text = WalletItems.ToString();
          tbi.Priority = 1;
@@ -98,7 +98,7 @@ namespace test_sample
             Navigation.PushAsync(new wallet(){ Title = "Galvilin" });
         }, ToolbarItemOrder.Primary, priority: 0));
                 
-        return user.wallet;
+        return output.wallet;
         }
 
         public void LoadData()
@@ -120,7 +120,7 @@ namespace test_sample
                 TextColor = Color.Black,
                 FontSize = 20
             };
-            var btnss = new Button
+            var loadMoreButton = new Button
             {
                 BackgroundColor = Color.FromHex("#FB3738"),
                 TextColor = Color.White,
@@ -226,13 +226,13 @@ namespace test_sample
 
                     try
                     {
-                        HttpResponseMessage httpMethod = await client.PostAsync("https://www.giftshop.example/app/booking", parameters);
+                        HttpResponseMessage response = await client.PostAsync("https://www.giftshop.example/app/booking", parameters);
 
-                        httpMethod.EnsureSuccessStatusCode();
-                        string usercontent = await httpMethod.Content.ReadAsStringAsync();
-                        var user = JsonConvert.DeserializeObject<jsonResponseClass2>(usercontent);
+                        response.EnsureSuccessStatusCode();
+                        string jsonResponse = await response.Content.ReadAsStringAsync();
+                        var output = JsonConvert.DeserializeObject<jsonResponseClass2>(jsonResponse);
 
-                        if (user.success == 1)
+                        if (output.success == 1)
                         {
                             DisplayAlert("", "Submitted Successfully", "OK");
                             LoadData1();
@@ -366,21 +366,21 @@ namespace test_sample
 
                     if (Application.Current.Properties["btnloaders"].ToString() == "1")
                     {
-                        btnss.IsVisible = false;
+                        loadMoreButton.IsVisible = false;
                     }
                     else
                     {
-                        btnss.IsVisible = true;
+                        loadMoreButton.IsVisible = true;
                     }
 
                 }
             };
 
-            btnss.Clicked += btload_Clicked;
+            loadMoreButton.Clicked += btload_Clicked;
 
             Content = new StackLayout
             {
-                Children = { listviewmovies, btnss },
+                Children = { listviewmovies, loadMoreButton },
                 Padding = new Thickness(5, 10)
             };
         }

@@ -51,10 +51,10 @@ namespace test_sample
 		}
 		public async System.Threading.Tasks.Task<int> walletdata()
 		{
-			HttpClient hc = new HttpClient();
-			hc.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-			hc.DefaultRequestHeaders.Accept.Clear();
-			HttpResponseMessage response = await hc.GetAsync("http://galvilin.com/app/wallet/" + id);
+			HttpClient client = new HttpClient();
+			client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+			client.DefaultRequestHeaders.Accept.Clear();
+			HttpResponseMessage response = await client.GetAsync("http://galvilin.com/app/wallet/" + id);
 
 			response.EnsureSuccessStatusCode();
 			var jsonResponse = JsonConvert.DeserializeObject<jsonResponseClass1>(await response.Content.ReadAsStringAsync());
@@ -68,7 +68,7 @@ namespace test_sample
 			var viewmodel = new ReviewDetailModel();
 
 			BindingContext = viewmodel;
-			string rimg = viewmodel.ReviewsDetItems[0].Filmrate;
+			string savedRating = viewmodel.ReviewsDetItems[0].Filmrate;
 			if (Application.Current.Properties.ContainsKey("userid"))
 			{
 				id = Application.Current.Properties["userid"].ToString();
@@ -188,24 +188,24 @@ namespace test_sample
 			var img4 = new Image { WidthRequest = 20, HeightRequest = 16, Aspect = Aspect.Fill, Source = "inactive2.png" };
 			var img5 = new Image { WidthRequest = 20, HeightRequest = 16, Aspect = Aspect.Fill, Source = "inactive2.png" };
 
-			if (rimg == "1")
+			if (savedRating == "1")
 			{
 				img1.Source = "active.png";
 			}
-			else if (rimg == "2")
+			else if (savedRating == "2")
 			{
 				img1.Source = "active.png"; img2.Source = "active.png";
 			}
-			else if (rimg == "3")
+			else if (savedRating == "3")
 			{
 				img1.Source = "active.png"; img2.Source = "active.png"; img3.Source = "active.png";
 			}
-			else if (rimg == "4")
+			else if (savedRating == "4")
 			{
 				img1.Source = "active.png"; img2.Source = "active.png"; img3.Source = "active.png";
 				img4.Source = "active.png";
 			}
-			else if (rimg == "5")
+			else if (savedRating == "5")
 			{
 				img1.Source = "active.png"; img2.Source = "active.png"; img3.Source = "active.png";
 				img4.Source = "active.png"; img5.Source = "active.png";
@@ -343,27 +343,24 @@ namespace test_sample
 					reviews = comments.Text;
 				}
 
-				string rat = "";
-				if (rimg == "0") { rat = rev.ToString(); }
-				else if (rev.ToString() == "0") { rat = rimg; }
-				else { rat = rev.ToString(); }
-				string filmspinner = Application.Current.Properties["filmid"].ToString();
-				string useridspinner1 = id;
-				string rt = rev.ToString();
+				string rating = "";
+				if (savedRating == "0") { rating = rev.ToString(); }
+				else if (rev.ToString() == "0") { rating = savedRating; }
+				else { rating = rev.ToString(); }
 
 				try
 				{
-					HttpClient hc = new HttpClient();
+					HttpClient client = new HttpClient();
 					var content = new FormUrlEncodedContent(new[]
 					{
 			   new KeyValuePair< string, string >("review", reviews),
 			  new KeyValuePair< string, string >("film_id", Application.Current.Properties["filmid"].ToString()),
 			  new KeyValuePair< string, string >("user_id", id),
 
-			  new KeyValuePair< string, string >("rating",rat.ToString())
+			  new KeyValuePair< string, string >("rating",rating.ToString())
 
 		 });
-					HttpResponseMessage response = await hc.PostAsync("http://galvilin.com/app/insert_review/", content);
+					HttpResponseMessage response = await client.PostAsync("http://galvilin.com/app/insert_review/", content);
 
 					response.EnsureSuccessStatusCode();
 					var jsonResponse = JsonConvert.DeserializeObject<jsonResponseClass>(await response.Content.ReadAsStringAsync());

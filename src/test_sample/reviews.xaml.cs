@@ -143,12 +143,10 @@ namespace test_sample
 
 													   //Total Reviews
 
-													   var totalrev11 = new Label { FontAttributes = FontAttributes.Bold, Margin = new Thickness(0, 0, 8, 0), VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, TextColor = Color.Black, FontSize = 15 };
-													   var totalrat = new Label { FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.Black, FontSize = 15 };
+													   var reviewCount = new Label { FontAttributes = FontAttributes.Bold, Margin = new Thickness(0, 0, 8, 0), VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, TextColor = Color.Black, FontSize = 15 };
+													   var voteCount = new Label { FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.Black, FontSize = 15 };
 
 
-													   var tw = new Label { Text = "                      ", TextColor = Color.Black, FontSize = 13 };
-													   var tw1 = new Label { Text = "                      ", TextColor = Color.Black, FontSize = 13 };
 
 
 													   var img = new Image
@@ -160,7 +158,7 @@ namespace test_sample
 
 
 													   };
-													   var ratecount = new Label { FontAttributes = FontAttributes.Bold, TextColor = Color.Black, FontSize = 15 };
+													   var percent = new Label { FontAttributes = FontAttributes.Bold, TextColor = Color.Black, FontSize = 15 };
 
 
 
@@ -169,11 +167,11 @@ namespace test_sample
 
 													   filmnames.SetBinding(Label.TextProperty, new Binding("Filmnames"));
 													   filmsimage.SetBinding(Image.SourceProperty, new Binding("Filmpics"));
-													   totalrat.SetBinding(Label.TextProperty, new Binding("Filmratecount"));
-													   totalrev11.SetBinding(Label.TextProperty, new Binding("Filmreviewcount"));
-													   ratecount.SetBinding(Label.TextProperty, new Binding("Filmper"));
+													   voteCount.SetBinding(Label.TextProperty, new Binding("Filmratecount"));
+													   reviewCount.SetBinding(Label.TextProperty, new Binding("Filmreviewcount"));
+													   percent.SetBinding(Label.TextProperty, new Binding("Filmper"));
 
-													   ratecount.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
+													   percent.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
 													   var viewCell = new ViewCell();
 													   viewCell.View = new StackLayout
 													   {
@@ -211,10 +209,10 @@ namespace test_sample
 																   Orientation = StackOrientation.Horizontal,
 																   Children =
 																			{
-																		 img,ratecount
+																		 img,percent
 																			}
 															   },
-															   totalrat,totalrev11,
+															   voteCount,reviewCount,
 
 														   }
 													   }
@@ -312,12 +310,10 @@ namespace test_sample
 
 					 //Total Reviews
 
-					 var totalrev11 = new Label { FontAttributes = FontAttributes.Bold, Margin = new Thickness(0, 0, 8, 0), VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, TextColor = Color.Black, FontSize = 15 };
-					 var totalrat = new Label { FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.Black, FontSize = 15 };
+					 var reviewCount = new Label { FontAttributes = FontAttributes.Bold, Margin = new Thickness(0, 0, 8, 0), VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, TextColor = Color.Black, FontSize = 15 };
+					 var voteCount = new Label { FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center, TextColor = Color.Black, FontSize = 15 };
 
 
-					 var tw = new Label { Text = "                      ", TextColor = Color.Black, FontSize = 13 };
-					 var tw1 = new Label { Text = "                      ", TextColor = Color.Black, FontSize = 13 };
 
 
 					 var img = new Image
@@ -329,7 +325,7 @@ namespace test_sample
 
 
 					 };
-					 var ratecount = new Label { FontAttributes = FontAttributes.Bold, TextColor = Color.Black, FontSize = 15 };
+					 var percent = new Label { FontAttributes = FontAttributes.Bold, TextColor = Color.Black, FontSize = 15 };
 
 
 
@@ -337,16 +333,16 @@ namespace test_sample
 					 // Set up the bindings with no converters
 					 filmnames.SetBinding(Label.TextProperty, new Binding("Filmnames"));
 					 filmsimage.SetBinding(Image.SourceProperty, new Binding("Filmpics"));
-					 totalrat.SetBinding(Label.TextProperty, new Binding("Filmratecount"));
-					 totalrev11.SetBinding(Label.TextProperty, new Binding("Filmreviewcount"));
+					 voteCount.SetBinding(Label.TextProperty, new Binding("Filmratecount"));
+					 reviewCount.SetBinding(Label.TextProperty, new Binding("Filmreviewcount"));
 					 // Unlike the template in LoadData, this one also hides the rating and review
 					 // counts when ratevisible is false.
-					 totalrat.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
+					 voteCount.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
 					
-					 totalrev11.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
-					 ratecount.SetBinding(Label.TextProperty, new Binding("Filmper"));
+					 reviewCount.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
+					 percent.SetBinding(Label.TextProperty, new Binding("Filmper"));
 
-					 ratecount.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
+					 percent.SetBinding(Label.IsVisibleProperty, new Binding("ratevisible"));
 
 					 var viewCell = new ViewCell();
 					 viewCell.View = new StackLayout
@@ -384,10 +380,10 @@ namespace test_sample
 														Orientation = StackOrientation.Horizontal,
 														Children =
 															{
-													img,ratecount
+													img,percent
 															}
 													},
-													totalrat,totalrev11,
+													voteCount,reviewCount,
 
 												}
 											}

@@ -29,12 +29,12 @@ namespace test_sample
 
         public void LoadData()
         {
-            var UserReview = new UserReviewModel();
-            BindingContext = UserReview;
+            var model = new UserReviewModel();
+            BindingContext = model;
 
             // The count is read once here, and it decides the notice and button until a row
             // appears.
-            int UserReviewcount = UserReview.UserReviewsItems.Count();
+            int UserReviewcount = model.UserReviewsItems.Count();
             Label nodatalabel = new Label
             {
                 Margin = new Thickness(0, 40, 0, 6),
@@ -129,13 +129,13 @@ namespace test_sample
 
                 // Width and height are equal and the aspect is AspectFill, so the photo covers the
                 // whole circle and is cropped rather than letterboxed.
-                CircleImage mycircularimage = new CircleImage()
+                CircleImage userImage = new CircleImage()
                 {
                     WidthRequest = 60,
                     HeightRequest = 60,
                     Aspect = Aspect.AspectFill
                 };
-                mycircularimage.SetBinding(Image.SourceProperty, "UserPic");
+                userImage.SetBinding(Image.SourceProperty, "UserPic");
                 // Aspect.Fill stretches the rating image to exactly 85 by 15, whatever its own
                 // proportions.
                 Image rateimage = new Image
@@ -169,7 +169,7 @@ namespace test_sample
                                     VerticalOptions = LayoutOptions.Start,
                                      HorizontalOptions = LayoutOptions.Start,
                                         Orientation = StackOrientation.Horizontal,
-                                    Children = {  mycircularimage }
+                                    Children = {  userImage }
                                 },
                                 new StackLayout { Padding=new Thickness(10,0,0,0),Orientation = StackOrientation.Vertical,  Children = { new StackLayout
                                     {
@@ -219,10 +219,10 @@ namespace test_sample
             {
                 if (Application.Current.Properties.ContainsKey("userid"))
                 {
-                    var resultvv2 = (Xamarin.Forms.Application.Current.Properties["btnuserreviewloader"]).ToString();
+                    var loaderFlag = (Xamarin.Forms.Application.Current.Properties["btnuserreviewloader"]).ToString();
                     // ToString makes a stored int 1 and a stored string "1" both hide the button.
                     // Any other value, including 0, shows it.
-                    if (resultvv2 == "1")
+                    if (loaderFlag == "1")
                     {
 
 

@@ -34,14 +34,14 @@ namespace test_sample
 				id = Application.Current.Properties ["userid"].ToString ();
 
 			}
-			var clien1 = new HttpClient ();
-			clien1.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
-			clien1.DefaultRequestHeaders.Accept.Clear ();
-			HttpResponseMessage response1 = await clien1.GetAsync ("http://app-server.example/app/wallet/"+id??"");
-			response1.EnsureSuccessStatusCode ();
-			var responseString = await response1.Content.ReadAsStringAsync ();
-			var res12 = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString);
-			WalletItems = res12.wallet;
+			var client = new HttpClient ();
+			client.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
+			client.DefaultRequestHeaders.Accept.Clear ();
+			HttpResponseMessage response = await client.GetAsync ("http://app-server.example/app/wallet/"+id??"");
+			response.EnsureSuccessStatusCode ();
+			var responseString = await response.Content.ReadAsStringAsync ();
+			var output = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString);
+			WalletItems = output.wallet;
 			base.ToolbarItems.Clear ();
 			tbi.Text=WalletItems + "   ";
 			tbi.Priority = 3;
@@ -63,7 +63,7 @@ namespace test_sample
 				Navigation.PushModalAsync(new NavigationPage(new home(){Title = "Galvilin"}));
 			}, ToolbarItemOrder.Primary,0));
 
-			return res12.wallet;
+			return output.wallet;
 		}
 		protected override void OnAppearing()
 		{
@@ -122,8 +122,8 @@ namespace test_sample
 								HttpResponseMessage responses = await cl.PostAsync ("https://app-server.example/app/check_count", wall);
 								responses.EnsureSuccessStatusCode ();
 								//read response
-								var request = await responses.Content.ReadAsStringAsync ();
-								var res1 = JsonConvert.DeserializeObject<jsonResponseClass> (request);
+								var checkJson = await responses.Content.ReadAsStringAsync ();
+								var res1 = JsonConvert.DeserializeObject<jsonResponseClass> (checkJson);
 								if (res1.status == "0") {
 									HttpResponseMessage response = await cl.PostAsync ("https://app-server.example/app/add_count", wall);
 									response.EnsureSuccessStatusCode ();
@@ -150,10 +150,10 @@ namespace test_sample
 										var res11 = JsonConvert.DeserializeObject<jsonResponseClass4> (responseString1);
 										if (res.status == "1") {
 										
-											var clien1 = new HttpClient ();
-											clien1.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
-											clien1.DefaultRequestHeaders.Accept.Clear ();
-											HttpResponseMessage response15 = await clien1.GetAsync ("https://app-server.example/app/wallet/"+this.id??"");
+											var walletClient = new HttpClient ();
+											walletClient.DefaultRequestHeaders.Accept.Add (new MediaTypeWithQualityHeaderValue ("application/json"));
+											walletClient.DefaultRequestHeaders.Accept.Clear ();
+											HttpResponseMessage response15 = await walletClient.GetAsync ("https://app-server.example/app/wallet/"+this.id??"");
 											response15.EnsureSuccessStatusCode ();
 											var responseString1s = await response15.Content.ReadAsStringAsync ();
 											var res12 = JsonConvert.DeserializeObject<jsonResponseClass12>(responseString1s);

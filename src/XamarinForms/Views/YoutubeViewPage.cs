@@ -60,7 +60,7 @@ namespace XamarinForms.Views
                 var likecount = new Label { TextColor = Color.FromHex("#403636"), FontSize = 15 };
                 var label = new Label { Text = "Flick Bucks", FontAttributes = FontAttributes.Bold, TextColor = Color.FromHex("#fff"), FontSize = 16, Margin =new Thickness(0, 6, 0, 0) };
                 var label1 = new Label { TextColor = Color.FromHex("#fff"), FontSize = 16 };
-                var viewss = new Image { WidthRequest = 35, HeightRequest = 25, Source = "eye.png" };
+                var eyeImage = new Image { WidthRequest = 35, HeightRequest = 25, Source = "eye.png" };
                 var balance = new Image { WidthRequest = 35, HeightRequest = 25, Source = "wallet1.png" };
                 var thumbnail = new Image { WidthRequest = 390, HeightRequest = 360,Aspect=Aspect.Fill };
                
@@ -79,7 +79,7 @@ namespace XamarinForms.Views
                             new StackLayout{Orientation=StackOrientation.Vertical,Children= {label,label1} },
                         } },
                         new StackLayout{TranslationY=-7,Orientation=StackOrientation.Horizontal,Padding=new Thickness(0,-13,-10,0),Children= {thumbnail } },
-                        new StackLayout{Orientation=StackOrientation.Horizontal, Children= {viewss,viewcount,balance,likecount} },
+                        new StackLayout{Orientation=StackOrientation.Horizontal, Children= {eyeImage,viewcount,balance,likecount} },
                         title
                     }
                     }
@@ -315,7 +315,7 @@ namespace XamarinForms.Views
                 var likecount = new Label { TextColor = Color.FromHex("#403636"), FontSize = 15 };
                 var label = new Label { Text = "Flick Bucks", FontAttributes =FontAttributes.Bold, TextColor = Color.FromHex("#fff"), FontSize = 16, Margin = new Thickness(0, 6, 0, 0) };
                 var label1 = new Label {  TextColor = Color.FromHex("#fff"), FontSize = 16 };
-                var viewss = new Image { WidthRequest = 35, HeightRequest = 25, Source = "eye.png" };
+                var eyeImage = new Image { WidthRequest = 35, HeightRequest = 25, Source = "eye.png" };
                 var balance = new Image { WidthRequest = 35, HeightRequest = 25, Source = "wallet1.png" };
                 var thumbnail = new Image { WidthRequest = 390, HeightRequest = 360, Aspect = Aspect.Fill };
 
@@ -334,7 +334,7 @@ namespace XamarinForms.Views
                             new StackLayout{Orientation=StackOrientation.Vertical,Children= {label,label1} },
                         } },
                         new StackLayout{TranslationY=-7,Orientation=StackOrientation.Horizontal,Padding=new Thickness(0,-13,-10,0),Children= {thumbnail } },
-                        new StackLayout{Orientation=StackOrientation.Horizontal, Children= {viewss,viewcount,balance,likecount} },
+                        new StackLayout{Orientation=StackOrientation.Horizontal, Children= {eyeImage,viewcount,balance,likecount} },
                         title
                     }
                     }
