@@ -17,7 +17,7 @@ namespace test_sample
         public string id { get; set; }
 
         IAdInterstitial adInterstitial;
-        public void sample()
+        public void ShowAd()
         {
             adInterstitial = DependencyService.Get<IAdInterstitial>();
 
@@ -394,7 +394,7 @@ namespace test_sample
 
         public void btload_Clicked(object sender, EventArgs e)
         {
-            sample();
+            ShowAd();
             adInterstitial = DependencyService.Get<IAdInterstitial>();
 
             adInterstitial.ShowAd();

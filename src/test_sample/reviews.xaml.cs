@@ -17,7 +17,7 @@ namespace test_sample
 	public partial class reviews : ContentPage
 	{
 		private IAdInterstitial adInterstitial;
-		public void sample()
+		public void ShowAd()
 		{
 			adInterstitial = DependencyService.Get<IAdInterstitial>();
 			adInterstitial.ShowAd();
@@ -290,7 +290,7 @@ namespace test_sample
 		}
 		public void btload_Clicked(object sender, EventArgs e)
 		{
-			sample();
+			ShowAd();
 			adInterstitial = DependencyService.Get<IAdInterstitial>();
 			adInterstitial.ShowAd();
 			var model = new ReviewModel();
@@ -421,7 +421,7 @@ namespace test_sample
 			var listView = (ListView)sender;
 			// Clearing the selection keeps the tapped row from staying highlighted.
 			listView.SelectedItem = null;
-			sample();
+			ShowAd();
 			// The film id and its Filmexist flag are stored before the push, so they are already
 			// set when review_details is created.
 			Application.Current.Properties["filmid"] = item?.FilmId;

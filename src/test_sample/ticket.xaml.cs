@@ -18,7 +18,7 @@ namespace test_sample
 	public class ticket :BasePage
 	{
         private IAdInterstitial adInterstitial;
-        public void sample()
+        public void ShowAd()
         {
             adInterstitial = DependencyService.Get<IAdInterstitial>();
             adInterstitial.ShowAd();
@@ -334,7 +334,7 @@ namespace test_sample
 
                 participateButton.Clicked += async (sender, e) =>
                 {
-                    sample();
+                    ShowAd();
                     var filmId = ((Button)sender).CommandParameter;
 
                     string Location = "Thrissur";
@@ -835,7 +835,7 @@ namespace test_sample
         public void btload_Clicked(object sender, EventArgs e)
         {
             Application.Current.Properties["tick"] = 0;
-            sample();
+            ShowAd();
             adInterstitial = DependencyService.Get<IAdInterstitial>();
             adInterstitial.ShowAd();
             LoadData1();

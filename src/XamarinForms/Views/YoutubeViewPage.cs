@@ -20,7 +20,7 @@ namespace XamarinForms.Views
         ToolbarItem tbi;
         public string id { get; set; }
 
-        public void sample()
+        public void ShowAd()
         {
             adInterstitial = DependencyService.Get<IAdInterstitial>();
             adInterstitial.ShowAd();
@@ -293,7 +293,7 @@ namespace XamarinForms.Views
         }
         public void btload_Clicked(object sender, EventArgs e)
         {
-            sample();
+            ShowAd();
             adInterstitial=DependencyService.Get<IAdInterstitial>();
             adInterstitial.ShowAd();
             BindingContext = new YoutubeViewModel();

@@ -25,10 +25,10 @@ namespace flick.Behavior
 			
 				// Exact, case-sensitive comparison with the bound Text; an empty entry counts as
 				// matching while Text is still empty.
-				bool boo = (e.NewTextValue == Text);
+				bool matches = (e.NewTextValue == Text);
 				var error= (sender as Entry).FindByName<Label> ("error");
 				
-				if (boo) {
+				if (matches) {
 					error.IsVisible = false;
 					error.Text = "";
 				
