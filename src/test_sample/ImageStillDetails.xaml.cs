@@ -21,7 +21,7 @@ namespace test_sample
             InitializeComponent();
             if (Application.Current.Properties.ContainsKey("userid"))
             {
-                id = (Application.Current.Properties["userid"].ToString());
+                id = Application.Current.Properties["userid"].ToString();
             }
             LoadData();
         }
@@ -37,10 +37,10 @@ namespace test_sample
             // value. Without the key, id keeps its previous value.
             if (Application.Current.Properties.ContainsKey("userid"))
             {
-                id = (Application.Current.Properties["userid"].ToString());
+                id = Application.Current.Properties["userid"].ToString();
             }
 
-            Label T = new Label
+            Label titleLabel = new Label
             {
                 Margin = new Thickness(0, 6, 0, 0),
                 FontAttributes = FontAttributes.Bold,
@@ -48,14 +48,14 @@ namespace test_sample
                 FontSize = 15,
             };
 
-            Image M = new Image
+            Image mainPic = new Image
             {
                 WidthRequest = 250,
                 Aspect = Aspect.AspectFit,
 
             };
 
-            Label D = new Label
+            Label descriptionLabel = new Label
             {
                 Margin = new Thickness(0, 0, 5, 0),
                 FontAttributes = FontAttributes.Bold,
@@ -65,7 +65,7 @@ namespace test_sample
                 FontSize = 15,
 
             };
-            Label R = new Label
+            Label relatedLabel = new Label
             {
                 Margin = new Thickness(0, 0, 0, 5),
                 Text = "Related Pics",
@@ -107,9 +107,9 @@ namespace test_sample
             
             // Only the first item of ImageStillDetItems is displayed. Every control reads index 0,
             // and any other items are ignored.
-            T.SetBinding(Label.TextProperty, "ImageStillDetItems[0].Title");
-            M.SetBinding(Image.SourceProperty, "ImageStillDetItems[0].MainPic");
-            D.SetBinding(Label.TextProperty, "ImageStillDetItems[0].Description");
+            titleLabel.SetBinding(Label.TextProperty, "ImageStillDetItems[0].Title");
+            mainPic.SetBinding(Image.SourceProperty, "ImageStillDetItems[0].MainPic");
+            descriptionLabel.SetBinding(Label.TextProperty, "ImageStillDetItems[0].Description");
             Pic1.SetBinding(Image.SourceProperty, "ImageStillDetItems[0].Pic1");
             Pic2.SetBinding(Image.SourceProperty, "ImageStillDetItems[0].Pic2");
             Pic3.SetBinding(Image.SourceProperty, "ImageStillDetItems[0].Pic3");
@@ -145,24 +145,24 @@ namespace test_sample
                                                       BackgroundColor= Color.FromHex("#FB3738"),
                                                       Orientation=StackOrientation.Vertical,
                                                       TranslationY=-7,
-                                                      Children={T }
+                                                      Children={titleLabel }
                                                   },
 
                                                   new StackLayout
                                                   {
                                                       Padding=new Thickness(0,-13,0,0),
                                                   Orientation=StackOrientation.Horizontal,
-                                                  Children ={M}
+                                                  Children ={mainPic}
                                                   },
                                                   new StackLayout
                                                   {
                                                        Orientation=StackOrientation.Horizontal,
-                                                       Children = {D}
+                                                       Children = {descriptionLabel}
                                                   },
                                                   new StackLayout
                                                   {
                                                        Orientation=StackOrientation.Horizontal,
-                                                       Children = {R}
+                                                       Children = {relatedLabel}
                                                   },
                                                   new StackLayout
                                                   {

@@ -219,7 +219,7 @@ namespace test_sample
             {
                 if (Application.Current.Properties.ContainsKey("userid"))
                 {
-                    var loaderFlag = (Xamarin.Forms.Application.Current.Properties["btnuserreviewloader"]).ToString();
+                    var loaderFlag = Xamarin.Forms.Application.Current.Properties["btnuserreviewloader"].ToString();
                     // ToString makes a stored int 1 and a stored string "1" both hide the button.
                     // Any other value, including 0, shows it.
                     if (loaderFlag == "1")
