@@ -297,7 +297,7 @@ namespace test_sample
                 var contentString = await httpResponse.Content.ReadAsStringAsync();
                 RootObject jsonResults = JsonConvert.DeserializeObject<RootObject>(contentString);
                 var button = (Button)sender;
-                var friend = jsonResults.act_friends.Where(itm => (itm.f_id == button.CommandParameter.ToString()) ).FirstOrDefault();
+                var friend = jsonResults.act_friends.FirstOrDefault(itm => itm.f_id == button.CommandParameter.ToString());
                 if (friend == null)
                 {
                     // Collected already, so the list on screen was out of date.
